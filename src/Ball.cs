@@ -716,6 +716,7 @@ public class Ball : MonoBehaviour {
 	/// Throw-in: the team that did not touch the ball last takes it. lastTouched picks the sides.
 	/// </summary>
 	public void setSidekick() {
+		float xlength, zlength;
 		if (action != 1 || GameManager.team1Players[0].phase != 10) return;
 		Player[] otherteam, myteam;
 		if (GameManager.team1Players[1].teamindex != lastTouched) {
@@ -733,8 +734,8 @@ public class Ball : MonoBehaviour {
 				// This aimz is overwritten on the very next line.
 				player.aimz = ball.position.z - (ball.position.z - (player.oriz + player.startz) / 2) / UnityEngine.Random.Range(1.2f,2.2f);
 				player.aimz = ball.position.z - (ball.position.z - player.z) / UnityEngine.Random.Range(1.2f,2.2f);
-				float xlength = (float) player.aimx - player.x;
-				float zlength = (float) player.aimz - player.z;
+				xlength = (float) player.aimx - player.x;
+				zlength = (float) player.aimz - player.z;
 				player.roty = (float) Mathf.Atan2(xlength,zlength);
 				player.croty = (float)Mathf.Cos(player.roty);
 				player.sroty = (float)Mathf.Sin(player.roty);
@@ -747,8 +748,8 @@ public class Ball : MonoBehaviour {
 				player.aimz = (limitz - UnityEngine.Random.Range(0.5f,1.5f)) * -player.direction;
 				player.aimx = 0;
 				player.action = 10;
-				float xlength = (float) player.aimx - player.x;
-				float zlength = (float) player.aimz - player.z;
+				xlength = (float) player.aimx - player.x;
+				zlength = (float) player.aimz - player.z;
 				player.roty = (float) Mathf.Atan2(xlength,zlength);
 				player.croty = (float)Mathf.Cos(player.roty);
 				player.sroty = (float)Mathf.Sin(player.roty);
@@ -770,8 +771,8 @@ public class Ball : MonoBehaviour {
 		// The taker goes to x = ±35.2 on the ball's side, which is outside the touchline at 34.
 		lplayer.aimx = 35.2f* (ball.position.x > 0 ? 1 : -1);
 		lplayer.aimz = ball.position.z;
-		float xlength = (float) lplayer.aimx - lplayer.x;
-		float zlength = (float) lplayer.aimz- lplayer.z;
+		xlength = (float) lplayer.aimx - lplayer.x;
+		zlength = (float) lplayer.aimz- lplayer.z;
 		lplayer.roty = (float) Mathf.Atan2(xlength,zlength);
 		lplayer.croty = (float)Mathf.Cos(lplayer.roty);
 		lplayer.sroty = (float)Mathf.Sin(lplayer.roty);
@@ -833,6 +834,7 @@ public class Ball : MonoBehaviour {
 	/// (myteam[0]) takes it from x = ±6.5 on the ball's side, at z = 51.5 toward its own goal.
 	/// </summary>
 	public void set6metre(int direction) {
+		float xlength, zlength;
 		kickdirection = direction;
 		if (action != 1 || GameManager.team1Players[0].phase != 10) return;
 		Player[] otherteam, myteam;
@@ -847,8 +849,8 @@ public class Ball : MonoBehaviour {
 			if (player.number >= 11) continue;
 			player.aimx = player.orix;
 			player.aimz = player.oriz;
-			float xlength = (float) player.aimx - player.x;
-			float zlength = (float) player.aimz - player.z;
+			xlength = (float) player.aimx - player.x;
+			zlength = (float) player.aimz - player.z;
 			player.roty = (float) Mathf.Atan2(xlength,zlength);
 			player.croty = (float)Mathf.Cos(player.roty);
 			player.sroty = (float)Mathf.Sin(player.roty);
@@ -861,8 +863,8 @@ public class Ball : MonoBehaviour {
 		float x0 = 8 * (ball.position.x > 0 ? 1 : -1);
 		myteam[0].aimx = x0 - 1.5f * (ball.position.x > 0 ? 1 : -1);
 		myteam[0].aimz = 51.5f * -direction;
-		float xlength = (float) myteam[0].aimx - myteam[0].x;
-		float zlength = (float) myteam[0].aimz - myteam[0].z;
+		xlength = (float) myteam[0].aimx - myteam[0].x;
+		zlength = (float) myteam[0].aimz - myteam[0].z;
 		myteam[0].roty = (float) Mathf.Atan2(xlength,zlength);
 		myteam[0].croty = (float)Mathf.Cos(myteam[0].roty);
 		myteam[0].sroty = (float)Mathf.Sin(myteam[0].roty);

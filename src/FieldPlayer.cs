@@ -434,7 +434,7 @@ public class FieldPlayer : Player {
 				// Jump actions only trigger within 4 units: high balls give a header, middle
 				// height a bicycle kick, low a volley.
 				if(Vector3.Distance(transform.position, ball.position)<4){
-					v = 0;
+					float v = 0;
 					if(nshoot==0 && (!hcontrolled || GameManager.shooting)){
 						if(ball.position.y>1.5f){
 							roty = Mathf.Atan2(-transform.position.x+Random.Range(2f,3.6f)*(Random.Range(0f,1f)>0.5f?1:-1),

@@ -204,7 +204,7 @@ public class GoalPlayer : Player
 				if (!Ball.hidden && (Ball.action == 1 || this.action == 0) && (this.action == 1 || this.action == 0) && this.njustsent <= 0 && this.bdist <= 30f && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 38f)
 				{
 					Vector3 position = this.ball.position;
-					if (Mathf.Abs(position.z) < this.limitz)
+					if (Mathf.Abs(position.z) < limitz)
 					{
 						this.action = 105;
 						this.naction = 52;
@@ -276,7 +276,7 @@ public class GoalPlayer : Player
 						// sixth of the ball's distance from the goal line at -52.5 * direction.
 						// The keeper therefore comes out further as the ball nears the goal.
 						this.aimz = this.oriz - (-52.5f * (float)this.direction - this.ball.position.z) / 6f;
-						if (Mathf.Abs(this.aimz) > this.limitz)
+						if (Mathf.Abs(this.aimz) > limitz)
 						{
 							this.aimz = -52.1f * (float)this.direction;
 						}
@@ -307,7 +307,7 @@ public class GoalPlayer : Player
 						// line toward the ball. Example: limitz 52, aimz 48, ball at x 10, z 32
 						// gives 10 * 4 / 20 = 2. Each gap is floored to 1 so the division never
 						// reaches zero or flips sign.
-						this.aimx = this.ball.position.x * ((this.limitz - Mathf.Abs(this.aimz) <= 1f) ? 1f : (this.limitz - Mathf.Abs(this.aimz))) / ((this.limitz - Mathf.Abs(this.ball.position.z) <= 1f) ? 1f : (this.limitz - Mathf.Abs(this.ball.position.z)));
+						this.aimx = this.ball.position.x * ((limitz - Mathf.Abs(this.aimz) <= 1f) ? 1f : (limitz - Mathf.Abs(this.aimz))) / ((limitz - Mathf.Abs(this.ball.position.z) <= 1f) ? 1f : (limitz - Mathf.Abs(this.ball.position.z)));
 						if (this.aimx > 11.333333f && GameManager.closer[this.teamindex] != this.number)
 						{
 							this.aimx = 0f;
@@ -531,7 +531,7 @@ public class GoalPlayer : Player
 					if (!Ball.hidden && Ball.action == 1 && (this.action == 1 || this.action == 0) && this.njustsent <= 0 && this.bdist <= 4f && this.number == 0 && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 37f)
 					{
 						Vector3 position6 = this.ball.position;
-						if (Mathf.Abs(position6.z) < this.limitz)
+						if (Mathf.Abs(position6.z) < limitz)
 						{
 							this.playerBall.renderer.enabled = true;
 							this.aimx = this.ball.position.x - this.x;
@@ -590,7 +590,7 @@ public class GoalPlayer : Player
 					else if (!Ball.hidden && Ball.action == 1 && this.njustsent <= 0 && this.bdist <= 30f && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 38f)
 					{
 						Vector3 position7 = this.ball.position;
-						if (Mathf.Abs(position7.z) < this.limitz)
+						if (Mathf.Abs(position7.z) < limitz)
 						{
 							this.action = 105;
 							this.naction = 52;
@@ -818,7 +818,7 @@ public class GoalPlayer : Player
 				if (this.njustsent <= 0 && this.nstill <= 0 && Ball.butcountdown == 0 && this.number == 0 && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 37f)
 				{
 					Vector3 position = this.ball.position;
-					if (Mathf.Abs(position.z) < this.limitz && Ball.action == 1)
+					if (Mathf.Abs(position.z) < limitz && Ball.action == 1)
 					{
 						float num7 = 0f;
 						float num8 = 0f;
@@ -927,7 +927,7 @@ public class GoalPlayer : Player
 				}
 				// The dribble moves 10 units upfield. When that would pass limitz, the step is
 				// scaled down by the keeper's remaining distance to z ±50.5 relative to limitz.
-				this.aimz = this.z + 10f * (float)this.direction * ((this.z + 10f * (float)this.direction >= this.limitz * (float)this.direction) ? (Mathf.Abs((50.5f * (float)this.direction - this.z) / this.limitz)) : 1f);
+				this.aimz = this.z + 10f * (float)this.direction * ((this.z + 10f * (float)this.direction >= limitz * (float)this.direction) ? (Mathf.Abs((50.5f * (float)this.direction - this.z) / limitz)) : 1f);
 				float num11 = this.aimx - this.x;
 				float num12 = this.aimz - this.z;
 				this.aimroty = Mathf.Atan2(num11, num12);
@@ -1266,7 +1266,7 @@ public class GoalPlayer : Player
 					float d4 = this.croty * this.speed;
 					// On a penalty the z move is replaced by the keeper's distance from limitz,
 					// which holds the keeper on that line while it moves sideways.
-					this.controller.Move(new Vector3(d3, 0f, Ball.isPenalty ? (this.limitz - this.z) : d4));
+					this.controller.Move(new Vector3(d3, 0f, Ball.isPenalty ? (limitz - this.z) : d4));
 				}
 				else if (this.speed > 0.02f)
 				{
@@ -1274,7 +1274,7 @@ public class GoalPlayer : Player
 					base.animation["walk"].speed = 15f * this.speed;
 					float d5 = this.sroty * this.speed;
 					float d6 = this.croty * this.speed;
-					this.controller.Move(new Vector3(d5, 0f, Ball.isPenalty ? (this.limitz - this.z) : d6));
+					this.controller.Move(new Vector3(d5, 0f, Ball.isPenalty ? (limitz - this.z) : d6));
 				}
 				else
 				{
@@ -1357,7 +1357,7 @@ public class GoalPlayer : Player
 			this.droty = 0f;
 			this.x1 = 0f;
 			this.z1 = 0f;
-			this.nsame = 25 + ((Mathf.Abs(this.z) > this.limitz) ? 25 : 0);
+			this.nsame = 25 + ((Mathf.Abs(this.z) > limitz) ? 25 : 0);
 		}
 		// Leaving the pitch limits ends the run, unless the keeper is detouring (nsame) or diving.
 		if (this.x < -35f && this.nsame == 0 && this.action != 18 && this.action != 17)
@@ -1368,7 +1368,7 @@ public class GoalPlayer : Player
 		{
 			this.action = 0;
 		}
-		if (this.z > this.limitz && this.nsame == 0 && this.action != 18 && this.action != 17)
+		if (this.z > limitz && this.nsame == 0 && this.action != 18 && this.action != 17)
 		{
 			this.action = 0;
 		}
@@ -1611,7 +1611,7 @@ public class GoalPlayer : Player
 		this.controller.Move(new Vector3(this.sroty * this.speed, 0f, this.croty * this.speed));
 		// The throw happens on a small random chance each step, or as soon as the keeper leaves
 		// the box (|x| > 16 or |z| < 38).
-		if (UnityEngine.Random.Range(0f, 1f / Mathf.Abs(this.x) + 1f / Mathf.Abs(this.limitz - this.z)) < 0.01 || Mathf.Abs(this.x) > 16f || Mathf.Abs(this.z) < 38f)
+		if (UnityEngine.Random.Range(0f, 1f / Mathf.Abs(this.x) + 1f / Mathf.Abs(limitz - this.z)) < 0.01 || Mathf.Abs(this.x) > 16f || Mathf.Abs(this.z) < 38f)
 		{
 			this.action = 104;
 			base.animation.CrossFade("goalsidethrow");
@@ -1622,7 +1622,7 @@ public class GoalPlayer : Player
 	private void walkballgoal()
 	{
 		this.controller.Move(new Vector3(this.sroty * this.speed, 0f, this.croty * this.speed));
-		if (UnityEngine.Random.Range(0f, 1f / (Mathf.Abs(this.x) + 1f / Mathf.Abs(this.limitz - this.z))) < 0.01 || Mathf.Abs(this.x) > 16f || Mathf.Abs(this.z) < 38f)
+		if (UnityEngine.Random.Range(0f, 1f / (Mathf.Abs(this.x) + 1f / Mathf.Abs(limitz - this.z))) < 0.01 || Mathf.Abs(this.x) > 16f || Mathf.Abs(this.z) < 38f)
 		{
 			this.action = 104;
 			base.animation.CrossFade("goalsidethrow");
@@ -1642,7 +1642,7 @@ public class GoalPlayer : Player
 			this.roty = 3.1415927f + Mathf.Atan2((float)UnityEngine.Random.Range(-20, 20), this.z);
 			this.croty = Mathf.Cos(this.roty);
 			this.sroty = Mathf.Sin(this.roty);
-			if (UnityEngine.Random.Range(0f, Mathf.Abs(this.x) + Mathf.Abs(this.limitz - this.z)) < 5f)
+			if (UnityEngine.Random.Range(0f, Mathf.Abs(this.x) + Mathf.Abs(limitz - this.z)) < 5f)
 			{
 				base.animation.CrossFade("run");
 				this.speed = UnityEngine.Random.Range(0.1f, 0.15f) * this.kspeed;

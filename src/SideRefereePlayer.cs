@@ -5,7 +5,7 @@ public class SideRefereePlayer : Player {
 	void FixedUpdate()
 	{
 		move();
-		transform.eulerAngles = new Vector3(0,RotY*Mathf.Rad2Deg,0);
+		transform.eulerAngles = new Vector3(0,roty*Mathf.Rad2Deg,0);
 	}
 
 	void move()
@@ -15,12 +15,12 @@ public class SideRefereePlayer : Player {
 			animation.CrossFade("still");
 			speed=0;
 		}
-		PrevPosX = PosX;
-		PrevPosZ = PosZ;
-		PosX = player.position.x;
-		PosY = 0;
-		PosZ = player.position.z;
-		player.position = new Vector3(PosX,PosY,PosZ);
+		x1 = x;
+		z1 = z;
+		x = player.position.x;
+		y = 0;
+		z = player.position.z;
+		player.position = new Vector3(x,y,z);
 
 		switch(phase)
 		{
@@ -31,15 +31,15 @@ public class SideRefereePlayer : Player {
 			case 1:
 				// Restarts the run when the ball is over 7.5 away, when the countdown has run out
 				// and it is over 4.5 away, or on a 1-in-100 chance each tick.
-				if(Mathf.Abs(PosZ-ball.position.z)>7.5f || (naction<=0&&Mathf.Abs(PosZ-ball.position.z)>4.5f) || Random.Range(0,100)==0)
+				if(Mathf.Abs(z-ball.position.z)>7.5f || (naction<=0&&Mathf.Abs(z-ball.position.z)>4.5f) || Random.Range(0,100)==0)
 				{
 					float aimBall = (Ball.action == 10)?Ball.bfz:ball.position.z;
 					// Aim 4 units on the linesman's side of the ball, plus jitter; ball at z=10
 					// and linesman at 20 gives about 14±1. Beyond ±50.5 it is pulled in to ±46.5.
-					AimPosZ = aimBall+((PosZ>aimBall)?4:-4)+Random.Range(-1f,1f);
-					if(Mathf.Abs(AimPosZ)>50.5f)
-						AimPosZ=(AimPosZ>50.5f)?46.5f:-46.5f;
-					aimroty = Mathf.Atan2(0,AimPosZ-PosZ);
+					aimz = aimBall+((z>aimBall)?4:-4)+Random.Range(-1f,1f);
+					if(Mathf.Abs(aimz)>50.5f)
+						aimz=(aimz>50.5f)?46.5f:-46.5f;
+					aimroty = Mathf.Atan2(0,aimz-z);
 					setDRotY();
 					naction = 150;
 					animation.CrossFade("run");
@@ -51,7 +51,7 @@ public class SideRefereePlayer : Player {
 				{
 					naction--;
 					if(naction%25==0&&action==0&&action!=27)
-						RotY = Mathf.Atan2(0,ball.position.z-PosZ);
+						roty = Mathf.Atan2(0,ball.position.z-z);
 				}
 				if(action==1)
 					run();
@@ -78,9 +78,9 @@ public class SideRefereePlayer : Player {
 			setRotY();
 		if(nsame<=0)
 		{
-			RotY = Mathf.Atan2(aimx - PosX, AimPosZ - PosZ);
-			croty = Mathf.Cos(RotY);
-			sroty = Mathf.Sin(RotY);
+			roty = Mathf.Atan2(aimx - x, aimz - z);
+			croty = Mathf.Cos(roty);
+			sroty = Mathf.Sin(roty);
 		}
 		float dx = sroty*speed;
 		float dz =croty*speed;
@@ -91,31 +91,31 @@ public class SideRefereePlayer : Player {
 		{
 			nsame--;
 			if(nsame==0)
-				RotY = Mathf.Atan2(aimx - PosX, AimPosZ - PosZ);
-			croty = Mathf.Cos(RotY);
-			sroty = Mathf.Sin(RotY);
+				roty = Mathf.Atan2(aimx - x, aimz - z);
+			croty = Mathf.Cos(roty);
+			sroty = Mathf.Sin(roty);
 		}
-		else if(Mathf.Abs(PrevPosX-player.position.x)+Mathf.Abs(PrevPosZ-player.position.z)<speed*.6f&&nsame<=0)
+		else if(Mathf.Abs(x1-player.position.x)+Mathf.Abs(z1-player.position.z)<speed*.6f&&nsame<=0)
 		{
-			RotY = RotY+((Random.Range(0f,1f)>.5f)?1:-1)*Mathf.PI/2*1.5f;
-			if(RotY > Mathf.PI)
-				RotY -= 2*Mathf.PI;
+			roty = roty+((Random.Range(0f,1f)>.5f)?1:-1)*Mathf.PI/2*1.5f;
+			if(roty > Mathf.PI)
+				roty -= 2*Mathf.PI;
 			
-			croty = Mathf.Cos(RotY);
-			sroty = Mathf.Sin(RotY);
+			croty = Mathf.Cos(roty);
+			sroty = Mathf.Sin(roty);
 			droty = 0;
-			PrevPosX = 0;
-			PrevPosZ = 0;
-			nsame = 25*((Mathf.Abs(PosZ)>limitz)?2:1);
+			x1 = 0;
+			z1 = 0;
+			nsame = 25*((Mathf.Abs(z)>limitz)?2:1);
 		}
-		if(Mathf.Abs(OriginX-PosX)<.5f)
+		if(Mathf.Abs(orix-x)<.5f)
 		{
 			action=0;
-			dx = ball.position.x - PosX;
-			dz = ball.position.z - PosZ;
-			RotY = Mathf.Atan2(dx,dz);
+			dx = ball.position.x - x;
+			dz = ball.position.z - z;
+			roty = Mathf.Atan2(dx,dz);
 		}
-		float d = Mathf.Abs(OriginX-PosX);
+		float d = Mathf.Abs(orix-x);
 		if(d<3&&d>0.5f)
 		{
 			animation.CrossFade("walk");
@@ -127,14 +127,14 @@ public class SideRefereePlayer : Player {
 	protected void run(){
 		if(droty!=0)
 			setRotY();
-		// Each step snaps x back to OriginX, so only z changes along the line.
-		controller.Move(new Vector3(OriginX - PosX, 0, croty*speed));
-		float d = Mathf.Abs(AimPosZ-PosZ);
+		// Each step snaps x back to orix, so only z changes along the line.
+		controller.Move(new Vector3(orix - x, 0, croty*speed));
+		float d = Mathf.Abs(aimz-z);
 		if(d < 1.0f)
 		{
-			RotY = Mathf.Atan2(ball.position.x-PosX, ball.position.z-PosZ);
-			croty = Mathf.Cos(RotY);
-			sroty = Mathf.Sin(RotY);
+			roty = Mathf.Atan2(ball.position.x-x, ball.position.z-z);
+			croty = Mathf.Cos(roty);
+			sroty = Mathf.Sin(roty);
 			action=0;
 			speed=0;
 		}
@@ -155,14 +155,14 @@ public class SideRefereePlayer : Player {
 		
 		if(kickphase==1)
 		{
-			controller.Move(new Vector3(OriginX - PosX, 0, croty*speed));
-			float d = Mathf.Abs(AimPosZ-PosZ);
+			controller.Move(new Vector3(orix - x, 0, croty*speed));
+			float d = Mathf.Abs(aimz-z);
 			if(d < 1.0f)
 			{
 				animation.CrossFade("liftflag");
 				naction = 350;
 				kickphase=2;
-				RotY = Mathf.Atan2(0, limitz*liftdirection);
+				roty = Mathf.Atan2(0, limitz*liftdirection);
 			}
 			else if(d<3 && d>1)
 			{

@@ -19,7 +19,7 @@ public class Strategy3D : MonoBehaviour {
 	/// Each row has 11 entries; only x and y are read here, and w runs 0 to 3 from the first entry
 	/// to the front row.
 	/// </summary>
-	static Vector4[][] start_positions;
+	public static Vector4[][] start_positions;
 
 	string[][] textes;
 	private int nsentences = 20;
