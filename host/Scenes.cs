@@ -116,7 +116,41 @@ public static class Scenes
 		return o;
 	}
 
+	/// <summary>
+	/// The match: GameManager first (its step runs before the players'), the ball, the camera, 11
+	/// players a side (keeper 0), the three referees, the ground mark and the tutorial pop-up.
+	/// </summary>
 	static void Stadium ()
 	{
+		new GameObject ("GameManager").AddComponent<GameManager> ();
+		GameObject ball = new GameObject ("ball");
+		ball.tag = "ball";
+		ball.AddComponent<Rigidbody> ().drag = 0.3f;
+		ball.AddComponent<MeshRenderer> ();
+		Art (ball.AddComponent<Ball> ());
+		Camera (new Vector3 (0, 14, -22)).gameObject.AddComponent<CameraScript> ();
+		for (int t = 0; t < 2; t++) {
+			for (int i = 0; i < 11; i++) {
+				GameObject o = Model ("player" + t + "_" + i, "team" + t);
+				o.AddComponent<CharacterController> ();
+				Child (o, "qiu").AddComponent<MeshRenderer> ();
+				Player p = i == 0 ? (Player)o.AddComponent<GoalPlayer> () : o.AddComponent<FieldPlayer> ();
+				p.number = i;
+				p.teamindex = t;
+			}
+		}
+		for (int i = 0; i < 3; i++) {
+			GameObject r = Model ("referee" + i, "referee");
+			r.AddComponent<CharacterController> ();
+			Player p = i == 0 ? (Player)r.AddComponent<MainRefereePlayer> () : r.AddComponent<SideRefereePlayer> ();
+			p.number = 12;
+			if (i == 0) {
+				Child (r, "Box01").AddComponent<MeshRenderer> ();
+			}
+		}
+		new GameObject ("mark").AddComponent<MarkScript> ();
+		GameObject popup = new GameObject ("popup");
+		popup.tag = "popup";
+		Art (popup.AddComponent<PopupBoxCS> ());
 	}
 }

@@ -86,7 +86,10 @@ namespace UnityEngine
 			return dx * dx + dz * dz < (radius + r) * (radius + r) && p.y < me.y + height + r && p.y > me.y - r - 0.1f;
 		}
 
-		/// <summary>Moves the object and reports what it touches afterwards.</summary>
+		/// <summary>
+		/// Moves the object; another controller in the way stops it at touching distance and is
+		/// reported, and so is a body it moves into.
+		/// </summary>
 		public CollisionFlags Move (Vector3 motion)
 		{
 			transform.position = transform.position + motion;
@@ -97,8 +100,12 @@ namespace UnityEngine
 				if (other == this || !Engine.objects.Contains (other.gameObject) || !Engine.objects.Contains (gameObject)) {
 					continue;
 				}
-				if (other.Touches (transform.position, radius)) {
+				Vector3 me = transform.position, it = other.transform.position;
+				Vector3 d = new Vector3 (me.x - it.x, 0, me.z - it.z);
+				float dist = d.magnitude, min = radius + other.radius;
+				if (other.Touches (me, radius) && m > 0 && d.x * motion.x + d.z * motion.z < 0) {
 					flags = CollisionFlags.Sides;
+					transform.position = dist > 0.001f ? new Vector3 (it.x + d.x / dist * min, me.y, it.z + d.z / dist * min) : me - motion;
 					Hit (other.gameObject, dir);
 				}
 			}
