@@ -176,11 +176,11 @@ public class Ball : MonoBehaviour {
 			// Past |x| = 34 (limitx) the ball has left over a touchline and a throw-in is staged.
 			if (Mathf.Abs(ball.position.x) > limitx) setSidekick();
 			// Near goal line (z < -52.9): it counts as out only when |x| is beyond 3.53, which is
-			// outside the posts. Any z below -53.5 is out wherever x is. The side whose teamindex
-			// touched the ball last decides between corner and goal kick.
+			// outside the posts. Any z below -53.5 is out wherever x is. A corner when the side that
+			// touched the ball last defends this goal, else a goal kick.
 			if (ball.position.z < -52.9f && Mathf.Abs(x) > 3.53f || ball.position.z < -53.5f) {
 				if (butcountdown <= 0) {
-					if (GameManager.team1Players[1].teamindex == lastTouched)
+					if ((lastTouched == 0 ? GameManager.team1Players[1] : GameManager.team2Players[1]).direction == 1)
 						setCorner(-1);
 					else
 						set6metre(1);
@@ -190,7 +190,7 @@ public class Ball : MonoBehaviour {
 				// This end checks butcountdown == 0, while the other end checks <= 0, so a
 				// negative countdown blocks only this end.
 				if (butcountdown == 0) {
-					if (GameManager.team2Players[1].teamindex == lastTouched)
+					if ((lastTouched == 0 ? GameManager.team1Players[1] : GameManager.team2Players[1]).direction == -1)
 						setCorner(1);
 					else
 						set6metre(-1);
@@ -210,11 +210,9 @@ public class Ball : MonoBehaviour {
 						GameManager.team1Players[i].aimz = (lastscorer == GameManager.team1Players[i].teamindex || GameManager.team1Players[i].number < 9 ? GameManager.team1Players[i].oriz : GameManager.team1Players[i].oriz2);
 						GameManager.team2Players[i].aimx = (lastscorer == GameManager.team2Players[i].teamindex || GameManager.team2Players[i].number < 9 ? GameManager.team2Players[i].orix : GameManager.team2Players[i].orix2);
 						GameManager.team2Players[i].aimz = (lastscorer == GameManager.team2Players[i].teamindex || GameManager.team2Players[i].number < 9 ? GameManager.team2Players[i].oriz : GameManager.team2Players[i].oriz2);
-						// Team 1's engage flag reads team 2's player at the same index, and team
-						// 2's reads team 1's. The rule is that a forward on the team that did not
-						// score takes the kick-off.
-						GameManager.team1Players[i].engage = (lastscorer != GameManager.team2Players[i].teamindex && GameManager.team2Players[i].number >= 9);
-						GameManager.team2Players[i].engage = (lastscorer != GameManager.team1Players[i].teamindex && GameManager.team1Players[i].number >= 9);
+						// A forward on the team that did not score takes the kick-off.
+						GameManager.team1Players[i].engage = (lastscorer != GameManager.team1Players[i].teamindex && GameManager.team1Players[i].number >= 9);
+						GameManager.team2Players[i].engage = (lastscorer != GameManager.team2Players[i].teamindex && GameManager.team2Players[i].number >= 9);
 						GameManager.team1Players[i].speed = 0.18f;
 						GameManager.team2Players[i].speed = 0.18f;
 						GameManager.team1Players[i].action = 1;
@@ -462,10 +460,10 @@ public class Ball : MonoBehaviour {
 	/// <summary>
 	/// Starts a foul: a whistle, referee 0 running to the spot, and every player not in action 13,
 	/// 14 or 3 frozen (-2). card is 0 for none; values above 0 give a card. It is only accepted
-	/// when no foul is pending and the ball is within 5 units of the spot.
+	/// when no foul is pending, no keeper holds the ball and it is within 5 units of the spot.
 	/// </summary>
 	public void setFault(int faultteamindex, float blx, float blz, float px, float pz, int card) {
-		if (action != 1 || GameManager.team1Players[0].phase != 10) return;
+		if (action != 1 || hidden || GameManager.team1Players[0].phase != 10) return;
 		if (PlayerPrefs.GetInt("sound", 1) == 1)
 			AudioSource.PlayClipAtPoint(siffletClip,transform.position,volume);
 		if (nfault == 0 && Vector3.Distance(ball.position, new Vector3(blx, 0, blz)) < 5) {
@@ -838,7 +836,7 @@ public class Ball : MonoBehaviour {
 		kickdirection = direction;
 		if (action != 1 || GameManager.team1Players[0].phase != 10) return;
 		Player[] otherteam, myteam;
-		if (GameManager.team1Players[1].direction == direction) {
+		if (GameManager.team1Players[1].direction != direction) {
 			otherteam = GameManager.team1Players;
 			myteam = GameManager.team2Players;
 		} else {

@@ -847,9 +847,9 @@ public class FieldPlayer : Player {
 								// kind 1, so his 25% band also goes to kind 2.
 								int newAction = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(teamindex,number))?1:2);
 						
+								ballScript.exitnumber = number; //count fault for player exiting team
 								ballScript.setFault(teamindex,otherp.x,otherp.z,x,z,newAction);
 								action = -2; //slow down player and wait fault is close to start
-								ballScript.exitnumber = number; //count fault for player exiting team
 
 							}
 						} else {
@@ -879,6 +879,7 @@ public class FieldPlayer : Player {
 								// opponent, who is the fouler here.
 								int newAction = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(otherp.teamindex,otherp.number))?1:2);
 
+								ballScript.exitnumber = otherp.number; //count fault for player exiting team
 								ballScript.setFault(otherp.teamindex,
 								                    x,
 								                    z,
@@ -886,7 +887,6 @@ public class FieldPlayer : Player {
 								                    otherp.z,
 								                    newAction);
 								
-								ballScript.exitnumber = otherp.number; //count fault for player exiting team
 							}
 							return;
 						}
@@ -906,6 +906,7 @@ public class FieldPlayer : Player {
 								float aux = Random.Range(0f,1f);
 								int newAction = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(teamindex,number))?1:2);
 								
+								ballScript.exitnumber = number; //count fault for player exiting team
 								ballScript.setFault(teamindex,
 								                    otherp.x,
 								                    otherp.z,
@@ -913,7 +914,6 @@ public class FieldPlayer : Player {
 								                    z,
 								                    newAction);
 								
-								ballScript.exitnumber = number; //count fault for player exiting team
 								
 							}
 						}

@@ -764,8 +764,8 @@ public class GoalPlayer : Player
 								// Foul type: about 60% gives 0, 25% gives 1 unless the fouler is
 								// the last defender, and otherwise 2.
 								int num2 = (num <= 0.6f) ? 0 : ((num <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
-								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.y, num2);
 								this.ballScript.exitnumber = this.number;
+								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.y, num2);
 							}
 						}
 						else
@@ -798,8 +798,8 @@ public class GoalPlayer : Player
 						{
 							float num5 = UnityEngine.Random.Range(0f, 1f);
 							int num6 = (num5 <= 0.6f) ? 0 : ((num5 <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
-							this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, num6);
 							this.ballScript.exitnumber = this.number;
+							this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, num6);
 						}
 					}
 				}
@@ -1264,9 +1264,9 @@ public class GoalPlayer : Player
 					base.animation["run"].speed = 3.7f * this.speed;
 					float d3 = this.sroty * this.speed;
 					float d4 = this.croty * this.speed;
-					// On a penalty the z move is replaced by the keeper's distance from limitz,
-					// which holds the keeper on that line while it moves sideways.
-					this.controller.Move(new Vector3(d3, 0f, Ball.isPenalty ? (limitz - this.z) : d4));
+					// On a penalty the z move is replaced by the keeper's distance from his goal
+					// line, which holds the keeper on that line while it moves sideways.
+					this.controller.Move(new Vector3(d3, 0f, Ball.isPenalty ? (-limitz * this.direction - this.z) : d4));
 				}
 				else if (this.speed > 0.02f)
 				{
@@ -1274,7 +1274,7 @@ public class GoalPlayer : Player
 					base.animation["walk"].speed = 15f * this.speed;
 					float d5 = this.sroty * this.speed;
 					float d6 = this.croty * this.speed;
-					this.controller.Move(new Vector3(d5, 0f, Ball.isPenalty ? (limitz - this.z) : d6));
+					this.controller.Move(new Vector3(d5, 0f, Ball.isPenalty ? (-limitz * this.direction - this.z) : d6));
 				}
 				else
 				{
