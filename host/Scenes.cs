@@ -42,6 +42,10 @@ public static class Scenes
 			Art (Script<Pools> ("Pools"));
 			Camera (new Vector3 (0, 1, -5));
 			break;
+		case "Cup":
+			Art (Script<Cup> ("Cup"));
+			Camera (new Vector3 (0, 1, -5));
+			break;
 		case "stadium1":
 			Stadium ();
 			break;

@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour {
 	void endMatch () {
 		endtime = -1;
 		if (Menu3D.worldcup) {
-			Application.LoadLevel("Pools");
+			Cup.endMatch(score[0], score[1]);
 		} else {
 			Application.LoadLevel("Menu");
 		}

@@ -1217,9 +1217,9 @@ public class GoalPlayer : Player
 			float d = this.sroty * this.speed;
 			float d2 = this.croty * this.speed;
 			this.controller.Move(new Vector3(d, 0f, d2));
-			// Movement under 0.06 units while trying to move means the keeper is blocked. It turns
+			// Movement under 0.6 of its speed while trying to move means the keeper is blocked. It turns
 			// by ±27° and holds that course for 18 steps, or 43 steps when beyond z 54.5.
-			if (Mathf.Abs(this.x1 - this.x) + Mathf.Abs(this.z1 - this.z) < 0.06f && this.speed > 0f && this.nsame < 14 && this.phase != 1)
+			if (Mathf.Abs(this.x1 - this.x) + Mathf.Abs(this.z1 - this.z) < this.speed * 0.6f && this.speed > 0f && this.nsame < 14 && this.phase != 1)
 			{
 				float num = Mathf.Atan2(this.aimx - this.x, this.aimz - this.z);
 				if (num > 3.1415927f)

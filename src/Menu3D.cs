@@ -322,6 +322,9 @@ public class Menu3D : MonoBehaviour
                 // The tournament path sets both gameType = 1 and the worldcup flag before loading
                 // "Strategy". The friendly path sets gameType = 0 only.
                 worldcup = true;
+                // A new tournament unless one is under way: adversaires is empty at start, and before
+                // the first match a new draw is harmless and follows a change of team.
+                if (adversaires == null || PlayerPrefs.GetInt("poolday", 0) == 0) Pools.reset();
                 Application.LoadLevel("Strategy");
             }
             GUI.Label(new Rect((Screen.width - 1380*scl) / 2+75*scl, pos, 420 * scl, 80* scl), textes[ilang][5], sty);

@@ -198,7 +198,7 @@ public class Pools : MonoBehaviour
 	/// <summary>
 	/// Restores the identity slot mapping, then clears scores and cup results.
 	/// </summary>
-	public void reset(){
+	public static void reset(){
 		int i;
 		for(i=0;i<32;i++){
 			PlayerPrefs.SetInt("team_" + (i), i);

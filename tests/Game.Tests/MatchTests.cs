@@ -164,6 +164,25 @@ public class MatchTests
 	}
 
 	[Fact]
+	public void YourKeeperDivesOnAPenaltyFromHisGoalLine ()
+	{
+		Play ();
+		Player keeper = Team (0) [0];
+		PutBall (0, 0.3f, -45, 0, 0);
+		ball.exitnumber = 4;
+		ball.setFault (0, 0, -45, 0, -45, 0);
+		for (int i = 0; i < 3000 && keeper.kickphase != 2 && Ball.action != 1; i++) {
+			Program.Frames (1);
+		}
+		Assert.True (Ball.isPenalty);
+		Assert.Equal (124, keeper.action);
+		Drive.Key ("D", 30);
+		Assert.True (keeper.transform.position.z < -50);
+		Drive.Key ("Space", 2);
+		Assert.Equal (17, keeper.action);
+	}
+
+	[Fact]
 	public void TheKeeperCatchesAndThrows ()
 	{
 		Play ();
