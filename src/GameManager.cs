@@ -52,6 +52,7 @@ public class GameManager : MonoBehaviour {
 		ball = GameObject.FindGameObjectsWithTag("ball")[0].transform;
 		ballScript = ball.GetComponent(typeof(Ball)) as Ball;
 		ballScript.popupBox = GameObject.FindGameObjectsWithTag("popup")[0].GetComponent(typeof(PopupBoxCS)) as PopupBoxCS;
+		(GameObject.FindGameObjectsWithTag("MainCamera")[0].GetComponent(typeof(CameraScript)) as CameraScript).target = ball;
 		setFormation(team1Players, configuration, 1, Menu3D.force);
 		setFormation(team2Players, oppoconfiguration, -1, Opponent.force);
 		// The jerseys, as Opponent chose them: the second one when the colours clash.

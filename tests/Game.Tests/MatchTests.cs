@@ -269,4 +269,23 @@ public class MatchTests
 		Program.Frames (400);
 		Assert.Equal ("Menu", Engine.scene);
 	}
+
+	[Fact]
+	public void FullTimeOfAWorldCupMatchGoesToTheGroupTables ()
+	{
+		Drive.PickTeam ("brazil");
+		Drive.Click ("world cup");
+		Drive.Click ("play");
+		Drive.Click ("play");
+		Assert.Equal ("stadium1", Engine.scene);
+		Program.Frames (160);
+		GameManager.score [0] = 2;
+		GameManager.halftime = 1;
+		GameManager.clock = GameManager.halfduration;
+		Program.Frames (400);
+		Assert.Equal ("Pools", Engine.scene);
+		Assert.Equal (1, PlayerPrefs.GetInt ("poolday"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("score_1_team_0"));
+		Assert.Equal (3, PlayerPrefs.GetInt ("class_team_0"));
+	}
 }
