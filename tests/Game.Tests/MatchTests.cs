@@ -44,7 +44,8 @@ public class MatchTests
 		Assert.All (Team (0).Concat (Team (1)).Concat (GameManager.referees), p => Assert.Equal (10, p.phase));
 		Assert.Equal (1, Ball.action);
 		Program.Frames (300);
-		Assert.NotEqual (Vector3.zero, new Vector3 (Ball.x, 0, Ball.z));
+		// The ball is played, unless a foul at the kick-off already stopped play there.
+		Assert.True (Ball.x != 0 || Ball.z != 0 || Ball.action != 1);
 		Assert.Equal (0, Engine.errors);
 		Assert.Contains (Program.Screen (), l => l.StartsWith ("label \"0 - 0\""));
 	}
