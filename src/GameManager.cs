@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour {
 		// A celebration the scorer no longer runs (a keeper took the ball) still ends in a kick-off.
 		if (Ball.butcountdown > 100 && (ballScript.scorer == null || ballScript.scorer.action != 25)) Ball.butcountdown = 100;
 		if (Ball.action == 1 && Ball.butcountdown == 0) clock += Time.deltaTime;
-		if (clock >= halfduration && Ball.action == 1 && Ball.butcountdown == 0) {
+		if (clock >= halfduration && Ball.action == 1 && Ball.butcountdown == 0 && !Ball.hidden) {
 			if (halftime == 0) {
 				secondHalf();
 			} else {

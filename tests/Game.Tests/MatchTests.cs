@@ -43,7 +43,8 @@ public class MatchTests
 		Program.Frames (160);
 		Assert.All (Team (0).Concat (Team (1)).Concat (GameManager.referees), p => Assert.Equal (10, p.phase));
 		Assert.Equal (1, Ball.action);
-		Program.Frames (300);
+		Drive.Key ("W", 100);
+		Program.Frames (200);
 		// The ball is played, unless a foul at the kick-off already stopped play there.
 		Assert.True (Ball.x != 0 || Ball.z != 0 || Ball.action != 1);
 		Assert.Equal (0, Engine.errors);
