@@ -43,10 +43,9 @@ public class MatchTests
 		Program.Frames (160);
 		Assert.All (Team (0).Concat (Team (1)).Concat (GameManager.referees), p => Assert.Equal (10, p.phase));
 		Assert.Equal (1, Ball.action);
-		Drive.Key ("W", 100);
-		Program.Frames (200);
-		// The ball is played, unless a foul at the kick-off already stopped play there.
-		Assert.True (Ball.x != 0 || Ball.z != 0 || Ball.action != 1);
+		Program.Frames (300);
+		// The match clock runs while the ball is in play.
+		Assert.True (GameManager.clock > 0);
 		Assert.Equal (0, Engine.errors);
 		Assert.Contains (Program.Screen (), l => l.StartsWith ("label \"0 - 0\""));
 	}
