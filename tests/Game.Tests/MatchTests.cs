@@ -206,6 +206,10 @@ public class MatchTests
 	public void HeldKeysMoveYourPlayerAndASpaceChargeKicks ()
 	{
 		Play ();
+		// The other side stands still (as after a whistle) so that nobody is in the way.
+		foreach (Player p in Team (1)) {
+			p.action = -2;
+		}
 		Player me = Team (0).Single (p => p.hcontrolled);
 		PutBall (me.x, 0.3f, me.z + 12, 0, 0);
 		Program.Frames (1);
@@ -217,10 +221,6 @@ public class MatchTests
 		Program.Frames (1);
 		Assert.Equal (0, GameManager.jspeed);
 
-		// The other side stands still (as after a whistle) so that nobody takes the ball away.
-		foreach (Player p in Team (1)) {
-			p.action = -2;
-		}
 		me = Team (0).Single (p => p.hcontrolled);
 		PutBall (me.x, 0.3f, me.z + 0.6f, 0, 0);
 		Program.Frames (3);
