@@ -213,17 +213,19 @@ public class MatchTests
 		Player me = Team (0).Single (p => p.hcontrolled);
 		PutBall (me.x, 0.3f, me.z + 12, 0, 0);
 		Program.Frames (1);
-		me = Team (0).Single (p => p.hcontrolled);
-		float z = me.transform.position.z;
+		float[] z = Team (0).Select (p => p.transform.position.z).ToArray ();
 		Drive.Key ("W", 40);
 		Assert.Equal (0, GameManager.jroty);
-		Assert.True (me.transform.position.z > z + 3);
+		// Your player (the nearest to the ball, who may change on the way) runs where W points.
+		me = Team (0).Single (p => p.hcontrolled);
+		Assert.Equal (0, me.roty);
+		Assert.True (me.transform.position.z > z [me.number] + 3);
 		Program.Frames (1);
 		Assert.Equal (0, GameManager.jspeed);
 
 		me = Team (0).Single (p => p.hcontrolled);
-		PutBall (me.x, 0.3f, me.z + 0.6f, 0, 0);
-		Program.Frames (3);
+		PutBall (me.x, 0.3f, me.z + 1.5f, 0, 0);
+		Drive.Key ("W", 10);
 		Assert.Equal (15, me.action);
 		Drive.Key ("Space", 40);
 		Assert.True (GameManager.shooting && GameManager.jshootforce > 12);
