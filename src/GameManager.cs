@@ -140,6 +140,8 @@ public class GameManager : MonoBehaviour {
 	void kickoff (int team) {
 		foreach (Player[] players in new Player[][] {team1Players, team2Players}) {
 			foreach (Player p in players) {
+				// A sent-off player stays off the pitch.
+				if (!p.onStage) continue;
 				bool forward = p.teamindex == team && p.number >= 9;
 				p.x = forward ? p.orix2 : p.orix;
 				p.z = forward ? p.oriz2 : p.oriz;
@@ -256,8 +258,6 @@ public class GameManager : MonoBehaviour {
 			p.oriz = -p.oriz;
 		}
 		kickoff(1);
-		foreach (Player p in team1Players) if (!p.onStage) p.transform.position = new Vector3(0, -100, 0);
-		foreach (Player p in team2Players) if (!p.onStage) p.transform.position = new Vector3(0, -100, 0);
 	}
 
 	/// <summary>The final whistle: everyone walks off, then the result.</summary>

@@ -208,15 +208,8 @@ namespace UnityEngine
 
 		public static bool GetKey (string name)
 		{
-			switch (name) {
-			case "up": return GetKey (KeyCode.UpArrow);
-			case "down": return GetKey (KeyCode.DownArrow);
-			case "left": return GetKey (KeyCode.LeftArrow);
-			case "right": return GetKey (KeyCode.RightArrow);
-			case "space": return GetKey (KeyCode.Space);
-			case "escape": return GetKey (KeyCode.Escape);
-			}
-			return GetKey ((KeyCode)Enum.Parse (typeof(KeyCode), name, true));
+			// Ball asks for "up", the engine's name of the up arrow.
+			return GetKey (name == "up" ? KeyCode.UpArrow : (KeyCode)Enum.Parse (typeof(KeyCode), name, true));
 		}
 
 		public static void Hold (KeyCode key, int frames) { held [key] = frames; }
