@@ -673,9 +673,9 @@ public class FieldPlayer : Player {
 			Ball.lastPlayerTouched = number+teamindex*11;
 		}
 
-		// Contacts are handled only in open play, and never while shooting, tackling, fallen or
-		// celebrating.
-		if (phase!=10 || action==2 || action==3 || action==13 ||Ball.action!=1 || action>=24) return;
+		// Contacts are handled only in open play, never while a keeper holds the ball, and never
+		// while shooting, tackling, fallen or celebrating.
+		if (phase!=10 || action==2 || action==3 || action==13 ||Ball.action!=1 || Ball.hidden || action>=24) return;
 		if (other.gameObject.tag=="team0" || other.gameObject.tag=="team1"  ) {
 
 			if (phase==10) {

@@ -77,8 +77,8 @@ public class GoalPlayer : Player
 		{
 			this.afterjump--;
 			// When the post-jump cooldown ends while the ball is in open play (Ball.action 1), the
-			// keeper returns to the neutral state.
-			if (this.afterjump == 0 && Ball.action == 1)
+			// keeper returns to the neutral state, unless he holds the ball (100 and up).
+			if (this.afterjump == 0 && Ball.action == 1 && this.action < 100)
 			{
 				this.action = 0;
 			}
