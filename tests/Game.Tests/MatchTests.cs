@@ -195,6 +195,15 @@ public class MatchTests
 			caught = Ball.hidden;
 		}
 		Assert.True (caught);
+		// He keeps the ball when a field player bumps him, and when his afterjump runs out.
+		Player striker = Team (0) [9];
+		striker.action = 0;
+		striker.transform.position = keeper.transform.position + new Vector3 (0, 0, -1.2f);
+		striker.controller.Move (new Vector3 (0, 0, 0.5f));
+		Assert.InRange (keeper.action, 100, 105);
+		keeper.afterjump = 1;
+		Program.Frames (1);
+		Assert.InRange (keeper.action, 100, 105);
 		for (int i = 0; i < 800 && Ball.hidden; i++) {
 			Program.Frames (1);
 		}
