@@ -209,7 +209,7 @@ public class GameManager : MonoBehaviour {
 		// A celebration the scorer no longer runs (a keeper took the ball) still ends in a kick-off.
 		if (Ball.butcountdown > 100 && (ballScript.scorer == null || ballScript.scorer.action != 25)) Ball.butcountdown = 100;
 		if (Ball.action == 1 && Ball.butcountdown == 0) clock += Time.deltaTime;
-		if (clock >= halfduration && Ball.action == 1 && Ball.butcountdown == 0) {
+		if (clock >= halfduration && Ball.action == 1 && Ball.butcountdown == 0 && !Ball.hidden) {
 			if (halftime == 0) {
 				secondHalf();
 			} else {
@@ -251,16 +251,12 @@ public class GameManager : MonoBehaviour {
 				p.startz = -p.startz;
 				p.orix2 = -p.orix2;
 				p.oriz2 = -p.oriz2;
-				// A keeper or a thrower holding the ball lets it go: it goes to the centre spot.
-				p.playerBall.renderer.enabled = false;
 			}
 		}
 		foreach (Player p in referees) {
 			p.orix = -p.orix;
 			p.oriz = -p.oriz;
 		}
-		Ball.hidden = false;
-		ball.renderer.enabled = true;
 		kickoff(1);
 	}
 

@@ -1335,6 +1335,11 @@ public class GoalPlayer : Player
 			this.setRotY();
 		}
 		this.controller.Move(new Vector3(this.sroty * this.speed, 0f, this.croty * this.speed));
+		// A ball met on the way is caught during the move (101): he holds it.
+		if (this.action >= 100)
+		{
+			return;
+		}
 		if (this.nsame > 0)
 		{
 			this.nsame--;

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -202,13 +203,31 @@ public class MatchTests
 		striker.controller.Move (new Vector3 (0, 0, 0.5f));
 		Assert.InRange (keeper.action, 100, 105);
 		keeper.afterjump = 1;
+		// The half waits for him to let the ball go.
+		GameManager.clock = GameManager.halfduration;
 		Program.Frames (1);
 		Assert.InRange (keeper.action, 100, 105);
+		Assert.Equal (0, GameManager.halftime);
 		for (int i = 0; i < 800 && Ball.hidden; i++) {
 			Program.Frames (1);
 		}
 		Assert.False (Ball.hidden);
 		Assert.True (ball.transform.position.y > 0);
+		Program.Frames (1);
+		Assert.Equal (1, GameManager.halftime);
+
+		// A ball he runs into on his way back to goal is caught and held, though he arrives.
+		Play ();
+		keeper = Team (1) [0];
+		typeof(GoalPlayer).GetField ("nbackposition", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (keeper, 600);
+		keeper.action = 1;
+		keeper.speed = 0.1f;
+		keeper.aimx = keeper.x;
+		keeper.aimz = keeper.z;
+		PutBall (keeper.x, 0.3f, keeper.z - 0.3f, 0, 0);
+		Program.Frames (1);
+		Assert.True (Ball.hidden);
+		Assert.Equal (101, keeper.action);
 	}
 
 	[Fact]
