@@ -2,7 +2,7 @@
 // SelectPlayerTeam, runs the frame loop and reads commands from standard input, one a line:
 //   frames N        run N frames
 //   click X Y       click at screen point X, Y (top left 0, 0) in the next frame
-//   key NAME [N]    hold a key (KeyCode name: Escape, W, A, S, D, Space, UpArrow) for N frames
+//   key NAME [N]    hold a key (KeyCode name: Escape, W, A, S, D, Space) for N frames
 //   show            print the scene's name and what the last frame drew
 //   quit
 using System;

@@ -75,11 +75,9 @@ public class Ball : MonoBehaviour {
 			float x0, y0 = 1, z0;
 			x0 = transform.position.x;
 			z0 = transform.position.z;
-			// Below -36 the ball goes to x = 32 rather than -36, so the two sides are not mirror
-			// images.
-			if (x0 < -36) x0 = 32;
+			if (x0 < -36) x0 = -36;
 			if (x0 > 36) x0 = 36;
-			if (z0 < -54.5) z0 = 50.5f;
+			if (z0 < -54.5) z0 = -54.5f;
 			if (z0 > 54.5) z0 = 54.5f;
 			transform.position = new Vector3(x0,y0,z0);
 		}
@@ -164,9 +162,9 @@ public class Ball : MonoBehaviour {
 				}
 			}
 
-			// While the up arrow key is held, a foul is raised at the ball on team1Players[10],
-			// using exiter slot 10.
-			if (Input.GetKey("up")) {
+			// In a development build, while the up arrow key is held, a foul is raised at the ball
+			// on team1Players[10], using exiter slot 10.
+			if (Debug.isDebugBuild && Input.GetKey("up")) {
 				exitnumber = 10;
 				setFault((transform.position.z > 0 ? 1 : 0), transform.position.x, transform.position.z, GameManager.team1Players[10].x, GameManager.team1Players[10].z, 0);
 			}
@@ -320,7 +318,7 @@ public class Ball : MonoBehaviour {
 							otherplayer.aimx = otherplayer.x - UnityEngine.Random.Range(0,4) * (otherplayer.x > 0 ? -1 : 1);
 						else
 							otherplayer.aimx = UnityEngine.Random.Range(0,7) * (otherplayer.x > 0 ? -1 : 1);
-						otherplayer.aimz = otherplayer.z + 10 * otherplayer.direction * (z + 10 * otherplayer.direction < limitz * otherplayer.direction ? 1 : Mathf.Abs((50.5f * otherplayer.direction - otherplayer.z) / limitz));
+						otherplayer.aimz = otherplayer.z + 10 * otherplayer.direction * ((z + 10 * otherplayer.direction) * otherplayer.direction < limitz ? 1 : Mathf.Abs((50.5f * otherplayer.direction - otherplayer.z) / limitz));
 						float xlength = otherplayer.aimx - (float) otherplayer.x;
 						float zlength = otherplayer.aimz - (float) otherplayer.z;
 						otherplayer.aimroty = (float) Mathf.Atan2(xlength,zlength);
@@ -447,12 +445,10 @@ public class Ball : MonoBehaviour {
 			// why the previous z is used. Targets beyond |50.5| snap back to ±46.5.
 			GameManager.referees[i].aimz = ballz + (z > ballz ? -3 : 3);
 			if (Mathf.Abs(GameManager.referees[i].aimz) > 50.5f) GameManager.referees[i].aimz = (GameManager.referees[i].aimz > 50.5f ? 46.5f : -46.5f);
-			GameManager.referees[i].aimroty = Mathf.Atan2(0, GameManager.referees[i].aimz - z);
+			GameManager.referees[i].aimroty = Mathf.Atan2(0, GameManager.referees[i].aimz - GameManager.referees[i].z);
 			GameManager.referees[i].setDRotY();
 		}
-		// The preference is set to 1 but compared against 10, so this tutorial popup can show
-		// every time.
-		if (GameManager.teamcontrolled == otherteam[1].teamindex && PlayerPrefs.GetInt("firstcorner",0) != 10) {
+		if (GameManager.teamcontrolled == otherteam[1].teamindex && PlayerPrefs.GetInt("firstcorner",0) != 1) {
 			popupBox.Show(GameManager.textes[Menu3D.ilang][7], GameManager.textes[Menu3D.ilang][21] + GameManager.textes[Menu3D.ilang][22],"OK", "");
 			PlayerPrefs.SetInt("firstcorner", 1);
 		}
@@ -498,8 +494,7 @@ public class Ball : MonoBehaviour {
 			referee.aimx = xr + (referee.x > xr ? -3 : 3);
 			referee.aimz = zr + (referee.z > zr ? -3 : 3);
 			if (Mathf.Abs(referee.aimx) > 32) referee.aimx = xr + (referee.x > xr ? 3 : -3);
-			// This compares aimx against 47.5 but adjusts aimz.
-			if (Mathf.Abs(referee.aimx) > 47.5f) referee.aimz = zr + (referee.z > zr ? 3 : -3);
+			if (Mathf.Abs(referee.aimz) > 47.5f) referee.aimz = zr + (referee.z > zr ? 3 : -3);
 			// The referee's step budget is 20 per unit of distance, so 5 units gives 100.
 			referee.naction = (int) (20 * Vector3.Distance(new Vector3(referee.aimx,0,referee.aimz), new Vector3(referee.x, 0, referee.z)));
 			referee.roty = Mathf.Atan2(referee.aimx - referee.x, referee.aimz - referee.z);
@@ -598,9 +593,8 @@ public class Ball : MonoBehaviour {
 					}
 				}
 			}
-			if (Mathf.Abs(myplayer.aimz) > 52.1f) myplayer.aimz = -52.1f * myplayer.direction;
-			// This writes aimz from an x test, so an x beyond 33.6 moves the target in z.
-			if (Mathf.Abs(myplayer.aimx) > 33.6f) myplayer.aimz = -33.6f * (myplayer.aimx > 0 ? 1 : -1);
+			if (Mathf.Abs(myplayer.aimz) > 52.1f) myplayer.aimz = 52.1f * (myplayer.aimz > 0 ? 1 : -1);
+			if (Mathf.Abs(myplayer.aimx) > 33.6f) myplayer.aimx = 33.6f * (myplayer.aimx > 0 ? 1 : -1);
 			float xlength = (float) myplayer.aimx - myplayer.x;
 			float zlength = (float) myplayer.aimz - myplayer.z;
 			myplayer.roty = (float) Mathf.Atan2(xlength,zlength);
@@ -666,13 +660,11 @@ public class Ball : MonoBehaviour {
 					player.aimx = bfx + (14.5f + UnityEngine.Random.Range(0.0f , 2)) * Mathf.Sin(player.roty);
 					player.aimz = bfz + (14.5f + UnityEngine.Random.Range(0.0f , 2)) * Mathf.Cos(player.roty);
 				}
+				if (Mathf.Abs(player.aimz) > 52.1f) player.aimz = 52.1f * (player.aimz > 0 ? 1 : -1);
+				if (Mathf.Abs(player.aimx) > 33.6f) player.aimx = 33.6f * (player.aimx > 0 ? 1 : -1);
 				xlen = player.aimx - player.x;
 				zlen = player.aimz - player.z;
 				player.roty = (float) Mathf.Atan2(xlen, zlen);
-				// These clamps run after roty has already been worked out from the unclamped
-				// target.
-				if (Mathf.Abs(player.aimz) > 52.1f) player.aimz = -52.1f * player.direction;
-				if (Mathf.Abs(player.aimx) > 33.6f) player.aimx = -33.6f * (player.aimx > 0 ? 1 : -1);
 				player.croty = (float)Mathf.Cos(player.roty);
 				player.sroty = (float)Mathf.Sin(player.roty);
 				player.action = 12;
@@ -822,7 +814,7 @@ public class Ball : MonoBehaviour {
 			GameManager.referees[i].croty = Mathf.Cos(GameManager.referees[i].roty);
 			GameManager.referees[i].sroty = Mathf.Sin(GameManager.referees[i].roty);
 		}
-		if (GameManager.teamcontrolled == otherteam[1].teamindex && PlayerPrefs.GetInt("firststart",0) != 10) {
+		if (GameManager.teamcontrolled == otherteam[1].teamindex && PlayerPrefs.GetInt("firststart",0) != 1) {
 			popupBox.Show(GameManager.textes[Menu3D.ilang][7], GameManager.textes[Menu3D.ilang][18] + GameManager.textes[Menu3D.ilang][19],"OK", "");
 			PlayerPrefs.SetInt("firststart", 1);
 		}

@@ -229,9 +229,9 @@ public class FieldPlayer : Player {
 										if(Random.Range(0,6)<1 && Mathf.Abs(startx)>15f){
 										aimz = (limitz-Random.Range(4,10))*direction;
 										}
-										if(type==1) aimz += Random.Range(8,12);
-										if(type==2) aimz += Random.Range(4,8);
-										if(type==3) aimz += Random.Range(0,4);
+										if(type==1) aimz += Random.Range(8,12)*direction;
+										if(type==2) aimz += Random.Range(4,8)*direction;
+										if(type==3) aimz += Random.Range(0,4)*direction;
 												
 										//trying to avoid going off limit
 										if(aimz < -49f) aimz = -49f-Random.Range(0,2f);
@@ -438,7 +438,7 @@ public class FieldPlayer : Player {
 					if(nshoot==0 && (!hcontrolled || GameManager.shooting)){
 						if(ball.position.y>1.5f){
 							roty = Mathf.Atan2(-transform.position.x+Random.Range(2f,3.6f)*(Random.Range(0f,1f)>0.5f?1:-1),
-												(40*direction)-transform.position.y);
+												(40*direction)-transform.position.z);
 							croty = Mathf.Cos(roty);
 							sroty = Mathf.Sin(roty);
 							v = 75*kforce+Random.Range(5f,10f)*ball.rigidbody.velocity.magnitude*kforce;
@@ -453,7 +453,7 @@ public class FieldPlayer : Player {
 							nshoot = 20;
 						} else if(ball.position.y>1f){ //after jump shot if enough high
 							roty = Mathf.Atan2(-transform.position.x+Random.Range(2f,3.6f)*(Random.Range(0f,1f)>0.5f?1:-1),
-												(40*direction)-transform.position.y)+(3.1415927f);
+												(40*direction)-transform.position.z)+(3.1415927f);
 							croty = Mathf.Cos(roty);
 							sroty = Mathf.Sin(roty);
 							
@@ -468,7 +468,7 @@ public class FieldPlayer : Player {
 							nshoot = 20;
 						} else { //volea shoot
 							roty = Mathf.Atan2(-transform.position.x+Random.Range(2f,3.6f)*(Random.Range(0f,1f)>0.5f?1:-1),
-												(40*direction)-transform.position.y);
+												(40*direction)-transform.position.z);
 							croty = Mathf.Cos(roty);
 							sroty = Mathf.Sin(roty);
 							v = Random.Range(200f,300f)*kforce;
@@ -796,9 +796,7 @@ public class FieldPlayer : Player {
 							else if (Mathf.Abs(otherp.x)>29f) otherp.aimx = otherp.x - Random.Range(0,4)*((otherp.x>0)?1:-1);
 							else otherp.aimx = Random.Range(0,7)*((otherp.x>0)?1:-1);
 							
-							// The limit test uses this player's z, not otherp.z, while the scale
-							// uses otherp.z, so the two can disagree when the players stand apart.
-							otherp.aimz = otherp.z + 10*otherp.direction*((z+10*otherp.direction<limitz*otherp.direction)?1:
+							otherp.aimz = otherp.z + 10*otherp.direction*(((otherp.z+10*otherp.direction)*otherp.direction<limitz)?1:
 							                                              (Mathf.Abs((50.5f*otherp.direction-otherp.z)/limitz)));
 							float dx, dz;
 							dx = otherp.aimx-otherp.x;
@@ -820,8 +818,7 @@ public class FieldPlayer : Player {
 						otherp.animation.CrossFade("run");
 						otherp.speed = Random.Range(0.14f,0.18f)*kspeed*.75f;
 						
-						// This sets this player's run clip speed from otherp's speed.
-						animation["run"].speed = 3.7f*otherp.speed;
+						otherp.animation["run"].speed = 3.7f*otherp.speed;
 						return;
 					}
 				}

@@ -178,7 +178,7 @@ public class GoalPlayer : Player
 						this.goalrecule = 1;
 						this.nbackposition = 600;
 					}
-					if (this.aimz > 35f && (float)this.direction == 1f)
+					if (this.aimz > -35f && (float)this.direction == 1f)
 					{
 						this.aimx = 0f;
 						this.aimz = -49.5f;
@@ -765,7 +765,7 @@ public class GoalPlayer : Player
 								// the last defender, and otherwise 2.
 								int num2 = (num <= 0.6f) ? 0 : ((num <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
 								this.ballScript.exitnumber = this.number;
-								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.y, num2);
+								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, num2);
 							}
 						}
 						else
@@ -786,6 +786,7 @@ public class GoalPlayer : Player
 							float num3 = UnityEngine.Random.Range(0f, 1f);
 							int num4 = (num3 <= 0.6f) ? 0 : ((num3 <= 0.85f && !this.lastDef(player.teamindex, player.number)) ? 1 : 2);
 							this.ballScript.exitnumber = player.number;
+							this.ballScript.setFault(player.teamindex, this.x, this.z, player.x, player.z, num4);
 						}
 					}
 					else if (UnityEngine.Random.Range(0, 10) < 7 && this.action == 3 && (player.action == 1 || player.action == 0 || player.action == 15))
@@ -1289,7 +1290,7 @@ public class GoalPlayer : Player
 			{
 				this.action = 17;
 				// When the shot is taken, jroty decides the dive side, mirrored by direction.
-				if ((this.direction == -1 && GameManager.jroty > 0f && GameManager.jroty < 3.1415927f) || ((float)this.direction == 1f && GameManager.jroty < 0f && GameManager.jroty < -3.1415927f))
+				if ((this.direction == -1 && GameManager.jroty > 0f && GameManager.jroty < 3.1415927f) || ((float)this.direction == 1f && GameManager.jroty < 0f && GameManager.jroty > -3.1415927f))
 				{
 					base.animation.CrossFade("goalleft");
 					this.goaldir = -1;
@@ -1706,6 +1707,7 @@ public class GoalPlayer : Player
 				this.playerBall.renderer.enabled = false;
 				Ball.hidden = false;
 				int num = (!this.lastDef(this.teamindex, this.number)) ? 0 : 1;
+				this.ballScript.exitnumber = this.number;
 				this.ballScript.setFault(this.teamindex, this.x, this.z, this.x, this.z, num);
 				return;
 			}

@@ -49,13 +49,11 @@ public class Menu3D : MonoBehaviour
         debug = false;
         if (!debug)
         {
-            // Both Spanish and the default case fall back to index 0, so table 2 is never chosen
-            // by this switch.
             switch (Application.systemLanguage)
             {
                 case SystemLanguage.English: ilang = 0; break;
                 case SystemLanguage.French: ilang = 1; break;
-                case SystemLanguage.Spanish: ilang = 0; break;
+                case SystemLanguage.Spanish: ilang = 2; break;
                 case SystemLanguage.German: ilang = 3; break;
                 case SystemLanguage.Italian: ilang = 4; break;
                 case SystemLanguage.Portuguese: ilang = 5; break;
@@ -119,14 +117,14 @@ public class Menu3D : MonoBehaviour
         textes[2][8] = "sombras activadas";
         textes[2][9] = "sombras desactivada";
         textes[2][10] = "efectos de sonido activados";
-        textes[2][12] = "efectos de sonido desactivados";
+        textes[2][11] = "efectos de sonido desactivados";
         textes[2][12] = "cambiar equipo";
         textes[2][13] = "creditos";
         textes[2][14] = "quitter";
 
         textes[3][0] = "deine";
-        textes[3][1] = "Mannschaft";
-        textes[3][2] = "Starke";
+        textes[3][1] = "mannschaft";
+        textes[3][2] = "starke";
         textes[3][3] = "%";
         textes[3][4] = "Freundschaftsspiel";
         textes[3][5] = "world cup";

@@ -125,7 +125,7 @@ public class Opponent : MonoBehaviour
 					if (num4 % 4 == 3) {
 						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 - 1);
 					}
-				} else if (num2 == 0) {
+				} else if (num2 % 2 == 0) {
 					OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 + 1);
 				} else if (num2 % 2 == 1) {
 					OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 - 1);
@@ -134,8 +134,7 @@ public class Opponent : MonoBehaviour
 			Debug.Log ("zeteam:" + num);
 		}
 		if (!Menu3D.debug) {
-			// The language index picks a row of textes. Spanish maps to 0, so row 2 is never
-			// selected here.
+			// The language index picks a row of textes.
 			switch (Application.systemLanguage) {
 			case SystemLanguage.English:
 				Opponent.ilang = 0;
@@ -144,7 +143,7 @@ public class Opponent : MonoBehaviour
 				Opponent.ilang = 1;
 				break;
 			case SystemLanguage.Spanish:
-				Opponent.ilang = 0;
+				Opponent.ilang = 2;
 				break;
 			case SystemLanguage.German:
 				Opponent.ilang = 3;
@@ -221,15 +220,15 @@ public class Opponent : MonoBehaviour
 		this.textes [2] [8] = "sombras activadas";
 		this.textes [2] [9] = "sombras desactivada";
 		this.textes [2] [10] = "efectos de sonido activados";
-		this.textes [2] [12] = "efectos de sonido desactivados";
+		this.textes [2] [11] = "efectos de sonido desactivados";
 		this.textes [2] [12] = "cambiar equipo";
 		this.textes [2] [13] = "creditos";
 		this.textes [2] [14] = "quitter";
 		this.textes [3] [0] = "deine";
 		this.textes [3] [1] = "gegner";
-		this.textes [3] [2] = "Starke";
+		this.textes [3] [2] = "starke";
 		this.textes [3] [3] = "%";
-		this.textes [3] [4] = "Freundschaftsspiel";
+		this.textes [3] [4] = "freundschaftsspiel";
 		this.textes [3] [5] = "world cup";
 		this.textes [3] [6] = "spielen";
 		this.textes [3] [7] = "chargement";

@@ -55,7 +55,7 @@ public class OpponentSelection : MonoBehaviour
 				OpponentSelection.ilang = 1;
 				break;
 			case SystemLanguage.Spanish:
-				OpponentSelection.ilang = 0;
+				OpponentSelection.ilang = 2;
 				break;
 			case SystemLanguage.German:
 				OpponentSelection.ilang = 3;
@@ -78,8 +78,8 @@ public class OpponentSelection : MonoBehaviour
 		this.textes [1] [0] = "choisissez votre adversaire";
 		this.textes [1] [1] = "force";
 		this.textes [2] [0] = "celige tu oponente";
-		this.textes [2] [1] = "siguiente";
-		this.textes [3] [0] = "Wähle dein Gegner";
+		this.textes [2] [1] = "fuerza";
+		this.textes [3] [0] = "waehle dein gegner";
 		this.textes [3] [1] = "Stärke";
 		this.textes [4] [0] = "scegli il tuo sfidante";
 		this.textes [4] [1] = "forza";
@@ -154,13 +154,10 @@ public class OpponentSelection : MonoBehaviour
 		// WorldToScreenPoint counts y from the bottom, while GUI counts from the top.
 		vector.y = (float)Screen.height - vector.y;
 		vector.x -= (float)(40 * this.size) * 0.5f;
-		// The key uses the player's team name, so one stored value overrides every team's default
-		// strength alike.
-		int num = PlayerPrefs.GetInt ("force_" + TeamSelection.team2014 [TeamSelection.playerTeam], TeamSelection.strength2014 [i]);
-		// The label is shifted down by Screen.height/120 for every five indices, so the offset
-		// depends on the team index and not on the grid row.
-		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 60f - (float)Screen.height / 30f + (float)Screen.height / 120f * Mathf.Floor ((float)(i / 5)), (float)(40 * this.size), (float)(15 * this.size)), TeamSelection.team2014 [i], this.style1);
-		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 60f - (float)Screen.height / 80f + (float)Screen.height / 120f * Mathf.Floor ((float)(i / 5)), (float)(40 * this.size), (float)(15 * this.size)), this.textes [OpponentSelection.ilang] [1] + " " + num + "%", this.style2);
+		int num = PlayerPrefs.GetInt ("force_" + TeamSelection.team2014 [i], TeamSelection.strength2014 [i]);
+		// The label is shifted down by Screen.height/120 for every grid row.
+		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 60f - (float)Screen.height / 30f + (float)Screen.height / 120f * Mathf.Floor ((float)(i / 8)), (float)(40 * this.size), (float)(15 * this.size)), TeamSelection.team2014 [i], this.style1);
+		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 60f - (float)Screen.height / 80f + (float)Screen.height / 120f * Mathf.Floor ((float)(i / 8)), (float)(40 * this.size), (float)(15 * this.size)), this.textes [OpponentSelection.ilang] [1] + " " + num + "%", this.style2);
 		if (GUI.Button (new Rect (vector.x + (float)Screen.width / 40f, vector.y - (float)Screen.height / 11f, 100f * this.scl, 120f * this.scl), this.emptyTexture, GUI.skin.label)) {
 			if (PlayerPrefs.GetInt ("sound", 1) == 1) {
 				AudioSource.PlayClipAtPoint (this.buttonClip, Camera.main.transform.position);

@@ -650,14 +650,14 @@ public class Player : MonoBehaviour {
 				aimz = (limitz - Random.Range (3, 7)) * direction;
 				px = aimx - ball.position.x;
 				pfz = aimz - ball.position.z;
-				float randz = 46.5f;
+				float randz = 46.5f * direction;
 				float randx = 0;
 				int rr = 10;
 				// Checks team slots 10 down to 5.
 				for(int r=rr;r>4;r--) // at first quickly give once check to find still player relatively close enough
 				{
 					Player playerchoosen=team[r];
-					float dst=Vector3.SqrMagnitude(((Component)player).transform.position-new Vector3(randx,0.0f,randz));
+					float dst=Vector3.SqrMagnitude(playerchoosen.transform.position-new Vector3(randx,0.0f,randz));
 					if(dst<36 && playerchoosen.number!=number)
 					{	
 						px = playerchoosen.transform.position.x - ball.position.x;
@@ -3049,6 +3049,7 @@ public class Player : MonoBehaviour {
 		if(GameManager.teamcontrolled == teamindex)
 		{
 			float alldir = GameManager.jroty;
+			broty = alldir;
 			
 			croty = Mathf.Cos (alldir);
 			sroty = Mathf.Sin (alldir);
@@ -3151,6 +3152,8 @@ public class Player : MonoBehaviour {
 		else // "shoot"
 		{
 			pff=260*kforce;
+			shootfx = Mathf.Sin (roty) * pff;
+			shootfz = Mathf.Cos (roty) * pff;
 			shootfy = Random.Range (30, 33)+8;
 			nstill=actionWaitBall;
 			Ball.gon=false;
@@ -3524,6 +3527,7 @@ public class Player : MonoBehaviour {
 					,ball.position) < 1.9f)
 		{
 			Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+			nshoot = actionBycicle;
 			// Aims within ±3 of centre. The int Range gives -3 to 2.
 			float poz = direction * limitz;
 			float pix = Random.Range(-3,3);

@@ -97,6 +97,9 @@ public class TeamSelection : MonoBehaviour
 			case SystemLanguage.French:
 				TeamSelection.ilang = 1;
 				break;
+			case SystemLanguage.Spanish:
+				TeamSelection.ilang = 2;
+				break;
 			case SystemLanguage.German:
 				TeamSelection.ilang = 3;
 				break;

@@ -152,6 +152,9 @@ namespace UnityEngine
 
 	public static class Debug
 	{
+		/// <summary>The host plays as a release build.</summary>
+		public static bool isDebugBuild = false;
+
 		public static void Log (object message)
 		{
 			Console.Error.WriteLine (message);
