@@ -243,9 +243,9 @@ public class FieldPlayer : Player {
 									} else {//other team has it
 										aimx = startx + ball.position.x/8f;
 										aimz = oriz + (ball.position.z+24*direction)/3f;
-										if(type==1) aimz -= Random.Range(0,4);
-										if(type==2) aimz -= Random.Range(4,8);
-										if(type==3) aimz -= Random.Range(8,12);
+										if(type==1) aimz -= Random.Range(0,4)*direction;
+										if(type==2) aimz -= Random.Range(4,8)*direction;
+										if(type==3) aimz -= Random.Range(8,12)*direction;
 
 										if(aimz < -47f) aimz = -47f-Random.Range(0,3.5f);
 										if(aimz >  47f) aimz =  47f-Random.Range(0,3.5f);
@@ -729,7 +729,7 @@ public class FieldPlayer : Player {
 							// Aim 10 units ahead in the attack direction; when that would pass
 							// limitz, the step is scaled by the remaining distance to 50.5 over
 							// limitz, e.g. limitz 50, z 45, direction 1 gives 10*5.5/50 = 1.1.
-							aimz = z + 10*direction*((z+10*direction<limitz*direction)?1:(Mathf.Abs((50.5f*direction-z)/limitz)));
+							aimz = z + 10*direction*(((z+10*direction)*direction<limitz)?1:(Mathf.Abs((50.5f*direction-z)/limitz)));
 							float dx, dz;
 							dx = aimx-x;
 							dz = aimz-z;
@@ -964,7 +964,7 @@ public class FieldPlayer : Player {
 				else if (Mathf.Abs(x)>29f) aimx = x - Random.Range(0,4)*((x>0)?1:-1);
 				else aimx = Random.Range(0,7)*((x>0)?1:-1);
 
-				aimz = z + 10*direction*((z+10*direction<limitz*direction)?1:(Mathf.Abs((50.5f*direction-z)/limitz)));
+				aimz = z + 10*direction*(((z+10*direction)*direction<limitz)?1:(Mathf.Abs((50.5f*direction-z)/limitz)));
 				dx = aimx-x;
 				dz = aimz-z;
 				//add random to aimroty

@@ -928,7 +928,7 @@ public class GoalPlayer : Player
 				}
 				// The dribble moves 10 units upfield. When that would pass limitz, the step is
 				// scaled down by the keeper's remaining distance to z ±50.5 relative to limitz.
-				this.aimz = this.z + 10f * (float)this.direction * ((this.z + 10f * (float)this.direction >= limitz * (float)this.direction) ? (Mathf.Abs((50.5f * (float)this.direction - this.z) / limitz)) : 1f);
+				this.aimz = this.z + 10f * (float)this.direction * ((this.z + 10f * (float)this.direction) * (float)this.direction >= limitz ? (Mathf.Abs((50.5f * (float)this.direction - this.z) / limitz)) : 1f);
 				float num11 = this.aimx - this.x;
 				float num12 = this.aimz - this.z;
 				this.aimroty = Mathf.Atan2(num11, num12);

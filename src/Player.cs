@@ -974,7 +974,7 @@ public class Player : MonoBehaviour {
 
 				// Close to the goal line, the 10-unit step is scaled by |(50.5·dir - z) / 52.5| so
 				// the aim does not pass beyond it.
-				aimz = z + 10 * direction * ((z + 10 * direction < limitz * direction) ? 1.0f  :  UnityEngine.Mathf.Abs((50.5f * direction - z) / limitz));
+				aimz = z + 10 * direction * (((z + 10 * direction) * direction < limitz) ? 1.0f  :  UnityEngine.Mathf.Abs((50.5f * direction - z) / limitz));
 				px = aimx - x;
 				pfz = aimz - z;
 				aimroty = UnityEngine.Mathf.Atan2 (px, pfz);

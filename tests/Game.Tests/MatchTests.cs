@@ -113,14 +113,37 @@ public class MatchTests
 		Assert.NotNull (Drive.Label ("how to play"));
 		Drive.Click ("OK");
 		Assert.Null (GUI.drawn.FirstOrDefault (i => i.text == "how to play"));
+		// Aimed where no team-mate stands, the throw still goes that way.
+		Player taker = Team (0).Single (p => p.action == 110);
+		for (int i = 0; i < 1000 && taker.kickphase != 2; i++) {
+			Program.Frames (1);
+		}
+		foreach (Player p in Team (0).Where (p => p != taker && p.number != 0)) {
+			p.transform.position = new Vector3 (-20, 0, p.z);
+		}
+		Program.Run ("key A 60");
+		Drive.Key ("Space", 5);
+		for (int i = 0; i < 100 && Ball.hidden; i++) {
+			Program.Frames (1);
+		}
+		Assert.True (ball.rigidbody.velocity.x < -1);
+		// The tutorial shows once.
+		Program.Frames (60);
+		Ball.lastTouched = 1;
+		PutBall (34.5f, 0.3f, -10, 5, 0);
+		Program.Frames (2);
+		Assert.Equal (10, Ball.action);
+		Assert.Null (GUI.drawn.FirstOrDefault (i => i.text == "how to play"));
 
 		Play ();
-		// Mexico defends the goal at +z and touched it last: a corner for you.
+		// Mexico defends the goal at +z and touched it last: a corner for you, with no tutorial once seen.
+		PlayerPrefs.SetInt ("firstcorner", 1);
 		Ball.lastTouched = 1;
 		PutBall (10, 0.3f, 53, 0, 5);
 		Program.Frames (2);
 		Assert.Equal (9, Ball.action);
 		Assert.Contains (Team (0), p => p.action == 109);
+		Assert.Null (GUI.drawn.FirstOrDefault (i => i.text == "how to play"));
 	}
 
 	[Fact]
@@ -135,6 +158,20 @@ public class MatchTests
 		Assert.False (Ball.isPenalty);
 		Assert.Equal (212, Ball.action);
 		Assert.True (Team (0).Single (p => p.action == 212).hcontrolled);
+
+		Play ();
+		// Near a touchline, targets past it stay on the pitch on the ball's side, and each player heads for his.
+		PutBall (30, 0.3f, 0, 0, 0);
+		Player defender = Team (1) [10], attacker = Team (0) [10];
+		defender.orix = attacker.orix = 33;
+		defender.oriz = attacker.startz = 0;
+		ball.exitnumber = 6;
+		ball.setFault (1, 30, 0, 30, 0, 0);
+		ball.doFault ();
+		foreach (Player p in new Player[] { defender, attacker }) {
+			Assert.Equal (33.6f, p.aimx, 3);
+			Assert.Equal (Mathf.Atan2 (p.aimx - p.x, p.aimz - p.z), p.roty, 3);
+		}
 
 		Play ();
 		PutBall (0, 0.3f, 45, 0, 0);
@@ -178,10 +215,11 @@ public class MatchTests
 		}
 		Assert.True (Ball.isPenalty);
 		Assert.Equal (124, keeper.action);
-		Drive.Key ("D", 30);
+		Drive.Key ("A", 30);
 		Assert.True (keeper.transform.position.z < -50);
 		Drive.Key ("Space", 2);
 		Assert.Equal (17, keeper.action);
+		Assert.Equal (-1, keeper.goaldir);
 	}
 
 	[Fact]
@@ -228,12 +266,28 @@ public class MatchTests
 		Program.Frames (1);
 		Assert.True (Ball.hidden);
 		Assert.Equal (101, keeper.action);
+
+		// Your keeper, nearest a ball outside his box, does not leave it: he goes back to goal.
+		Play ();
+		keeper = Team (0) [0];
+		foreach (Player p in Team (0).Where (p => p.number != 0)) {
+			p.transform.position = new Vector3 (p.x, 0, 20);
+		}
+		PutBall (0, 0.3f, -33, 0, 0);
+		Program.Frames (1);
+		keeper.nstill = 10;
+		keeper.action = 0;
+		Program.Frames (1);
+		Assert.Equal (-49.5f, keeper.aimz);
 	}
 
 	[Fact]
 	public void HeldKeysMoveYourPlayerAndASpaceChargeKicks ()
 	{
 		Play ();
+		// The up arrow raises no foul.
+		Drive.Key ("UpArrow", 3);
+		Assert.Equal (1, Ball.action);
 		// The other side stands still (as after a whistle) so that nobody is in the way.
 		foreach (Player p in Team (1)) {
 			p.action = -2;
@@ -265,6 +319,56 @@ public class MatchTests
 		// Released, a charge over 12 shoots: 40 times the charge, over 10 m/s.
 		Assert.False (GameManager.shooting);
 		Assert.True (fastest > 10);
+	}
+
+	[Fact]
+	public void TheOtherSideAttacksTowardYourGoal ()
+	{
+		// Mexico attacks -z. A player who takes the ball runs on 10 toward your goal.
+		Play ();
+		Player carrier = Team (1) [9];
+		carrier.action = 1;
+		carrier.nstill = 0;
+		carrier.transform.position = new Vector3 (0, 0, 20);
+		Ball.nholded = 0;
+		PutBall (0, 0.3f, 19.2f, 0, 0);
+		Program.Frames (1);
+		Assert.Equal (15, carrier.action);
+		Assert.Equal (carrier.z - 10, carrier.aimz, 1);
+
+		// With the ball, its forwards push on toward your goal.
+		Player forward = Team (1) [10];
+		foreach (Player p in Team (0).Concat (Team (1))) {
+			p.action = 0;
+		}
+		Ball.holderteam = 1;
+		forward.nstill = forward.nsame = forward.naction = 0;
+		forward.update = true;
+		PutBall (-30, 0.3f, 0, 0, 0);
+		Program.Frames (1);
+		Assert.True (forward.aimz < forward.startz + 8);
+
+		// In a corner of your half, it crosses to a team-mate before your goal.
+		Play ();
+		carrier = Team (1) [9];
+		Player mate = Team (1) [7];
+		carrier.action = 15;
+		carrier.transform.position = new Vector3 (20, 0, -45);
+		mate.transform.position = new Vector3 (0, 0, -46.5f);
+		PutBall (20, 0.3f, -45.8f, 0, 0);
+		Program.Frames (1);
+		Assert.Equal (4, mate.action);
+
+		// A high ball near a player becomes a header toward your goal.
+		Play ();
+		Player header = Team (1) [8];
+		header.action = 4;
+		header.nshoot = 0;
+		header.transform.position = new Vector3 (10, 0, -30);
+		PutBall (10, 2, -31, 0, 0);
+		Program.Frames (1);
+		Assert.Equal (19, header.action);
+		Assert.InRange (header.roty, -2.6f, -2.19f);
 	}
 
 	[Fact]

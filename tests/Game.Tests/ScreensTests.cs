@@ -29,6 +29,25 @@ public class ScreensTests
 		Assert.Contains (Program.Screen (), l => l.StartsWith ("label \"strength 50%\""));
 		Drive.Click ("germany");
 		Assert.Equal (50, Menu3D.force);
+		// On the opponent grid each team shows its own saved strength.
+		PlayerPrefs.SetInt ("force_mexico", 60);
+		Drive.Click ("friendly");
+		Assert.Single (GUI.drawn, i => i.text == "strength 60%");
+	}
+
+	[Fact]
+	public void ASpanishSystemGetsTheSpanishTexts ()
+	{
+		Drive.Start ();
+		Application.systemLanguage = SystemLanguage.Spanish;
+		try {
+			Drive.Click ("brazil");
+			Drive.Click ("amistoso");
+			Assert.Contains (Program.Screen (), l => l.StartsWith ("text \"celige tu oponente\""));
+			Assert.NotNull (Drive.Label ("fuerza 78%"));
+		} finally {
+			Application.systemLanguage = SystemLanguage.English;
+		}
 	}
 
 	[Fact]
