@@ -324,14 +324,14 @@ public class MatchTests
 	[Fact]
 	public void TheOtherSideAttacksTowardYourGoal ()
 	{
-		// Mexico attacks -z. A player who takes the ball runs on 10 toward your goal.
+		// Mexico attacks -z. A player the ball rolls into takes it and runs on 10 toward your goal.
 		Play ();
 		Player carrier = Team (1) [9];
 		carrier.action = 1;
-		carrier.nstill = 0;
-		carrier.transform.position = new Vector3 (0, 0, 20);
+		carrier.nwait = 5;
+		carrier.transform.position = new Vector3 (carrier.x = 0, 0, carrier.z = 20);
 		Ball.nholded = 0;
-		PutBall (0, 0.3f, 19.2f, 0, 0);
+		PutBall (0, 0.3f, 19.2f, 0, 5);
 		Program.Frames (1);
 		Assert.Equal (15, carrier.action);
 		Assert.Equal (carrier.z - 10, carrier.aimz, 1);
