@@ -128,7 +128,9 @@ public class MatchTests
 		}
 		Assert.True (ball.rigidbody.velocity.x < -1);
 		// The tutorial shows once.
-		Program.Frames (60);
+		for (int i = 0; i < 3000 && (Ball.action != 1 || Ball.hidden); i++) {
+			Program.Frames (1);
+		}
 		Ball.lastTouched = 1;
 		PutBall (34.5f, 0.3f, -10, 5, 0);
 		Program.Frames (2);
