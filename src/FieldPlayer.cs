@@ -196,7 +196,7 @@ public class FieldPlayer : Player {
 								   ||
 
 								   direction==-1 && (ball.position.z <-26.25f
-								                     && Mathf.Abs(ball.position.x)>11.333333f && z>17.5f)
+								                     && Mathf.Abs(ball.position.x)>11.333333f && z<-17.5f)
 								   && GameManager.closer[teamindex]!=number
 								   ){//predicted holded by ball
 									//attack, next iteration will be for comming to the ball
@@ -511,10 +511,9 @@ public class FieldPlayer : Player {
 							}
 						}
 					} else {
-						// This compares against (x1, y1) as the z pair, and y1 is set to 0 in the
-						// -1 case, so the test is loose; action 0 is set when the ball is moving
-						// away.
-						if(Vector3.SqrMagnitude(ball.position-player.position) > Vector3.SqrMagnitude(ball.position-new Vector3(x1,0,y1))) {
+						// Action 0 is set when the ball is moving away from the previous position
+						// (x1, z1).
+						if(Vector3.SqrMagnitude(ball.position-player.position) > Vector3.SqrMagnitude(ball.position-new Vector3(x1,0,z1))) {
 							action = 0;
 						}//jump if ball is on the ground to move/run
 

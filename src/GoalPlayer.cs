@@ -368,7 +368,7 @@ public class GoalPlayer : Player
 								// negative speed and goalrecule is -1. ngoalrecule holds each
 								// choice for 25 steps so the keeper does not flicker between
 								// forward and backward.
-								if (Mathf.Abs(position3.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f || this.roty < -0.5707964f)))
+								if (Mathf.Abs(position3.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f && this.roty < -0.5707964f)))
 								{
 									if (this.ngoalrecule <= 0)
 									{
@@ -392,7 +392,7 @@ public class GoalPlayer : Player
 								this.speed = UnityEngine.Random.Range(0.03f, 0.08f) * this.kspeed;
 								base.animation["walk"].speed = 15f * this.speed;
 								Vector3 position4 = this.ball.position;
-								if (Mathf.Abs(position4.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f || this.roty < -0.5707964f)))
+								if (Mathf.Abs(position4.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f && this.roty < -0.5707964f)))
 								{
 									if (this.ngoalrecule <= 0)
 									{
@@ -1658,7 +1658,7 @@ public class GoalPlayer : Player
 			}
 			base.animation.CrossFade("walk");
 			this.speed = UnityEngine.Random.Range(0.04f, 0.08f) * this.kspeed;
-			base.animation["walk"].speed = 3.7f * this.speed;
+			base.animation["walk"].speed = 15f * this.speed;
 			this.action = 102;
 		}
 	}

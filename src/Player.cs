@@ -769,7 +769,7 @@ public class Player : MonoBehaviour {
 					if(engage || ((Random.Range(0.0f,limitx-Mathf.Abs(playerchoosen.x))<10 && playerchoosen.bdist<1200 && playerchoosen.bdist>24
 					    && ((playerchoosen.transform.position.z>ball.position.z && direction==1)
 					    || (playerchoosen.transform.position.z<ball.position.z && direction==-1)
-					   	|| (Random.Range(0,10)>9 && playerchoosen.bdist<400)))))
+					   	|| (Random.Range(0,10)>8 && playerchoosen.bdist<400)))))
 					{
 						engage=false;
 						px = playerchoosen.transform.position.x - ball.position.x;
@@ -803,7 +803,7 @@ public class Player : MonoBehaviour {
 					if((Random.Range(0.0f,limitx-Mathf.Abs(playerchoosenwing.x))<10 && playerchoosenwing.bdist<1200 && playerchoosenwing.bdist>24
 					   && ((playerchoosenwing.transform.position.z>ball.position.z && direction==1)
 					   || (playerchoosenwing.transform.position.z<ball.position.z && direction==-1)
-					   || (Random.Range(0,10)>9 && playerchoosenwing.bdist<400))))
+					   || (Random.Range(0,10)>8 && playerchoosenwing.bdist<400))))
 					{
 						px = playerchoosenwing.transform.position.x - ball.position.x;
 						pfz = playerchoosenwing.transform.position.z - ball.position.z;
