@@ -319,9 +319,9 @@ public class Ball : MonoBehaviour {
 						else
 							otherplayer.aimx = UnityEngine.Random.Range(0,7) * (otherplayer.x > 0 ? -1 : 1);
 						otherplayer.aimz = otherplayer.z + 10 * otherplayer.direction * ((z + 10 * otherplayer.direction) * otherplayer.direction < limitz ? 1 : Mathf.Abs((50.5f * otherplayer.direction - otherplayer.z) / limitz));
-						float xlength = otherplayer.aimx - (float) otherplayer.x;
-						float zlength = otherplayer.aimz - (float) otherplayer.z;
-						otherplayer.aimroty = (float) Mathf.Atan2(xlength,zlength);
+						float xlength = otherplayer.aimx - otherplayer.x;
+						float zlength = otherplayer.aimz - otherplayer.z;
+						otherplayer.aimroty = Mathf.Atan2(xlength,zlength);
 						otherplayer.setDRotY();
 					}
 					// The ball is placed 0.8 units in front of the carrier, along its facing
@@ -368,11 +368,11 @@ public class Ball : MonoBehaviour {
 				player.aimx = player.orix / (player.number < 6 ? 3 : 1.5f) + UnityEngine.Random.Range(0.5f,2.5f);
 				player.aimz = player.oriz + (limitz * direction - player.oriz) / (player.number < 6 ? 3 : 1) + UnityEngine.Random.Range(0.5f,1.5f)* player.direction;
 			}
-			float xlength = (float) player.aimx - player.x;
-			float zlength = (float) player.aimz - player.z;
-			player.roty = (float) Mathf.Atan2(xlength,zlength);
-			player.croty = (float)Mathf.Cos(player.roty);
-			player.sroty = (float)Mathf.Sin(player.roty);
+			float xlength = player.aimx - player.x;
+			float zlength = player.aimz - player.z;
+			player.roty = Mathf.Atan2(xlength,zlength);
+			player.croty = Mathf.Cos(player.roty);
+			player.sroty = Mathf.Sin(player.roty);
 			player.action = 9;
 			player.speed = UnityEngine.Random.Range(0.14f, 0.2f); 
 			player.animation.CrossFade("run");
@@ -391,11 +391,11 @@ public class Ball : MonoBehaviour {
 		// The taker heads for x = ±36 on the ball's side and z = ±51.5.
 		lplayer.aimx = 36 * (transform.position.x > 0 ? 1 : -1);
 		lplayer.aimz = 51.5f * direction;
-		float xxlength = (float) lplayer.aimx - lplayer.x;
-		float zzlength = (float) lplayer.aimz - lplayer.z;
-		lplayer.roty = (float) Mathf.Atan2(xxlength,zzlength);
-		lplayer.croty = (float)Mathf.Cos(lplayer.roty);
-		lplayer.sroty = (float)Mathf.Sin(lplayer.roty);
+		float xxlength = lplayer.aimx - lplayer.x;
+		float zzlength = lplayer.aimz - lplayer.z;
+		lplayer.roty = Mathf.Atan2(xxlength,zzlength);
+		lplayer.croty = Mathf.Cos(lplayer.roty);
+		lplayer.sroty = Mathf.Sin(lplayer.roty);
 		lplayer.action = 109;
 		lplayer.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 		lplayer.kickphase = 1;
@@ -412,11 +412,11 @@ public class Ball : MonoBehaviour {
 			// is 8 for numbers up to 5, otherwise 3.5, plus 1.5 for numbers 9 and up. It is then
 			// scaled by a random 1.25 to 2.25.
 			player.aimz = player.startz + (limitz * direction - player.startz) / ((player.number <= 5 ? 8 : 3.5f) + (player.number < 9 ? 0 : 1.5f)) * UnityEngine.Random.Range(1.25f,2.25f);
-			xxlength = (float) player.aimx - player.x;
-			zzlength = (float) player.aimz - player.z;
-			player.roty = (float) Mathf.Atan2(xxlength,zzlength);
-			player.croty = (float)Mathf.Cos(player.roty);
-			player.sroty = (float)Mathf.Sin(player.roty);
+			xxlength = player.aimx - player.x;
+			zzlength = player.aimz - player.z;
+			player.roty = Mathf.Atan2(xxlength,zzlength);
+			player.croty = Mathf.Cos(player.roty);
+			player.sroty = Mathf.Sin(player.roty);
 			player.action = 9;
 			player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 			player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
@@ -595,11 +595,11 @@ public class Ball : MonoBehaviour {
 			}
 			if (Mathf.Abs(myplayer.aimz) > 52.1f) myplayer.aimz = 52.1f * (myplayer.aimz > 0 ? 1 : -1);
 			if (Mathf.Abs(myplayer.aimx) > 33.6f) myplayer.aimx = 33.6f * (myplayer.aimx > 0 ? 1 : -1);
-			float xlength = (float) myplayer.aimx - myplayer.x;
-			float zlength = (float) myplayer.aimz - myplayer.z;
-			myplayer.roty = (float) Mathf.Atan2(xlength,zlength);
-			myplayer.croty = (float)Mathf.Cos(myplayer.roty);
-			myplayer.sroty = (float)Mathf.Sin(myplayer.roty);
+			float xlength = myplayer.aimx - myplayer.x;
+			float zlength = myplayer.aimz - myplayer.z;
+			myplayer.roty = Mathf.Atan2(xlength,zlength);
+			myplayer.croty = Mathf.Cos(myplayer.roty);
+			myplayer.sroty = Mathf.Sin(myplayer.roty);
 			myplayer.speed = UnityEngine.Random.Range(0.14f, 0.2f); 
 			myplayer.animation.CrossFade("run");
 			myplayer.animation["run"].speed = 3.7f * myplayer.speed;
@@ -623,11 +623,11 @@ public class Ball : MonoBehaviour {
 		float dodayy = Mathf.Atan2(0 - bfx, limitz * fplayer.direction - bfz);
 		fplayer.aimx = bfx - Mathf.Sin(dodayy) * 3;
 		fplayer.aimz = bfz - Mathf.Cos(dodayy) * 3;
-		float xlen = (float) fplayer.aimx - fplayer.x;
-		float zlen = (float) fplayer.aimz - fplayer.z;
-		fplayer.roty = (float) Mathf.Atan2(xlen,zlen);
-		fplayer.croty = (float)Mathf.Cos(fplayer.roty);
-		fplayer.sroty = (float)Mathf.Sin(fplayer.roty);
+		float xlen = fplayer.aimx - fplayer.x;
+		float zlen = fplayer.aimz - fplayer.z;
+		fplayer.roty = Mathf.Atan2(xlen,zlen);
+		fplayer.croty = Mathf.Cos(fplayer.roty);
+		fplayer.sroty = Mathf.Sin(fplayer.roty);
 		// Action codes: 112 or 212 for a free kick, 111 or 211 for a penalty. The 2xx values are
 		// for the human-controlled team.
 		fplayer.action = (!isPenalty ? (fplayer.teamindex != GameManager.teamcontrolled ? 112 : 212) : (fplayer.teamindex != GameManager.teamcontrolled ? 111 : 211));
@@ -664,9 +664,9 @@ public class Ball : MonoBehaviour {
 				if (Mathf.Abs(player.aimx) > 33.6f) player.aimx = 33.6f * (player.aimx > 0 ? 1 : -1);
 				xlen = player.aimx - player.x;
 				zlen = player.aimz - player.z;
-				player.roty = (float) Mathf.Atan2(xlen, zlen);
-				player.croty = (float)Mathf.Cos(player.roty);
-				player.sroty = (float)Mathf.Sin(player.roty);
+				player.roty = Mathf.Atan2(xlen, zlen);
+				player.croty = Mathf.Cos(player.roty);
+				player.sroty = Mathf.Sin(player.roty);
 				player.action = 12;
 				player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 				player.speed = UnityEngine.Random.Range(0.14f, 0.2f); 
@@ -724,11 +724,11 @@ public class Ball : MonoBehaviour {
 				// This aimz is overwritten on the very next line.
 				player.aimz = ball.position.z - (ball.position.z - (player.oriz + player.startz) / 2) / UnityEngine.Random.Range(1.2f,2.2f);
 				player.aimz = ball.position.z - (ball.position.z - player.z) / UnityEngine.Random.Range(1.2f,2.2f);
-				xlength = (float) player.aimx - player.x;
-				zlength = (float) player.aimz - player.z;
-				player.roty = (float) Mathf.Atan2(xlength,zlength);
-				player.croty = (float)Mathf.Cos(player.roty);
-				player.sroty = (float)Mathf.Sin(player.roty);
+				xlength = player.aimx - player.x;
+				zlength = player.aimz - player.z;
+				player.roty = Mathf.Atan2(xlength,zlength);
+				player.croty = Mathf.Cos(player.roty);
+				player.sroty = Mathf.Sin(player.roty);
 				player.action = 10;
 				player.speed = UnityEngine.Random.Range(0.14f, 0.2f); 
 				player.animation.CrossFade("run");
@@ -738,11 +738,11 @@ public class Ball : MonoBehaviour {
 				player.aimz = (limitz - UnityEngine.Random.Range(0.5f,1.5f)) * -player.direction;
 				player.aimx = 0;
 				player.action = 10;
-				xlength = (float) player.aimx - player.x;
-				zlength = (float) player.aimz - player.z;
-				player.roty = (float) Mathf.Atan2(xlength,zlength);
-				player.croty = (float)Mathf.Cos(player.roty);
-				player.sroty = (float)Mathf.Sin(player.roty);
+				xlength = player.aimx - player.x;
+				zlength = player.aimz - player.z;
+				player.roty = Mathf.Atan2(xlength,zlength);
+				player.croty = Mathf.Cos(player.roty);
+				player.sroty = Mathf.Sin(player.roty);
 				player.action = 10;
 				player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 				player.animation.CrossFade("run");
@@ -761,11 +761,11 @@ public class Ball : MonoBehaviour {
 		// The taker goes to x = ±35.2 on the ball's side, which is outside the touchline at 34.
 		lplayer.aimx = 35.2f* (ball.position.x > 0 ? 1 : -1);
 		lplayer.aimz = ball.position.z;
-		xlength = (float) lplayer.aimx - lplayer.x;
-		zlength = (float) lplayer.aimz- lplayer.z;
-		lplayer.roty = (float) Mathf.Atan2(xlength,zlength);
-		lplayer.croty = (float)Mathf.Cos(lplayer.roty);
-		lplayer.sroty = (float)Mathf.Sin(lplayer.roty);
+		xlength = lplayer.aimx - lplayer.x;
+		zlength = lplayer.aimz- lplayer.z;
+		lplayer.roty = Mathf.Atan2(xlength,zlength);
+		lplayer.croty = Mathf.Cos(lplayer.roty);
+		lplayer.sroty = Mathf.Sin(lplayer.roty);
 		lplayer.action = 110;
 		lplayer.speed = UnityEngine.Random.Range(0.14f, 0.2f); 
 		lplayer.kickphase = 1;
@@ -780,11 +780,11 @@ public class Ball : MonoBehaviour {
 			if (player.number != lplayer.number && player.number < 11 && player.number != 0) {
 				player.aimx = 36.6f* (ball.position.x > 0 ? 1 : -1) - (limitx * (ball.position.x > 0 ? 1 : -1) - player.orix) / UnityEngine.Random.Range(1.2f,2.2f);
 				player.aimz = ball.position.z - (ball.position.z - player.z) / UnityEngine.Random.Range(1.3f,2.3f);
-				xlength = (float) player.aimx - player.x;
-				zlength = (float) player.aimz- player.z;
-				player.roty = (float) Mathf.Atan2(xlength,zlength);
-				player.croty = (float)Mathf.Cos(player.roty);
-				player.sroty = (float)Mathf.Sin(player.roty);
+				xlength = player.aimx - player.x;
+				zlength = player.aimz- player.z;
+				player.roty = Mathf.Atan2(xlength,zlength);
+				player.croty = Mathf.Cos(player.roty);
+				player.sroty = Mathf.Sin(player.roty);
 				player.action = 10;
 				player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 				player.speed = UnityEngine.Random.Range(0.14f, 0.2f); 
@@ -839,11 +839,11 @@ public class Ball : MonoBehaviour {
 			if (player.number >= 11) continue;
 			player.aimx = player.orix;
 			player.aimz = player.oriz;
-			xlength = (float) player.aimx - player.x;
-			zlength = (float) player.aimz - player.z;
-			player.roty = (float) Mathf.Atan2(xlength,zlength);
-			player.croty = (float)Mathf.Cos(player.roty);
-			player.sroty = (float)Mathf.Sin(player.roty);
+			xlength = player.aimx - player.x;
+			zlength = player.aimz - player.z;
+			player.roty = Mathf.Atan2(xlength,zlength);
+			player.croty = Mathf.Cos(player.roty);
+			player.sroty = Mathf.Sin(player.roty);
 			player.action = 23;
 			player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 			player.animation.CrossFade("run");
@@ -853,11 +853,11 @@ public class Ball : MonoBehaviour {
 		float x0 = 8 * (ball.position.x > 0 ? 1 : -1);
 		myteam[0].aimx = x0 - 1.5f * (ball.position.x > 0 ? 1 : -1);
 		myteam[0].aimz = 51.5f * -direction;
-		xlength = (float) myteam[0].aimx - myteam[0].x;
-		zlength = (float) myteam[0].aimz - myteam[0].z;
-		myteam[0].roty = (float) Mathf.Atan2(xlength,zlength);
-		myteam[0].croty = (float)Mathf.Cos(myteam[0].roty);
-		myteam[0].sroty = (float)Mathf.Sin(myteam[0].roty);
+		xlength = myteam[0].aimx - myteam[0].x;
+		zlength = myteam[0].aimz - myteam[0].z;
+		myteam[0].roty = Mathf.Atan2(xlength,zlength);
+		myteam[0].croty = Mathf.Cos(myteam[0].roty);
+		myteam[0].sroty = Mathf.Sin(myteam[0].roty);
 		myteam[0].action = 123;
 		myteam[0].speed = UnityEngine.Random.Range(0.14f, 0.2f);
 		myteam[0].kickphase = 1;
@@ -874,11 +874,11 @@ public class Ball : MonoBehaviour {
 			player.aimx = player.orix;
 			// Opponents pull back to halfway between their start and formation z.
 			player.aimz = (player.startz + player.oriz) / 2;
-			xlength = (float) player.aimx - player.x;
-			zlength = (float) player.aimz - player.z;
-			player.roty = (float) Mathf.Atan2(xlength,zlength);
-			player.croty = (float)Mathf.Cos(player.roty);
-			player.sroty = (float)Mathf.Sin(player.roty);
+			xlength = player.aimx - player.x;
+			zlength = player.aimz - player.z;
+			player.roty = Mathf.Atan2(xlength,zlength);
+			player.croty = Mathf.Cos(player.roty);
+			player.sroty = Mathf.Sin(player.roty);
 			player.action = 23;
 			player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
 			player.speed = UnityEngine.Random.Range(0.14f, 0.2f);
@@ -912,9 +912,9 @@ public class Ball : MonoBehaviour {
 			scorer.nroll = 0;
 			scorer.aimx = (scorer.x > 0 ? 30 : -30);
 			scorer.aimz = scorer.z - 25 * scorer.direction;
-			float xxlength = (float) scorer.aimx - (float) scorer.x;
-			float zzlength = (float) scorer.aimz - (float) scorer.z;
-			scorer.aimroty = (float) Mathf.Atan2(xxlength,zzlength);
+			float xxlength = scorer.aimx - scorer.x;
+			float zzlength = scorer.aimz - scorer.z;
+			scorer.aimroty = Mathf.Atan2(xxlength,zzlength);
 			scorer.setDRotY();
 			scorer.action = 25;
 			scorer.speed = UnityEngine.Random.Range(0.16f, 0.2f);

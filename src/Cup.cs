@@ -203,8 +203,8 @@ public class Cup : MonoBehaviour
 			int ind = 0;
 			char c = chars[i];
 			if(c == ' ') continue;
-			if(c>='a' && c<='z') ind=(int)(c-'a');
-			if(c>='0' && c<=':') ind=(int)(c-'0'+30);
+			if(c>='a' && c<='z') ind=c-'a';
+			if(c>='0' && c<=':') ind=c-'0'+30;
 			if(c=='%') ind=27;
 			lety=((Mathf.Floor(ind/6.0f)));
 			letx=(ind-lety*6);

@@ -20,9 +20,9 @@ public class FieldPlayer : Player {
 
 		if(nballtouched > 0) nballtouched--;
 
-		// roty is kept in radians; 57.29578 turns it into degrees, and the bicycle kick (action
+		// roty is kept in radians; Rad2Deg turns it into degrees, and the bicycle kick (action
 		// 20) faces the model backward by 180.
-		transform.eulerAngles = new Vector3(rotx,roty*57.29578f+((action==20)?180:0),rotz);
+		transform.eulerAngles = new Vector3(rotx,roty*Mathf.Rad2Deg+((action==20)?180:0),rotz);
 		if (hcontrolled) {
 		
 			GameManager.shoot = false;
@@ -453,7 +453,7 @@ public class FieldPlayer : Player {
 							nshoot = 20;
 						} else if(ball.position.y>1f){ //after jump shot if enough high
 							roty = Mathf.Atan2(-transform.position.x+Random.Range(2f,3.6f)*(Random.Range(0f,1f)>0.5f?1:-1),
-												(40*direction)-transform.position.z)+(3.1415927f);
+												(40*direction)-transform.position.z)+Mathf.PI;
 							croty = Mathf.Cos(roty);
 							sroty = Mathf.Sin(roty);
 							

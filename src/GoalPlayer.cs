@@ -49,10 +49,10 @@ public class GoalPlayer : Player
 		{
 			this.nballtouched--;
 		}
-		// 57.29578 converts radians to degrees. The extra 180 turns the model around while the
+		// Rad2Deg converts radians to degrees. The extra 180 turns the model around while the
 		// keeper backpedals (goalrecule -1 during action 1), so the model faces the ball while
 		// moving away from it.
-		base.transform.eulerAngles = new Vector3(this.rotx, this.roty * 57.29578f + 180 * ((this.goalrecule == -1 && this.action == 1) ? 1 : 0), this.rotz);
+		base.transform.eulerAngles = new Vector3(this.rotx, this.roty * Mathf.Rad2Deg + 180 * ((this.goalrecule == -1 && this.action == 1) ? 1 : 0), this.rotz);
 	}
 
 	protected void move()
@@ -171,14 +171,14 @@ public class GoalPlayer : Player
 						this.goalrecule = 1;
 						this.nbackposition = 600;
 					}
-					if (this.aimz < 35f && (float)this.direction == -1f)
+					if (this.aimz < 35f && this.direction == -1)
 					{
 						this.aimx = 0f;
 						this.aimz = 49.5f;
 						this.goalrecule = 1;
 						this.nbackposition = 600;
 					}
-					if (this.aimz > -35f && (float)this.direction == 1f)
+					if (this.aimz > -35f && this.direction == 1)
 					{
 						this.aimx = 0f;
 						this.aimz = -49.5f;
@@ -211,7 +211,7 @@ public class GoalPlayer : Player
 						Vector3 position2 = this.ball.position;
 						// Chooses which side to lay down toward. The result is mirrored by
 						// direction so it matches the keeper's facing.
-						if ((position2.x > this.x && (float)this.direction == 1f) || (this.ball.position.x < this.x && (float)this.direction == -1f))
+						if ((position2.x > this.x && this.direction == 1) || (this.ball.position.x < this.x && this.direction == -1))
 						{
 							base.animation.CrossFade("layright");
 						}
@@ -275,21 +275,21 @@ public class GoalPlayer : Player
 						// Target depth sits in front of the keeper's own origin, shifted by a
 						// sixth of the ball's distance from the goal line at -52.5 * direction.
 						// The keeper therefore comes out further as the ball nears the goal.
-						this.aimz = this.oriz - (-52.5f * (float)this.direction - this.ball.position.z) / 6f;
+						this.aimz = this.oriz - (-52.5f * this.direction - this.ball.position.z) / 6f;
 						if (Mathf.Abs(this.aimz) > limitz)
 						{
-							this.aimz = -52.1f * (float)this.direction;
+							this.aimz = -52.1f * this.direction;
 						}
 						// For a non-closest keeper, a target that would leave the box sends the
 						// keeper back to the goal centre instead.
-						if (this.aimz < 35f && (float)this.direction == -1f && GameManager.closer[this.teamindex] != this.number)
+						if (this.aimz < 35f && this.direction == -1 && GameManager.closer[this.teamindex] != this.number)
 						{
 							this.aimx = 0f;
 							this.aimz = 49.5f;
 							this.goalrecule = 1;
 							this.nbackposition = 400;
 						}
-						if (this.aimz > -35f && (float)this.direction == 1f && GameManager.closer[this.teamindex] != this.number)
+						if (this.aimz > -35f && this.direction == 1 && GameManager.closer[this.teamindex] != this.number)
 						{
 							this.aimx = 0f;
 							this.aimz = -49.5f;
@@ -477,14 +477,14 @@ public class GoalPlayer : Player
 							this.goalrecule = 1;
 							this.nbackposition = 600;
 						}
-						if (this.aimz < 21f && (float)this.direction == -1f)
+						if (this.aimz < 21f && this.direction == -1)
 						{
 							this.aimx = 0f;
 							this.aimz = 49.5f;
 							this.goalrecule = 1;
 							this.nbackposition = 600;
 						}
-						if (this.aimz > -21f && (float)this.direction == 1f)
+						if (this.aimz > -21f && this.direction == 1)
 						{
 							this.aimx = 0f;
 							this.aimz = -49.5f;
@@ -595,7 +595,7 @@ public class GoalPlayer : Player
 							this.action = 105;
 							this.naction = 52;
 							Vector3 position8 = this.ball.position;
-							if ((position8.x > this.x && (float)this.direction == 1f) || (this.ball.position.x < this.x && (float)this.direction == -1f))
+							if ((position8.x > this.x && this.direction == 1) || (this.ball.position.x < this.x && this.direction == -1))
 							{
 								base.animation.CrossFade("layright");
 							}
@@ -916,19 +916,19 @@ public class GoalPlayer : Player
 				// the touchline, and randomly near the centre.
 				if (Mathf.Abs(this.x) > 6f && Mathf.Abs(this.x) < 29f)
 				{
-					this.aimx = this.x + (float)UnityEngine.Random.Range(0, 4) * ((this.x <= 0f) ? (-1) : 1);
+					this.aimx = this.x + UnityEngine.Random.Range(0, 4) * ((this.x <= 0f) ? (-1) : 1);
 				}
 				else if (Mathf.Abs(this.x) > 29f)
 				{
-					this.aimx = this.x - (float)UnityEngine.Random.Range(0, 4) * ((this.x <= 0f) ? (-1) : 1);
+					this.aimx = this.x - UnityEngine.Random.Range(0, 4) * ((this.x <= 0f) ? (-1) : 1);
 				}
 				else
 				{
-					this.aimx = (float)UnityEngine.Random.Range(0, 7) * ((this.x <= 0f) ? (-1) : 1);
+					this.aimx = UnityEngine.Random.Range(0, 7) * ((this.x <= 0f) ? (-1) : 1);
 				}
 				// The dribble moves 10 units upfield. When that would pass limitz, the step is
 				// scaled down by the keeper's remaining distance to z ±50.5 relative to limitz.
-				this.aimz = this.z + 10f * (float)this.direction * ((this.z + 10f * (float)this.direction) * (float)this.direction >= limitz ? (Mathf.Abs((50.5f * (float)this.direction - this.z) / limitz)) : 1f);
+				this.aimz = this.z + 10f * this.direction * ((this.z + 10f * this.direction) * this.direction >= limitz ? (Mathf.Abs((50.5f * this.direction - this.z) / limitz)) : 1f);
 				float num11 = this.aimx - this.x;
 				float num12 = this.aimz - this.z;
 				this.aimroty = Mathf.Atan2(num11, num12);
@@ -1005,11 +1005,11 @@ public class GoalPlayer : Player
 		{
 			return;
 		}
-		if (Mathf.Abs(this.x) < 19.8f && ((this.z > 36.25f && (float)this.direction == -1f) || (this.z < -36.25f && (float)this.direction == 1f)))
+		if (Mathf.Abs(this.x) < 19.8f && ((this.z > 36.25f && this.direction == -1) || (this.z < -36.25f && this.direction == 1)))
 		{
 			// Shots travelling away from this goal, or wide of the keeper's side beyond x ±5,
 			// cancel the dive.
-			if ((this.bshootfz > 0f && (float)this.direction == 1f) || (this.bshootfz < 0f && (float)this.direction == -1f) || (this.bshootfx > 0f && this.ball.position.x > 5f) || (this.bshootfx < 0f && this.ball.position.x < -5f))
+			if ((this.bshootfz > 0f && this.direction == 1) || (this.bshootfz < 0f && this.direction == -1) || (this.bshootfx > 0f && this.ball.position.x > 5f) || (this.bshootfx < 0f && this.ball.position.x < -5f))
 			{
 				this.action = 0;
 				return;
@@ -1058,9 +1058,9 @@ public class GoalPlayer : Player
 					float num6 = Mathf.Atan2(this.x - array[num5].x, this.y - array[num5].z);
 					if (num6 < 0f)
 					{
-						num6 += 3.1415927f;
+						num6 += Mathf.PI;
 					}
-					if ((float)this.direction == 1f)
+					if (this.direction == 1)
 					{
 						// Dives are made only for balls passing between 0.9 and 6 units away. The
 						// dive speed covers the lateral gap in 35 steps: for example, a 3.5-unit
@@ -1075,10 +1075,10 @@ public class GoalPlayer : Player
 							this.stopdone = true;
 							// Faces the keeper back along the ball's incoming path, wrapped into
 							// the range -π to π.
-							this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) + 3.1415927f;
-							if (this.roty > 3.1415927f)
+							this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) + Mathf.PI;
+							if (this.roty > Mathf.PI)
 							{
-								this.roty -= 6.2831855f;
+								this.roty -= 2f * Mathf.PI;
 								return;
 							}
 						}
@@ -1090,10 +1090,10 @@ public class GoalPlayer : Player
 							this.action = 17;
 							this.naction = 120;
 							this.stopdone = true;
-							this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) + 3.1415927f;
-							if (this.roty > 3.1415927f)
+							this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) + Mathf.PI;
+							if (this.roty > Mathf.PI)
 							{
-								this.roty -= 6.2831855f;
+								this.roty -= 2f * Mathf.PI;
 								return;
 							}
 						}
@@ -1112,10 +1112,10 @@ public class GoalPlayer : Player
 						this.action = 17;
 						this.naction = 120;
 						this.stopdone = true;
-						this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) - 3.1415927f;
-						if (this.roty > 3.1415927f)
+						this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) - Mathf.PI;
+						if (this.roty > Mathf.PI)
 						{
-							this.roty += 6.2831855f;
+							this.roty += 2f * Mathf.PI;
 							return;
 						}
 					}
@@ -1127,10 +1127,10 @@ public class GoalPlayer : Player
 						this.action = 17;
 						this.naction = 120;
 						this.stopdone = true;
-						this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) - 3.1415927f;
-						if (this.roty > 3.1415927f)
+						this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) - Mathf.PI;
+						if (this.roty > Mathf.PI)
 						{
-							this.roty += 6.2831855f;
+							this.roty += 2f * Mathf.PI;
 							return;
 						}
 					}
@@ -1167,16 +1167,16 @@ public class GoalPlayer : Player
 	private void goalStop()
 	{
 		int num = 120;
-		this.controller.radius = 0.4f + 2f / (float)num * (float)(num - this.naction + 1);
-		this.controller.height = 2f - 1.2f / (float)num * (float)(num - this.naction + 1);
-		float num2 = this.roty + 1.5707964f * (float)this.goaldir;
-		if (num2 > 3.1415927f)
+		this.controller.radius = 0.4f + 2f / num * (num - this.naction + 1);
+		this.controller.height = 2f - 1.2f / num * (num - this.naction + 1);
+		float num2 = this.roty + Mathf.PI / 2f * this.goaldir;
+		if (num2 > Mathf.PI)
 		{
-			num2 -= 6.2831855f;
+			num2 -= 2f * Mathf.PI;
 		}
-		if (num2 < -3.1415927f)
+		if (num2 < -Mathf.PI)
 		{
-			num2 += 6.2831855f;
+			num2 += 2f * Mathf.PI;
 		}
 		float d = Mathf.Sin(num2) * this.speed;
 		float d2 = Mathf.Cos(num2) * this.speed;
@@ -1223,11 +1223,11 @@ public class GoalPlayer : Player
 			if (Mathf.Abs(this.x1 - this.x) + Mathf.Abs(this.z1 - this.z) < this.speed * 0.6f && this.speed > 0f && this.nsame < 14 && this.phase != 1)
 			{
 				float num = Mathf.Atan2(this.aimx - this.x, this.aimz - this.z);
-				if (num > 3.1415927f)
+				if (num > Mathf.PI)
 				{
-					num -= 6.2831855f;
+					num -= 2f * Mathf.PI;
 				}
-				this.roty += ((UnityEngine.Random.Range(0f, 1f) <= 0.5f) ? (-1) : 1) * 1.5707964f * 0.3f;
+				this.roty += ((UnityEngine.Random.Range(0f, 1f) <= 0.5f) ? (-1) : 1) * Mathf.PI / 2f * 0.3f;
 				this.x1 = 0f;
 				this.z1 = 0f;
 				this.nsame = 18 + ((Mathf.Abs(this.z) > 54.5f) ? 25 : 0);
@@ -1290,7 +1290,7 @@ public class GoalPlayer : Player
 			{
 				this.action = 17;
 				// When the shot is taken, jroty decides the dive side, mirrored by direction.
-				if ((this.direction == -1 && GameManager.jroty > 0f && GameManager.jroty < 3.1415927f) || ((float)this.direction == 1f && GameManager.jroty < 0f && GameManager.jroty > -3.1415927f))
+				if ((this.direction == -1 && GameManager.jroty > 0f && GameManager.jroty < Mathf.PI) || (this.direction == 1 && GameManager.jroty < 0f && GameManager.jroty > -Mathf.PI))
 				{
 					base.animation.CrossFade("goalleft");
 					this.goaldir = -1;
@@ -1298,10 +1298,10 @@ public class GoalPlayer : Player
 					this.action = 17;
 					this.naction = 100;
 					this.stopdone = true;
-					this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) - 3.1415927f;
-					if (this.roty > 3.1415927f)
+					this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) - Mathf.PI;
+					if (this.roty > Mathf.PI)
 					{
-						this.roty += 6.2831855f;
+						this.roty += 2f * Mathf.PI;
 						return;
 					}
 				}
@@ -1313,10 +1313,10 @@ public class GoalPlayer : Player
 					this.action = 17;
 					this.naction = 100;
 					this.stopdone = true;
-					this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) + 3.1415927f;
-					if (this.roty > 3.1415927f)
+					this.roty = Mathf.Atan2(this.ball.rigidbody.velocity.x, this.ball.rigidbody.velocity.z) + Mathf.PI;
+					if (this.roty > Mathf.PI)
 					{
-						this.roty -= 6.2831855f;
+						this.roty -= 2f * Mathf.PI;
 						return;
 					}
 				}
@@ -1353,10 +1353,10 @@ public class GoalPlayer : Player
 		}
 		else if (Mathf.Abs(this.x1 - this.player.position.x) + Mathf.Abs(this.z1 - this.player.position.z) < this.speed * 0.6f && this.nsame <= 0)
 		{
-			this.roty += ((UnityEngine.Random.Range(0f, 1f) <= 0.5f) ? (-1) : 1) * 1.5707964f * 1.5f;
-			if (this.roty > 3.1415927f)
+			this.roty += ((UnityEngine.Random.Range(0f, 1f) <= 0.5f) ? (-1) : 1) * Mathf.PI / 2f * 1.5f;
+			if (this.roty > Mathf.PI)
 			{
-				this.roty -= 6.2831855f;
+				this.roty -= 2f * Mathf.PI;
 			}
 			this.croty = Mathf.Cos(this.roty);
 			this.sroty = Mathf.Sin(this.roty);
@@ -1406,7 +1406,7 @@ public class GoalPlayer : Player
 		}
 		else if (Mathf.Abs(this.x1 - this.x) + Mathf.Abs(this.z1 - this.z) < 0.02f && this.speed > 0f && this.nsame == 0 && this.phase != 1)
 		{
-			this.roty = -this.roty + UnityEngine.Random.Range(-0.7853982f, 0.7853982f);
+			this.roty = -this.roty + UnityEngine.Random.Range(-Mathf.PI / 4f, Mathf.PI / 4f);
 			this.x1 = 0f;
 			this.z1 = 0f;
 			this.naction = 40;
@@ -1425,7 +1425,7 @@ public class GoalPlayer : Player
 		this.controller.Move(new Vector3(num, 0f, num2));
 		if (this.x < -35f && this.nsame == 0)
 		{
-			this.roty = 1.5707964f + UnityEngine.Random.Range(-0.3926991f, 0.3926991f);
+			this.roty = Mathf.PI / 2f + UnityEngine.Random.Range(-Mathf.PI / 8f, Mathf.PI / 8f);
 			this.naction = 50;
 			this.nsame = 125;
 			this.action = 1;
@@ -1434,7 +1434,7 @@ public class GoalPlayer : Player
 		}
 		if (this.x > 35f && this.nsame == 0)
 		{
-			this.roty = -1.5707964f + UnityEngine.Random.Range(-0.3926991f, 0.3926991f);
+			this.roty = -Mathf.PI / 2f + UnityEngine.Random.Range(-Mathf.PI / 8f, Mathf.PI / 8f);
 			this.naction = 50;
 			this.nsame = 125;
 			this.action = 1;
@@ -1443,7 +1443,7 @@ public class GoalPlayer : Player
 		}
 		if (this.z > 54f && this.nsame == 0)
 		{
-			this.roty = 3.1415927f + UnityEngine.Random.Range(-0.3926991f, 0.3926991f);
+			this.roty = Mathf.PI + UnityEngine.Random.Range(-Mathf.PI / 8f, Mathf.PI / 8f);
 			this.naction = 50;
 			this.nsame = 125;
 			this.action = 1;
@@ -1452,7 +1452,7 @@ public class GoalPlayer : Player
 		}
 		if (this.z < -54f && this.nsame == 0)
 		{
-			this.roty = UnityEngine.Random.Range(-0.3926991f, 0.3926991f);
+			this.roty = UnityEngine.Random.Range(-Mathf.PI / 8f, Mathf.PI / 8f);
 			this.naction = 50;
 			this.nsame = 125;
 			this.action = 1;
@@ -1514,10 +1514,10 @@ public class GoalPlayer : Player
 				if (player2.number != 11 && player2.number != 0 && player2.bdist > 25f && player2.bdist < 1200f + num)
 				{
 					Vector3 position = player2.transform.position;
-					if (position.z <= this.ball.position.z || (float)this.direction != 1f)
+					if (position.z <= this.ball.position.z || this.direction != 1)
 					{
 						Vector3 position2 = player2.transform.position;
-						if (position2.z >= this.ball.position.z || (float)this.direction != -1f)
+						if (position2.z >= this.ball.position.z || this.direction != -1)
 						{
 							continue;
 						}
@@ -1560,8 +1560,8 @@ public class GoalPlayer : Player
 				b = UnityEngine.Random.Range(-12, 12) - this.x;
 				a = 0f - this.z;
 				this.broty = Mathf.Atan2(b, a);
-				num2 = 100f * this.kforce + (float)UnityEngine.Random.Range(0, 13) * this.kforce;
-				this.shootfy = (float)UnityEngine.Random.Range(34, 38);
+				num2 = 100f * this.kforce + UnityEngine.Random.Range(0, 13) * this.kforce;
+				this.shootfy = UnityEngine.Random.Range(34, 38);
 				Ball.gon = false;
 				Debug.Log("goal degage");
 				this.nstill = 20;
@@ -1645,7 +1645,7 @@ public class GoalPlayer : Player
 		this.naction--;
 		if (this.naction <= 0 && UnityEngine.Random.Range(0, 10) < 1)
 		{
-			this.roty = 3.1415927f + Mathf.Atan2((float)UnityEngine.Random.Range(-20, 20), this.z);
+			this.roty = Mathf.PI + Mathf.Atan2(UnityEngine.Random.Range(-20, 20), this.z);
 			this.croty = Mathf.Cos(this.roty);
 			this.sroty = Mathf.Sin(this.roty);
 			if (UnityEngine.Random.Range(0f, Mathf.Abs(this.x) + Mathf.Abs(limitz - this.z)) < 5f)
@@ -1682,7 +1682,7 @@ public class GoalPlayer : Player
 		}
 		else if (this.naction > 8)
 		{
-			this.speed = (float)(this.naction - 6) / 100f * 2.4f;
+			this.speed = (this.naction - 6) / 100f * 2.4f;
 		}
 		else
 		{

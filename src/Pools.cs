@@ -250,8 +250,8 @@ public class Pools : MonoBehaviour
 			char c = chars[i];
 			if(c == ' ') continue;
 			// a-z map to cells 0..25, '%' to 27, '0'..':' to 30..40; other characters use cell 0.
-			if(c>='a' && c<='z') ind=(int)(c-'a');
-			if(c>='0' && c<=':') ind=(int)(c-'0'+30);
+			if(c>='a' && c<='z') ind=c-'a';
+			if(c>='0' && c<=':') ind=c-'0'+30;
 			if(c=='%') ind=27;
 			lety=((Mathf.Floor(ind/6.0f)));
 			letx=(ind-lety*6);

@@ -435,7 +435,7 @@ public class Strategy3D : MonoBehaviour {
 			}
 	
 			// v / 6 is integer division: '4' gives v 34, sy 5, sx 4.
-			sy = (int)Mathf.Floor ((float)(v / 6));
+			sy = (int)Mathf.Floor (v / 6);
 			sx = v - sy * 6;
 		
 			// UV origin is bottom-left, so row 0 starts at 896/1024; '4' samples from (0.5, 0.25)
