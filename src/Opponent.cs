@@ -94,44 +94,44 @@ public class Opponent : MonoBehaviour
 		// from a fixed list.
 		Opponent.day = PlayerPrefs.GetInt ("poolday", 0);
 		Debug.Log ("day:" + Opponent.day);
-		int num = 0;
+		int groupTeam = 0;
 		if (Menu3D.worldcup) {
-			num = PlayerPrefs.GetInt ("team_" + (Menu3D.groupe * 4 + 1), 0);
+			groupTeam = PlayerPrefs.GetInt ("team_" + (Menu3D.groupe * 4 + 1), 0);
 			Debug.Log ("cup day:" + Opponent.day);
 			if (Opponent.day < 10) {
 				OpponentSelection.opponentTeam = Menu3D.adversaires [Opponent.day];
 			} else {
 				// Finds the player's slot among the 16 bracket entries for this day; if the player
 				// is not found it stays 0, so slot 1 becomes the opponent.
-				int num2 = 0;
+				int slot = 0;
 				for (int i = 0; i < 16; i++) {
 					if (TeamSelection.playerTeam == this.getTeam2 (Opponent.day, i)) {
-						num2 = i;
+						slot = i;
 					}
 				}
 				if (Opponent.day < 13) {
 					// Slots form groups of four, and within a group 0 plays 1 and 2 plays 3. For
 					// example slot 6 gives group 1, offset 2, so the opponent is slot 7.
-					int num3 = (int)Mathf.Floor ((float)(num2 / 4));
-					int num4 = num2 - num3 * 4;
-					if (num4 == 0) {
-						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 + 1);
-					} else if (num4 % 4 == 1) {
-						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 - 1);
+					int group = (int)Mathf.Floor (slot / 4);
+					int offset = slot - group * 4;
+					if (offset == 0) {
+						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, slot + 1);
+					} else if (offset % 4 == 1) {
+						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, slot - 1);
 					}
-					if (num4 % 4 == 2) {
-						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 + 1);
+					if (offset % 4 == 2) {
+						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, slot + 1);
 					}
-					if (num4 % 4 == 3) {
-						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 - 1);
+					if (offset % 4 == 3) {
+						OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, slot - 1);
 					}
-				} else if (num2 % 2 == 0) {
-					OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 + 1);
-				} else if (num2 % 2 == 1) {
-					OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, num2 - 1);
+				} else if (slot % 2 == 0) {
+					OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, slot + 1);
+				} else if (slot % 2 == 1) {
+					OpponentSelection.opponentTeam = this.getTeam2 (Opponent.day, slot - 1);
 				}
 			}
-			Debug.Log ("zeteam:" + num);
+			Debug.Log ("zeteam:" + groupTeam);
 		}
 		if (!Menu3D.debug) {
 			// The language index picks a row of textes.
@@ -320,30 +320,30 @@ public class Opponent : MonoBehaviour
 		// The thresholds rise, so the last width a screen reaches wins. For example a 1000 px wide
 		// screen gives size 3 and factor 0.8.
 		this.size = 1;
-		float num = 0.3f;
+		float fsize = 0.3f;
 		if (Screen.width >= 600) {
 			this.size = 2;
-			num = 0.5f;
+			fsize = 0.5f;
 		}
 		if (Screen.width >= 900) {
 			this.size = 3;
-			num = 0.8f;
+			fsize = 0.8f;
 		}
 		if (Screen.width >= 1280) {
 			this.size = 4;
-			num = 1f;
+			fsize = 1f;
 		}
 		if (Screen.width >= 1600) {
 			this.size = 5;
-			num = 1.5f;
+			fsize = 1.5f;
 		}
-		this.f = (float)Screen.height / 800f;
-		this.w = (float)Screen.width / 1280f;
+		this.f = Screen.height / 800f;
+		this.w = Screen.width / 1280f;
 		// The scale is the smaller of the height and width ratios against 1280x800, so the
 		// 1380x900 panel fits both axes. For example 1920x1080 gives min(1.35, 1.5) = 1.35.
 		this.scl = ((this.f >= this.w) ? this.w : this.f);
 		// At size 4 the glyph size is 128 * 1 * 0.4 = 51.2 px.
-		Opponent.fontsize = 128f * num * 0.4f;
+		Opponent.fontsize = 128f * fsize * 0.4f;
 		this.player.animation ["still"].speed = 0.5f;
 		this.player.animation ["still"].wrapMode = WrapMode.Loop;
 		this.player.animation.CrossFade ("still");
@@ -380,8 +380,8 @@ public class Opponent : MonoBehaviour
 		guistyle.normal.textColor = Color.white;
 		guistyle.alignment = TextAnchor.MiddleCenter;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.DrawTexture (new Rect (((float)Screen.width - 1380f * this.scl) / 2f, ((float)Screen.height - 900f * this.scl) / 2f, 1380f * this.scl, 900f * this.scl), this.screen, ScaleMode.ScaleToFit, true, 0f);
-		GUI.DrawTexture (new Rect (((float)Screen.width - 1380f * this.scl + 124f * this.scl) / 2f, ((float)Screen.height - 900f * this.scl + 112f * this.scl) / 2f, 450f * this.scl, 240f * this.scl), texture, ScaleMode.ScaleToFit, true, 0f);
+		GUI.DrawTexture (new Rect ((Screen.width - 1380f * this.scl) / 2f, (Screen.height - 900f * this.scl) / 2f, 1380f * this.scl, 900f * this.scl), this.screen, ScaleMode.ScaleToFit, true, 0f);
+		GUI.DrawTexture (new Rect ((Screen.width - 1380f * this.scl + 124f * this.scl) / 2f, (Screen.height - 900f * this.scl + 112f * this.scl) / 2f, 450f * this.scl, 240f * this.scl), texture, ScaleMode.ScaleToFit, true, 0f);
 		// The model camera renders only on repaint events, so it draws once per GUI frame rather
 		// than once per event.
 		if (Event.current.type == EventType.Repaint) {
@@ -389,34 +389,34 @@ public class Opponent : MonoBehaviour
 		}
 		// The scale 6/length makes the row a fixed width of about six glyphs, whatever the word's
 		// length. This line scales with entry 1's length so both header words match.
-		this.write (this.textes [Opponent.ilang] [0], 690f * this.scl - (float)this.textes [Opponent.ilang] [0].Length * Opponent.fontsize * (6f / (float)this.textes [Opponent.ilang] [1].Length) / 2f, 75f * this.scl, this.font1, 6f / (float)this.textes [Opponent.ilang] [1].Length);
-		this.write (this.textes [Opponent.ilang] [1], 690f * this.scl - (float)this.textes [Opponent.ilang] [1].Length * Opponent.fontsize * (6f / (float)this.textes [Opponent.ilang] [1].Length) / 2f, 110f * this.scl, this.font1, 6f / (float)this.textes [Opponent.ilang] [1].Length);
-		this.write (Opponent.team, 1090f * this.scl - (float)Opponent.team.Length * Opponent.fontsize * (6f / (float)Opponent.team.Length) / 2f, 92f * this.scl, this.font2, 6f / (float)Opponent.team.Length);
-		this.write (this.textes [Opponent.ilang] [2], 690f * this.scl - (float)this.textes [Opponent.ilang] [2].Length * Opponent.fontsize / 2f * (5f / (float)this.textes [Opponent.ilang] [2].Length), 180f * this.scl, this.font3, 5f / (float)this.textes [Opponent.ilang] [2].Length);
+		this.write (this.textes [Opponent.ilang] [0], 690f * this.scl - this.textes [Opponent.ilang] [0].Length * Opponent.fontsize * (6f / this.textes [Opponent.ilang] [1].Length) / 2f, 75f * this.scl, this.font1, 6f / this.textes [Opponent.ilang] [1].Length);
+		this.write (this.textes [Opponent.ilang] [1], 690f * this.scl - this.textes [Opponent.ilang] [1].Length * Opponent.fontsize * (6f / this.textes [Opponent.ilang] [1].Length) / 2f, 110f * this.scl, this.font1, 6f / this.textes [Opponent.ilang] [1].Length);
+		this.write (Opponent.team, 1090f * this.scl - Opponent.team.Length * Opponent.fontsize * (6f / Opponent.team.Length) / 2f, 92f * this.scl, this.font2, 6f / Opponent.team.Length);
+		this.write (this.textes [Opponent.ilang] [2], 690f * this.scl - this.textes [Opponent.ilang] [2].Length * Opponent.fontsize / 2f * (5f / this.textes [Opponent.ilang] [2].Length), 180f * this.scl, this.font3, 5f / this.textes [Opponent.ilang] [2].Length);
 		// The width uses row 1's "%" suffix, which has the same length as every row's suffix.
-		this.write (Opponent.force + this.textes [Opponent.ilang] [3], 700f * this.scl - (float)(Opponent.force + this.textes [1] [3]).Length * Opponent.fontsize / 2f * (6f / (float)this.textes [Opponent.ilang] [2].Length), 230f * this.scl, this.font3, 6f / (float)this.textes [Opponent.ilang] [2].Length);
-		float num = ((float)Screen.height - 900f * this.scl) / 2f + 380f * this.scl;
-		float num2 = 84f * this.scl;
-		this.write (Strategy3D.strats [Opponent.strategy], 280f * this.scl - (float)Strategy3D.strats [Opponent.strategy].Length * Opponent.fontsize / 2f, num, this.font2, 1f);
-		num += num2;
+		this.write (Opponent.force + this.textes [Opponent.ilang] [3], 700f * this.scl - (Opponent.force + this.textes [1] [3]).Length * Opponent.fontsize / 2f * (6f / this.textes [Opponent.ilang] [2].Length), 230f * this.scl, this.font3, 6f / this.textes [Opponent.ilang] [2].Length);
+		float dy = (Screen.height - 900f * this.scl) / 2f + 380f * this.scl;
+		float h = 84f * this.scl;
+		this.write (Strategy3D.strats [Opponent.strategy], 280f * this.scl - Strategy3D.strats [Opponent.strategy].Length * Opponent.fontsize / 2f, dy, this.font2, 1f);
+		dy += h;
 		if (Menu3D.gameType == 0) {
-			this.write (this.textes [Opponent.ilang] [4], 290f * this.scl - (float)this.textes [Opponent.ilang] [4].Length * Opponent.fontsize / 2f, num, this.font3, 1f);
+			this.write (this.textes [Opponent.ilang] [4], 290f * this.scl - this.textes [Opponent.ilang] [4].Length * Opponent.fontsize / 2f, dy, this.font3, 1f);
 		} else {
-			this.write (this.textes [Opponent.ilang] [5], 290f * this.scl - (float)this.textes [Opponent.ilang] [5].Length * Opponent.fontsize / 2f * (8f / (float)this.textes [Opponent.ilang] [5].Length), num, this.font3, 8f / (float)this.textes [Opponent.ilang] [5].Length);
+			this.write (this.textes [Opponent.ilang] [5], 290f * this.scl - this.textes [Opponent.ilang] [5].Length * Opponent.fontsize / 2f * (8f / this.textes [Opponent.ilang] [5].Length), dy, this.font3, 8f / this.textes [Opponent.ilang] [5].Length);
 		}
-		num += num2;
-		num += num2;
+		dy += h;
+		dy += h;
 		// The button draws its texture with the label style, which has no button frame. The
 		// caption label below is drawn over the same rect.
-		if (GUI.Button (new Rect (((float)Screen.width - 1380f * this.scl) / 2f + 75f * this.scl, num, 420f * this.scl, 80f * this.scl), this.buttonTexture, GUI.skin.label)) {
+		if (GUI.Button (new Rect ((Screen.width - 1380f * this.scl) / 2f + 75f * this.scl, dy, 420f * this.scl, 80f * this.scl), this.buttonTexture, GUI.skin.label)) {
 			if (PlayerPrefs.GetInt ("sound", 1) == 1) {
 				AudioSource.PlayClipAtPoint (this.buttonClip, Camera.main.transform.position);
 			}
 			GameManager.halftime = 0;
 			Application.LoadLevel ("stadium1");
 		}
-		GUI.Label (new Rect (((float)Screen.width - 1380f * this.scl) / 2f + 75f * this.scl, num, 420f * this.scl, 80f * this.scl), this.textes [Opponent.ilang] [6], guistyle);
-		num += num2;
+		GUI.Label (new Rect ((Screen.width - 1380f * this.scl) / 2f + 75f * this.scl, dy, 420f * this.scl, 80f * this.scl), this.textes [Opponent.ilang] [6], guistyle);
+		dy += h;
 	}
 
 	/// <summary>
@@ -426,29 +426,29 @@ public class Opponent : MonoBehaviour
 	/// </summary>
 	private void write (string s, float x, float y, Texture font, float scale)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		char[] array = s.ToCharArray ();
-		for (int i = 0; i < array.Length; i++) {
-			int num3 = 0;
-			char c = array [i];
+		float xoffset = 0f;
+		float yoffset = 0f;
+		char[] tabs = s.ToCharArray ();
+		for (int i = 0; i < tabs.Length; i++) {
+			int t = 0;
+			char c = tabs [i];
 			if (c == ' ') {
 				continue;
 			}
 			if (c >= 'a' && c <= 'z') {
-				num3 = (int)(c - 'a');
+				t = c - 'a';
 			}
 			if (c >= '0' && c <= ':') {
-				num3 = (int)c - 18;
+				t = c - 18;
 			}
 			if (c == '%') {
-				num3 = 27;
+				t = 27;
 			}
 			// The row is the cell index divided by 6, and the column is the remainder. For example
 			// '%' (27) sits in row 4, column 3, and its v coordinate is (896 - 512) / 1024.
-			num2 = (float)((int)Mathf.Floor ((float)(num3 / 6)));
-			num = (float)num3 - num2 * 6f;
-			GUI.DrawTextureWithTexCoords (new Rect (((float)Screen.width - 1380f * this.scl) / 2f + x + (float)i * Opponent.fontsize * scale, ((float)Screen.height - 900f * this.scl) / 2f + y, Opponent.fontsize * scale, Opponent.fontsize * scale), font, new Rect ((float)((int)num) * 128f / 1024f, (896f - num2 * 128f) / 1024f, 128f / 1024f, 128f / 1024f), true);
+			yoffset = Mathf.Floor (t / 6);
+			xoffset = t - yoffset * 6f;
+			GUI.DrawTextureWithTexCoords (new Rect ((Screen.width - 1380f * this.scl) / 2f + x + i * Opponent.fontsize * scale, (Screen.height - 900f * this.scl) / 2f + y, Opponent.fontsize * scale, Opponent.fontsize * scale), font, new Rect (xoffset * 128f / 1024f, (896f - yoffset * 128f) / 1024f, 128f / 1024f, 128f / 1024f), true);
 		}
 	}
 }

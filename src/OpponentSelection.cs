@@ -86,36 +86,36 @@ public class OpponentSelection : MonoBehaviour
 		this.textes [5] [0] = "choisissez votre pays";
 		this.textes [5] [1] = "forca";
 		this.size = 1;
-		float num = 0.2f;
+		float fsize = 0.2f;
 		if (Screen.width >= 600) {
 			this.size = 2;
-			num = 0.5f;
+			fsize = 0.5f;
 		}
 		if (Screen.width >= 900) {
 			this.size = 3;
-			num = 0.8f;
+			fsize = 0.8f;
 		}
 		if (Screen.width >= 1280) {
 			this.size = 4;
-			num = 1f;
+			fsize = 1f;
 		}
 		if (Screen.width >= 1600) {
 			this.size = 5;
-			num = 1.5f;
+			fsize = 1.5f;
 		}
-		float num2 = (float)Screen.height / 800f;
-		float num3 = (float)Screen.width / 1280f;
-		this.scl = ((num2 >= num3) ? num3 : num2);
-		this.fontsize = 128f * num * 0.4f;
+		float f = Screen.height / 800f;
+		float w = Screen.width / 1280f;
+		this.scl = ((f >= w) ? w : f);
+		this.fontsize = 128f * fsize * 0.4f;
 		this.shirts = new GameObject[32];
 		for (int j = 0; j < 8; j++) {
 			for (int k = 0; k < 4; k++) {
 				// Column j is placed 4.5 units apart and row k 4 units apart, with row 0 at the
 				// top. The team index is k * 8 + j, so for example column 2, row 1 shows team 10.
-				GameObject gameObject = UnityEngine.Object.Instantiate (this.shirt, new Vector3 ((float)j * 4.5f, 12f - (float)k * 4f, 0f), this.shirt.transform.rotation) as GameObject;
-				MeshRenderer meshRenderer = gameObject.GetComponent ("MeshRenderer") as MeshRenderer;
+				GameObject newShirt = UnityEngine.Object.Instantiate (this.shirt, new Vector3 (j * 4.5f, 12f - k * 4f, 0f), this.shirt.transform.rotation) as GameObject;
+				MeshRenderer meshRenderer = newShirt.GetComponent ("MeshRenderer") as MeshRenderer;
 				meshRenderer.materials [0].mainTexture = TeamSelection.teamJerseys [k * 8 + j];
-				this.shirts [k * 8 + j] = gameObject;
+				this.shirts [k * 8 + j] = newShirt;
 			}
 		}
 		this.style1 = new GUIStyle ();
@@ -145,20 +145,20 @@ public class OpponentSelection : MonoBehaviour
 		for (int i = 0; i < OpponentSelection.nteams; i++) {
 			this.ShowObjectNameInGUIForObject (this.shirts [i], i);
 		}
-		this.write (this.textes [OpponentSelection.ilang] [0], 690f * this.scl - (float)this.textes [OpponentSelection.ilang] [0].Length * this.fontsize * (15f / (float)this.textes [OpponentSelection.ilang] [0].Length) / 2f, 75f * this.scl, 15f / (float)this.textes [OpponentSelection.ilang] [0].Length);
+		this.write (this.textes [OpponentSelection.ilang] [0], 690f * this.scl - this.textes [OpponentSelection.ilang] [0].Length * this.fontsize * (15f / this.textes [OpponentSelection.ilang] [0].Length) / 2f, 75f * this.scl, 15f / this.textes [OpponentSelection.ilang] [0].Length);
 	}
 
 	private void ShowObjectNameInGUIForObject (GameObject targetObject, int i)
 	{
-		Vector2 vector = Camera.main.WorldToScreenPoint (targetObject.transform.position);
+		Vector2 screenPos = Camera.main.WorldToScreenPoint (targetObject.transform.position);
 		// WorldToScreenPoint counts y from the bottom, while GUI counts from the top.
-		vector.y = (float)Screen.height - vector.y;
-		vector.x -= (float)(40 * this.size) * 0.5f;
-		int num = PlayerPrefs.GetInt ("force_" + TeamSelection.team2014 [i], TeamSelection.strength2014 [i]);
+		screenPos.y = Screen.height - screenPos.y;
+		screenPos.x -= 40 * this.size * 0.5f;
+		int strength = PlayerPrefs.GetInt ("force_" + TeamSelection.team2014 [i], TeamSelection.strength2014 [i]);
 		// The label is shifted down by Screen.height/120 for every grid row.
-		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 60f - (float)Screen.height / 30f + (float)Screen.height / 120f * Mathf.Floor ((float)(i / 8)), (float)(40 * this.size), (float)(15 * this.size)), TeamSelection.team2014 [i], this.style1);
-		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 60f - (float)Screen.height / 80f + (float)Screen.height / 120f * Mathf.Floor ((float)(i / 8)), (float)(40 * this.size), (float)(15 * this.size)), this.textes [OpponentSelection.ilang] [1] + " " + num + "%", this.style2);
-		if (GUI.Button (new Rect (vector.x + (float)Screen.width / 40f, vector.y - (float)Screen.height / 11f, 100f * this.scl, 120f * this.scl), this.emptyTexture, GUI.skin.label)) {
+		GUI.Label (new Rect (screenPos.x, screenPos.y + Screen.height / 60f - Screen.height / 30f + Screen.height / 120f * Mathf.Floor (i / 8), 40 * this.size, 15 * this.size), TeamSelection.team2014 [i], this.style1);
+		GUI.Label (new Rect (screenPos.x, screenPos.y + Screen.height / 60f - Screen.height / 80f + Screen.height / 120f * Mathf.Floor (i / 8), 40 * this.size, 15 * this.size), this.textes [OpponentSelection.ilang] [1] + " " + strength + "%", this.style2);
+		if (GUI.Button (new Rect (screenPos.x + Screen.width / 40f, screenPos.y - Screen.height / 11f, 100f * this.scl, 120f * this.scl), this.emptyTexture, GUI.skin.label)) {
 			if (PlayerPrefs.GetInt ("sound", 1) == 1) {
 				AudioSource.PlayClipAtPoint (this.buttonClip, Camera.main.transform.position);
 			}
@@ -172,27 +172,27 @@ public class OpponentSelection : MonoBehaviour
 	/// </summary>
 	private void write (string s, float x, float y, float scale)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		char[] array = s.ToCharArray ();
-		for (int i = 0; i < array.Length; i++) {
-			int num3 = 0;
-			char c = array [i];
+		float xoffset = 0f;
+		float yoffset = 0f;
+		char[] tabs = s.ToCharArray ();
+		for (int i = 0; i < tabs.Length; i++) {
+			int t = 0;
+			char c = tabs [i];
 			if (c == ' ') {
 				continue;
 			}
 			if (c >= 'a' && c <= 'z') {
-				num3 = (int)(c - 'a');
+				t = c - 'a';
 			}
 			if (c >= '0' && c <= ':') {
-				num3 = (int)c - 18;
+				t = c - 18;
 			}
 			if (c == '%') {
-				num3 = 27;
+				t = 27;
 			}
-			num2 = (float)((int)Mathf.Floor ((float)(num3 / 6)));
-			num = (float)num3 - num2 * 6f;
-			GUI.DrawTextureWithTexCoords (new Rect (((float)Screen.width - 1380f * this.scl) / 2f + x + (float)i * this.fontsize * scale, ((float)Screen.height - 900f * this.scl) / 2f + y, this.fontsize * scale, this.fontsize * scale), this.font1, new Rect ((float)((int)num) * 128f / 1024f, (896f - num2 * 128f) / 1024f, 128f / 1024f, 128f / 1024f), true);
+			yoffset = Mathf.Floor (t / 6);
+			xoffset = t - yoffset * 6f;
+			GUI.DrawTextureWithTexCoords (new Rect ((Screen.width - 1380f * this.scl) / 2f + x + i * this.fontsize * scale, (Screen.height - 900f * this.scl) / 2f + y, this.fontsize * scale, this.fontsize * scale), this.font1, new Rect (xoffset * 128f / 1024f, (896f - yoffset * 128f) / 1024f, 128f / 1024f, 128f / 1024f), true);
 		}
 	}
 }

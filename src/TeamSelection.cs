@@ -143,17 +143,17 @@ public class TeamSelection : MonoBehaviour
 		if (Screen.width >= 1600) {
 			this.size = 5;
 		}
-		float num2 = (float)Screen.height / 800f;
-		float num3 = (float)Screen.width / 1280f;
-		this.scl = ((num2 >= num3) ? num3 : num2);
+		float f = Screen.height / 800f;
+		float w = Screen.width / 1280f;
+		this.scl = ((f >= w) ? w : f);
 		// Same grid as the opponent picker: team k * 8 + j in column j, row k.
 		this.shirts = new GameObject[32];
 		for (int j = 0; j < 8; j++) {
 			for (int k = 0; k < 4; k++) {
-				GameObject gameObject = UnityEngine.Object.Instantiate (this.shirt, new Vector3 ((float)j * 4.5f, 12f - (float)k * 4f, 0f), this.shirt.transform.rotation) as GameObject;
-				MeshRenderer meshRenderer = gameObject.GetComponent ("MeshRenderer") as MeshRenderer;
+				GameObject newShirt = UnityEngine.Object.Instantiate (this.shirt, new Vector3 (j * 4.5f, 12f - k * 4f, 0f), this.shirt.transform.rotation) as GameObject;
+				MeshRenderer meshRenderer = newShirt.GetComponent ("MeshRenderer") as MeshRenderer;
 				meshRenderer.materials [0].mainTexture = TeamSelection.teamJerseys [k * 8 + j];
-				this.shirts [k * 8 + j] = gameObject;
+				this.shirts [k * 8 + j] = newShirt;
 			}
 		}
 		this.style1 = new GUIStyle ();
@@ -182,19 +182,19 @@ public class TeamSelection : MonoBehaviour
 		for (int i = 0; i < 32; i++) {
 			this.ShowObjectNameInGUIForObject (this.shirts [i], i);
 		}
-		GUI.Label (new Rect (((float)Screen.width - 1380f * this.scl) / 2f, 40f * this.scl, 1380f * this.scl, 60f * this.scl), this.textes [TeamSelection.ilang] [0], this.style1);
+		GUI.Label (new Rect ((Screen.width - 1380f * this.scl) / 2f, 40f * this.scl, 1380f * this.scl, 60f * this.scl), this.textes [TeamSelection.ilang] [0], this.style1);
 	}
 
 	private void ShowObjectNameInGUIForObject (GameObject targetObject, int i)
 	{
-		Vector2 vector = Camera.main.WorldToScreenPoint (targetObject.transform.position);
-		vector.y = (float)Screen.height - vector.y;
-		vector.x -= (float)(40 * this.size) * 0.5f;
+		Vector2 screenPos = Camera.main.WorldToScreenPoint (targetObject.transform.position);
+		screenPos.y = Screen.height - screenPos.y;
+		screenPos.x -= 40 * this.size * 0.5f;
 		// A strength saved under the team's name wins over the built-in one, as in Menu3D.
-		int num = PlayerPrefs.GetInt (TeamSelection.team2014 [i], TeamSelection.strength2014 [i]);
-		GUI.Label (new Rect (vector.x, vector.y - (float)Screen.height / 60f, (float)(40 * this.size), (float)(15 * this.size)), TeamSelection.team2014 [i], this.style1);
-		GUI.Label (new Rect (vector.x, vector.y + (float)Screen.height / 80f, (float)(40 * this.size), (float)(15 * this.size)), this.textes [TeamSelection.ilang] [1] + " " + num + "%", this.style2);
-		if (GUI.Button (new Rect (vector.x + (float)Screen.width / 40f, vector.y - (float)Screen.height / 11f, 100f * this.scl, 120f * this.scl), this.emptyTexture, GUI.skin.label)) {
+		int strength = PlayerPrefs.GetInt (TeamSelection.team2014 [i], TeamSelection.strength2014 [i]);
+		GUI.Label (new Rect (screenPos.x, screenPos.y - Screen.height / 60f, 40 * this.size, 15 * this.size), TeamSelection.team2014 [i], this.style1);
+		GUI.Label (new Rect (screenPos.x, screenPos.y + Screen.height / 80f, 40 * this.size, 15 * this.size), this.textes [TeamSelection.ilang] [1] + " " + strength + "%", this.style2);
+		if (GUI.Button (new Rect (screenPos.x + Screen.width / 40f, screenPos.y - Screen.height / 11f, 100f * this.scl, 120f * this.scl), this.emptyTexture, GUI.skin.label)) {
 			if (PlayerPrefs.GetInt ("sound", 1) == 1) {
 				AudioSource.PlayClipAtPoint (this.buttonClip, Camera.main.transform.position);
 			}
