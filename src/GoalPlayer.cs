@@ -93,7 +93,6 @@ public class GoalPlayer : Player
 		// Pins the keeper to the ground plane. Without this, CharacterController moves could leave
 		// y drifting.
 		this.player.position = new Vector3(this.x, this.y, this.z);
-		float num = 0f;
 		switch (this.phase)
 		{
 		case 10:
@@ -122,38 +121,37 @@ public class GoalPlayer : Player
 			{
 				this.nstill--;
 				Debug.Log("nstill:" + this.nstill);
-				Player[] array = null;
+				Player[] opponents = null;
 				if (this.teamindex == 0)
 				{
-					array = GameManager.team2Players;
+					opponents = GameManager.team2Players;
 				}
 				else
 				{
-					array = GameManager.team1Players;
+					opponents = GameManager.team1Players;
 				}
 				// Works out whether the opponents' closest player is the deepest attacker, meaning
-				// no opponent is further upfield than them. Being beyond z 40 forces the flag
-				// true.
-				bool flag = array[GameManager.closer[array[1].teamindex]].z > 32f;
+				// no opponent is further upfield than them. Being beyond z 40 forces it true.
+				bool closerIsDeepest = opponents[GameManager.closer[opponents[1].teamindex]].z > 32f;
 				for (int i = 1; i < 11; i++)
 				{
-					Player player = array[i];
-					if (Mathf.Abs(player.z) > Mathf.Abs(array[GameManager.closer[array[1].teamindex]].z))
+					Player player = opponents[i];
+					if (Mathf.Abs(player.z) > Mathf.Abs(opponents[GameManager.closer[opponents[1].teamindex]].z))
 					{
-						flag = false;
+						closerIsDeepest = false;
 					}
 				}
-				if (Mathf.Abs(array[GameManager.closer[array[1].teamindex]].z) > 40f)
+				if (Mathf.Abs(opponents[GameManager.closer[opponents[1].teamindex]].z) > 40f)
 				{
-					flag = true;
+					closerIsDeepest = true;
 				}
-				if (!Ball.hidden && (flag || (GameManager.closer[this.teamindex] == this.number && Mathf.Abs(this.z) > 32f)) && this.action != 15 && Mathf.Abs(this.x) < 11.333333f && Mathf.Abs(this.z) > 35f)
+				if (!Ball.hidden && (closerIsDeepest || (GameManager.closer[this.teamindex] == this.number && Mathf.Abs(this.z) > 32f)) && this.action != 15 && Mathf.Abs(this.x) < 11.333333f && Mathf.Abs(this.z) > 35f)
 				{
 					// Aims ahead of the ball along its last per-step motion, scaled by 2.5 times
 					// the distance. A farther ball therefore gets a longer lead.
-					float num2 = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
-					this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * num2;
-					this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * num2;
+					float lead = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
+					this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * lead;
+					this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * lead;
 					// Targets that end up outside about twice the goal width, or on the wrong side
 					// of the box, send the keeper back to the goal centre at z ±49.5. A
 					// nbackposition of 600 then blocks repositioning for 600 steps.
@@ -203,15 +201,13 @@ public class GoalPlayer : Player
 				// inside limitz.
 				if (!Ball.hidden && (Ball.action == 1 || this.action == 0) && (this.action == 1 || this.action == 0) && this.njustsent <= 0 && this.bdist <= 30f && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 38f)
 				{
-					Vector3 position = this.ball.position;
-					if (Mathf.Abs(position.z) < limitz)
+					if (Mathf.Abs(this.ball.position.z) < limitz)
 					{
 						this.action = 105;
 						this.naction = 52;
-						Vector3 position2 = this.ball.position;
 						// Chooses which side to lay down toward. The result is mirrored by
 						// direction so it matches the keeper's facing.
-						if ((position2.x > this.x && this.direction == 1) || (this.ball.position.x < this.x && this.direction == -1))
+						if ((this.ball.position.x > this.x && this.direction == 1) || (this.ball.position.x < this.x && this.direction == -1))
 						{
 							base.animation.CrossFade("layright");
 						}
@@ -244,9 +240,9 @@ public class GoalPlayer : Player
 					{
 						this.aimz = this.z;
 					}
-					float num3 = this.aimx - this.x;
-					float num4 = this.aimz - this.z;
-					this.aimroty = Mathf.Atan2(num3, num4);
+					float dx = this.aimx - this.x;
+					float dz = this.aimz - this.z;
+					this.aimroty = Mathf.Atan2(dx, dz);
 					this.setDRotY();
 					this.action = Ball.action;
 					this.speed = UnityEngine.Random.Range(0.14f, 0.18f) * this.kspeed;
@@ -347,28 +343,26 @@ public class GoalPlayer : Player
 							this.aimx = this.orix;
 							this.aimz = this.oriz;
 						}
-						float num5 = this.aimx - this.x;
-						float num6 = this.aimz - this.z;
-						num = Mathf.Abs(num5) + Mathf.Abs(num6);
-						if (num > 2f)
+						float dx = this.aimx - this.x;
+						float dz = this.aimz - this.z;
+						if (Mathf.Abs(dx) + Mathf.Abs(dz) > 2f)
 						{
 							this.teamholder = Ball.holderteam;
-							this.aimroty = Mathf.Atan2(num5, num6);
+							this.aimroty = Mathf.Atan2(dx, dz);
 							this.setDRotY();
 							this.action = 1;
 							// Targets beyond 4 units (Manhattan distance) are run to, and closer
 							// ones are walked to.
-							if (Mathf.Abs(num5) + Mathf.Abs(num6) > 4f)
+							if (Mathf.Abs(dx) + Mathf.Abs(dz) > 4f)
 							{
 								this.speed = UnityEngine.Random.Range(0.13f, 0.18f) * this.kspeed;
 								base.animation["run"].speed = 3.7f * this.speed;
-								Vector3 position3 = this.ball.position;
 								// When the ball is nearer midfield than the keeper and the target
 								// lies deeper, the keeper backpedals: the animation plays at
 								// negative speed and goalrecule is -1. ngoalrecule holds each
 								// choice for 25 steps so the keeper does not flicker between
 								// forward and backward.
-								if (Mathf.Abs(position3.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f && this.roty < -0.5707964f)))
+								if (Mathf.Abs(this.ball.position.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f && this.roty < -0.5707964f)))
 								{
 									if (this.ngoalrecule <= 0)
 									{
@@ -391,8 +385,7 @@ public class GoalPlayer : Player
 								base.animation.CrossFade("walk");
 								this.speed = UnityEngine.Random.Range(0.03f, 0.08f) * this.kspeed;
 								base.animation["walk"].speed = 15f * this.speed;
-								Vector3 position4 = this.ball.position;
-								if (Mathf.Abs(position4.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f && this.roty < -0.5707964f)))
+								if (Mathf.Abs(this.ball.position.z) < Mathf.Abs(this.z) && Mathf.Abs(this.aimz) > Mathf.Abs(this.z) && ((this.roty > 0.5707964f && this.roty < 2.5707965f) || (this.roty > -2.5707965f && this.roty < -0.5707964f)))
 								{
 									if (this.ngoalrecule <= 0)
 									{
@@ -425,44 +418,43 @@ public class GoalPlayer : Player
 							this.naction = 13;
 						}
 						this.nsame = 1;
-						Vector3 position5 = this.ball.position;
 						// Forward running is forced whenever the ball is deeper than the keeper or
 						// the target is closer to midfield.
-						if (Mathf.Abs(position5.z) > Mathf.Abs(this.z) || Mathf.Abs(this.aimz) < Mathf.Abs(this.z))
+						if (Mathf.Abs(this.ball.position.z) > Mathf.Abs(this.z) || Mathf.Abs(this.aimz) < Mathf.Abs(this.z))
 						{
 							this.goalrecule = 1;
 						}
 					}
-					Player[] array2 = null;
+					Player[] opponents = null;
 					if (this.teamindex == 0)
 					{
-						array2 = GameManager.team2Players;
+						opponents = GameManager.team2Players;
 					}
 					else
 					{
-						array2 = GameManager.team1Players;
+						opponents = GameManager.team1Players;
 					}
-					bool flag2 = array2[GameManager.closer[array2[1].teamindex]].z > 32f;
+					bool closerIsDeepest = opponents[GameManager.closer[opponents[1].teamindex]].z > 32f;
 					for (int j = 1; j < 11; j++)
 					{
-						Player player2 = array2[j];
-						if (Mathf.Abs(player2.z) > Mathf.Abs(array2[GameManager.closer[array2[1].teamindex]].z))
+						Player player = opponents[j];
+						if (Mathf.Abs(player.z) > Mathf.Abs(opponents[GameManager.closer[opponents[1].teamindex]].z))
 						{
-							flag2 = false;
+							closerIsDeepest = false;
 						}
 					}
-					if (Mathf.Abs(array2[GameManager.closer[array2[1].teamindex]].z) > 40f)
+					if (Mathf.Abs(opponents[GameManager.closer[opponents[1].teamindex]].z) > 40f)
 					{
-						flag2 = true;
+						closerIsDeepest = true;
 					}
 					// A second rush-out check runs each repositioning step. It is looser than the
 					// one above: the ball under 40 units away is enough, and the keeper may come
 					// out to x 22.67.
-					if (!Ball.hidden && (flag2 || this.bdist < 40f || (GameManager.closer[this.teamindex] == this.number && Mathf.Abs(this.z) > 32f)) && Ball.action == 1 && Mathf.Abs(this.x) < 22.666666f && Mathf.Abs(this.z) > 35f)
+					if (!Ball.hidden && (closerIsDeepest || this.bdist < 40f || (GameManager.closer[this.teamindex] == this.number && Mathf.Abs(this.z) > 32f)) && Ball.action == 1 && Mathf.Abs(this.x) < 22.666666f && Mathf.Abs(this.z) > 35f)
 					{
-						float num7 = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
-						this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * num7;
-						this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * num7;
+						float lead = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
+						this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * lead;
+						this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * lead;
 						if (this.aimx > 22.666666f)
 						{
 							this.aimx = 0f;
@@ -495,14 +487,14 @@ public class GoalPlayer : Player
 						base.animation["run"].speed = 3.7f * this.speed;
 						base.animation.CrossFade("run");
 						this.goalrecule = 1;
-						float num8 = this.aimx - this.x;
-						float num9 = this.aimz - this.z;
+						float dx = this.aimx - this.x;
+						float dz = this.aimz - this.z;
 						if (this.nbackposition != 600)
 						{
 							this.naction = 5;
 						}
 						this.update = false;
-						this.aimroty = Mathf.Atan2(num8, num9);
+						this.aimroty = Mathf.Atan2(dx, dz);
 						this.setDRotY();
 						this.action = 1;
 					}
@@ -515,11 +507,11 @@ public class GoalPlayer : Player
 						this.action = 3;
 						this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * 5f;
 						this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * 5f;
-						float num10 = this.aimx - this.x;
-						float num11 = this.aimz - this.z;
+						float dx = this.aimx - this.x;
+						float dz = this.aimz - this.z;
 						this.naction = 35;
 						this.update = false;
-						this.roty = Mathf.Atan2(num10, num11);
+						this.roty = Mathf.Atan2(dx, dz);
 						this.croty = Mathf.Cos(this.roty);
 						this.sroty = Mathf.Sin(this.roty);
 						base.animation.CrossFade("tacle");
@@ -530,15 +522,12 @@ public class GoalPlayer : Player
 					// ball is shown, and Ball.hidden marks possession.
 					if (!Ball.hidden && Ball.action == 1 && (this.action == 1 || this.action == 0) && this.njustsent <= 0 && this.bdist <= 4f && this.number == 0 && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 37f)
 					{
-						Vector3 position6 = this.ball.position;
-						if (Mathf.Abs(position6.z) < limitz)
+						if (Mathf.Abs(this.ball.position.z) < limitz)
 						{
 							this.playerBall.renderer.enabled = true;
 							this.aimx = this.ball.position.x - this.x;
 							this.aimz = this.ball.position.z - this.z;
-							float num12 = this.aimx;
-							float num13 = this.aimz;
-							this.roty = Mathf.Atan2(num12, num13);
+							this.roty = Mathf.Atan2(this.aimx, this.aimz);
 							this.croty = Mathf.Cos(this.roty);
 							this.sroty = Mathf.Sin(this.roty);
 							this.speed = 0f;
@@ -547,12 +536,6 @@ public class GoalPlayer : Player
 							Ball.hidden = true;
 							this.action = 101;
 							this.naction = 20;
-							this.x = this.x;
-							this.y = this.y;
-							this.z = this.z;
-							this.croty = this.croty;
-							this.sroty = this.sroty;
-							this.roty = this.roty;
 							this.speed = 0f;
 							base.animation.CrossFade("pickball");
 							Debug.Log("___ pick ball ___");
@@ -566,18 +549,18 @@ public class GoalPlayer : Player
 								GameManager.team1Players[k].aimz = GameManager.team1Players[k].oriz;
 								GameManager.team2Players[k].aimx = GameManager.team2Players[k].orix;
 								GameManager.team2Players[k].aimz = GameManager.team2Players[k].oriz;
-								float num14 = UnityEngine.Random.Range(0f, 1f);
-								float num15 = UnityEngine.Random.Range(0f, 1f);
-								GameManager.team1Players[k].speed = ((num14 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team1Players[k].kspeed;
-								GameManager.team2Players[k].speed = ((num15 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team2Players[k].kspeed;
+								float pace1 = UnityEngine.Random.Range(0f, 1f);
+								float pace2 = UnityEngine.Random.Range(0f, 1f);
+								GameManager.team1Players[k].speed = ((pace1 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team1Players[k].kspeed;
+								GameManager.team2Players[k].speed = ((pace2 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team2Players[k].kspeed;
 								GameManager.team1Players[k].animation["run"].speed = 3.7f * GameManager.team1Players[k].speed;
 								GameManager.team2Players[k].animation["run"].speed = 3.7f * GameManager.team2Players[k].speed;
 								GameManager.team1Players[k].action = 30;
 								GameManager.team2Players[k].action = 30;
 								GameManager.team1Players[k].nstill = 0;
 								GameManager.team2Players[k].nstill = 0;
-								GameManager.team1Players[k].animation.CrossFade((num14 <= 0.4f) ? "walk" : "run");
-								GameManager.team2Players[k].animation.CrossFade((num15 <= 0.4f) ? "walk" : "run");
+								GameManager.team1Players[k].animation.CrossFade((pace1 <= 0.4f) ? "walk" : "run");
+								GameManager.team2Players[k].animation.CrossFade((pace2 <= 0.4f) ? "walk" : "run");
 								GameManager.team1Players[k].roty = Mathf.Atan2(GameManager.team1Players[k].aimx - GameManager.team1Players[k].x, GameManager.team1Players[k].aimz - GameManager.team1Players[k].z);
 								GameManager.team2Players[k].roty = Mathf.Atan2(GameManager.team2Players[k].aimx - GameManager.team2Players[k].x, GameManager.team2Players[k].aimz - GameManager.team2Players[k].z);
 								GameManager.team1Players[k].croty = Mathf.Cos(GameManager.team1Players[k].roty);
@@ -589,13 +572,11 @@ public class GoalPlayer : Player
 					}
 					else if (!Ball.hidden && Ball.action == 1 && this.njustsent <= 0 && this.bdist <= 30f && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 38f)
 					{
-						Vector3 position7 = this.ball.position;
-						if (Mathf.Abs(position7.z) < limitz)
+						if (Mathf.Abs(this.ball.position.z) < limitz)
 						{
 							this.action = 105;
 							this.naction = 52;
-							Vector3 position8 = this.ball.position;
-							if ((position8.x > this.x && this.direction == 1) || (this.ball.position.x < this.x && this.direction == -1))
+							if ((this.ball.position.x > this.x && this.direction == 1) || (this.ball.position.x < this.x && this.direction == -1))
 							{
 								base.animation.CrossFade("layright");
 							}
@@ -760,12 +741,12 @@ public class GoalPlayer : Player
 							player.animation.CrossFade("fall");
 							if (this.nballtouched <= 0 || UnityEngine.Random.Range(0f, 4f) < 1f)
 							{
-								float num = UnityEngine.Random.Range(0f, 1f);
+								float roll = UnityEngine.Random.Range(0f, 1f);
 								// Foul type: about 60% gives 0, 25% gives 1 unless the fouler is
 								// the last defender, and otherwise 2.
-								int num2 = (num <= 0.6f) ? 0 : ((num <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
+								int card = (roll <= 0.6f) ? 0 : ((roll <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
 								this.ballScript.exitnumber = this.number;
-								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, num2);
+								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, card);
 							}
 						}
 						else
@@ -783,10 +764,10 @@ public class GoalPlayer : Player
 						base.animation.CrossFade("fall");
 						if (player.nballtouched <= 0 || UnityEngine.Random.Range(0f, 2.5f) < 1f)
 						{
-							float num3 = UnityEngine.Random.Range(0f, 1f);
-							int num4 = (num3 <= 0.6f) ? 0 : ((num3 <= 0.85f && !this.lastDef(player.teamindex, player.number)) ? 1 : 2);
+							float roll = UnityEngine.Random.Range(0f, 1f);
+							int card = (roll <= 0.6f) ? 0 : ((roll <= 0.85f && !this.lastDef(player.teamindex, player.number)) ? 1 : 2);
 							this.ballScript.exitnumber = player.number;
-							this.ballScript.setFault(player.teamindex, this.x, this.z, player.x, player.z, num4);
+							this.ballScript.setFault(player.teamindex, this.x, this.z, player.x, player.z, card);
 						}
 					}
 					else if (UnityEngine.Random.Range(0, 10) < 7 && this.action == 3 && (player.action == 1 || player.action == 0 || player.action == 15))
@@ -797,10 +778,10 @@ public class GoalPlayer : Player
 						player.animation.CrossFade("fall");
 						if (this.nballtouched <= 0 || UnityEngine.Random.Range(0f, 2.5f) < 1f)
 						{
-							float num5 = UnityEngine.Random.Range(0f, 1f);
-							int num6 = (num5 <= 0.6f) ? 0 : ((num5 <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
+							float roll = UnityEngine.Random.Range(0f, 1f);
+							int card = (roll <= 0.6f) ? 0 : ((roll <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
 							this.ballScript.exitnumber = this.number;
-							this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, num6);
+							this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, card);
 						}
 					}
 				}
@@ -818,28 +799,17 @@ public class GoalPlayer : Player
 				// conditions as the proximity catch apply, plus no active goal countdown.
 				if (this.njustsent <= 0 && this.nstill <= 0 && Ball.butcountdown == 0 && this.number == 0 && Mathf.Abs(this.x) < 17f && Mathf.Abs(this.z) > 37f)
 				{
-					Vector3 position = this.ball.position;
-					if (Mathf.Abs(position.z) < limitz && Ball.action == 1)
+					if (Mathf.Abs(this.ball.position.z) < limitz && Ball.action == 1)
 					{
-						float num7 = 0f;
-						float num8 = 0f;
 						this.playerBall.renderer.enabled = true;
-						Vector3 position2 = this.ball.position;
-						num7 = position2.x - this.x;
-						Vector3 position3 = this.ball.position;
-						num8 = position3.z - this.z;
-						this.roty = Mathf.Atan2(num7, num8);
+						float bdx = this.ball.position.x - this.x;
+						float bdz = this.ball.position.z - this.z;
+						this.roty = Mathf.Atan2(bdx, bdz);
 						this.speed = 0f;
 						this.action = 0;
 						this.naction = 0;
 						this.action = 101;
 						this.naction = 20;
-						this.x = this.x;
-						this.y = this.y;
-						this.z = this.z;
-						this.croty = this.croty;
-						this.sroty = this.sroty;
-						this.roty = this.roty;
 						this.speed = 0f;
 						base.animation.CrossFade("pickball");
 						this.ball.renderer.enabled = false;
@@ -850,18 +820,18 @@ public class GoalPlayer : Player
 							GameManager.team1Players[i].aimz = GameManager.team1Players[i].oriz;
 							GameManager.team2Players[i].aimx = GameManager.team2Players[i].orix;
 							GameManager.team2Players[i].aimz = GameManager.team2Players[i].oriz;
-							float num9 = UnityEngine.Random.Range(0f, 1f);
-							float num10 = UnityEngine.Random.Range(0f, 1f);
-							GameManager.team1Players[i].speed = ((num9 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team1Players[i].kspeed;
-							GameManager.team2Players[i].speed = ((num10 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team2Players[i].kspeed;
+							float pace1 = UnityEngine.Random.Range(0f, 1f);
+							float pace2 = UnityEngine.Random.Range(0f, 1f);
+							GameManager.team1Players[i].speed = ((pace1 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team1Players[i].kspeed;
+							GameManager.team2Players[i].speed = ((pace2 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team2Players[i].kspeed;
 							GameManager.team1Players[i].animation["run"].speed = 3.7f * GameManager.team1Players[i].speed;
 							GameManager.team2Players[i].animation["run"].speed = 3.7f * GameManager.team2Players[i].speed;
 							GameManager.team1Players[i].action = 30;
 							GameManager.team2Players[i].action = 30;
 							GameManager.team1Players[i].nstill = 0;
 							GameManager.team2Players[i].nstill = 0;
-							GameManager.team1Players[i].animation.CrossFade((num9 <= 0.4f) ? "walk" : "run");
-							GameManager.team2Players[i].animation.CrossFade((num10 <= 0.4f) ? "walk" : "run");
+							GameManager.team1Players[i].animation.CrossFade((pace1 <= 0.4f) ? "walk" : "run");
+							GameManager.team2Players[i].animation.CrossFade((pace2 <= 0.4f) ? "walk" : "run");
 							GameManager.team1Players[i].roty = Mathf.Atan2(GameManager.team1Players[i].aimx - GameManager.team1Players[i].x, GameManager.team1Players[i].aimz - GameManager.team1Players[i].z);
 							GameManager.team1Players[i].sroty = Mathf.Sin(GameManager.team1Players[i].roty);
 							GameManager.team1Players[i].croty = Mathf.Cos(GameManager.team1Players[i].roty);
@@ -894,20 +864,18 @@ public class GoalPlayer : Player
 				}
 				// Only one player may be in control (action 15) at a time, so all others return to
 				// neutral.
-				foreach (Player player2 in GameManager.team1Players)
+				foreach (Player player in GameManager.team1Players)
 				{
-					if (player2.action == 15)
+					if (player.action == 15)
 					{
-						player2.action = 0;
+						player.action = 0;
 					}
 				}
-				Player[] team2Players = GameManager.team2Players;
-				for (int j = 0; j < team2Players.Length; j++)
+				foreach (Player player in GameManager.team2Players)
 				{
-					Player player3 = team2Players[j];
-					if (player3.action == 15)
+					if (player.action == 15)
 					{
-						player3.action = 0;
+						player.action = 0;
 					}
 				}
 				this.naction = 0;
@@ -929,15 +897,15 @@ public class GoalPlayer : Player
 				// The dribble moves 10 units upfield. When that would pass limitz, the step is
 				// scaled down by the keeper's remaining distance to z ±50.5 relative to limitz.
 				this.aimz = this.z + 10f * this.direction * ((this.z + 10f * this.direction) * this.direction >= limitz ? (Mathf.Abs((50.5f * this.direction - this.z) / limitz)) : 1f);
-				float num11 = this.aimx - this.x;
-				float num12 = this.aimz - this.z;
-				this.aimroty = Mathf.Atan2(num11, num12);
+				float dx = this.aimx - this.x;
+				float dz = this.aimz - this.z;
+				this.aimroty = Mathf.Atan2(dx, dz);
 				this.setDRotY();
 				// Places the ball 0.8 units ahead of the keeper along its new heading.
-				float d = this.x + this.sroty * 0.8f;
-				float d2 = this.z + this.croty * 0.8f;
+				float ballx = this.x + this.sroty * 0.8f;
+				float ballz = this.z + this.croty * 0.8f;
 				this.ball.rigidbody.velocity = Vector3.zero;
-				this.ball.position = new Vector3(d, this.ball.position.y, d2);
+				this.ball.position = new Vector3(ballx, this.ball.position.y, ballz);
 				base.animation.CrossFade("run");
 				this.speed = UnityEngine.Random.Range(0.12f, 0.18f) * this.kspeed;
 				base.animation["run"].speed = 3.7f * this.speed;
@@ -953,33 +921,33 @@ public class GoalPlayer : Player
 	/// </summary>
 	private void simulatePath()
 	{
-		int num = 32;
-		Vector3[] array = new Vector3[num];
-		array[0] = this.ball.position;
-		Vector3 vector = new Vector3(this.pfx, 0f, this.pfz) * 0.016f;
-		float num2 = 10000f;
-		int num3 = 1;
-		for (int i = 1; i < num; i++)
+		int steps = 32;
+		Vector3[] path = new Vector3[steps];
+		path[0] = this.ball.position;
+		Vector3 step = new Vector3(this.pfx, 0f, this.pfz) * 0.016f;
+		float closest = 10000f;
+		int last = 1;
+		for (int i = 1; i < steps; i++)
 		{
-			num3 = i;
-			array[i] = array[i - 1] + vector;
-			float num4 = Vector3.Distance(new Vector3(array[i].x, 0f, array[i].z), new Vector3(this.x, 0f, this.z));
-			if (num4 > num2)
+			last = i;
+			path[i] = path[i - 1] + step;
+			float dist = Vector3.Distance(new Vector3(path[i].x, 0f, path[i].z), new Vector3(this.x, 0f, this.z));
+			if (dist > closest)
 			{
 				break;
 			}
-			num2 = num4;
+			closest = dist;
 		}
-		if (num2 > 0.4f && num2 < 1000f)
+		if (closest > 0.4f && closest < 1000f)
 		{
-			Debug.Log("ball path distance:" + num2);
+			Debug.Log("ball path distance:" + closest);
 			this.action = 16;
-			this.aimx = array[num3 - 1].x;
-			this.aimz = array[num3 - 1].z;
-			float num5 = this.aimx - this.x;
-			float num6 = this.aimz - this.z;
+			this.aimx = path[last - 1].x;
+			this.aimz = path[last - 1].z;
+			float dx = this.aimx - this.x;
+			float dz = this.aimz - this.z;
 			this.update = false;
-			this.roty = Mathf.Atan2(num5, num6);
+			this.roty = Mathf.Atan2(dx, dz);
 			// action was set to 16 just above, so this check always passes.
 			if (this.action != 4)
 			{
@@ -1014,62 +982,61 @@ public class GoalPlayer : Player
 				this.action = 0;
 				return;
 			}
-			Vector3 vector = new Vector3(this.bshootfx, 0f, this.bshootfz) * 0.004f;
+			Vector3 step = new Vector3(this.bshootfx, 0f, this.bshootfz) * 0.004f;
 			// A dive is only considered once the ball is within half its speed in distance, and
 			// only once per shot (stopdone).
 			if (Vector3.Distance(base.transform.position, this.ball.position) < this.ball.rigidbody.velocity.magnitude / 2f && !this.stopdone)
 			{
-				int num = 40;
-				Vector3[] array = new Vector3[num];
-				float num2 = 2f;
-				array[0] = this.ball.position;
-				float num3 = 1000f;
+				int steps = 40;
+				Vector3[] path = new Vector3[steps];
+				float dist = 2f;
+				path[0] = this.ball.position;
+				float lastDist = 1000f;
 				// Normalises each simulated step to a magnitude between 1 and 2 by dividing or
 				// multiplying by 1.5. This keeps the 40-step projection long enough to reach the
 				// keeper.
-				while (vector.magnitude > 2f)
+				while (step.magnitude > 2f)
 				{
-					vector /= 1.5f;
-					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + vector);
+					step /= 1.5f;
+					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + step);
 				}
-				while (vector.sqrMagnitude < 1f)
+				while (step.sqrMagnitude < 1f)
 				{
-					vector *= 1.5f;
-					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + vector);
+					step *= 1.5f;
+					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + step);
 				}
-				float num4 = 10000f;
-				int num5 = -1;
-				for (int i = 1; i < num; i++)
+				int last = -1;
+				for (int i = 1; i < steps; i++)
 				{
-					num5 = i;
-					array[i] = array[i - 1] + vector;
-					num2 = Vector3.Distance(array[i], new Vector3(this.x, 0f, this.z));
+					last = i;
+					path[i] = path[i - 1] + step;
+					dist = Vector3.Distance(path[i], new Vector3(this.x, 0f, this.z));
 					// Simulation stops when the ball passes within 2 units of the keeper or starts
 					// moving away.
-					if (num2 < 2f || num2 > num3)
+					if (dist < 2f || dist > lastDist)
 					{
 						break;
 					}
-					num3 = num2;
+					lastDist = dist;
 				}
-				if (num5 < num)
+				if (last < steps)
 				{
 					this.action = 0;
-					float num6 = Mathf.Atan2(this.x - array[num5].x, this.y - array[num5].z);
-					if (num6 < 0f)
+					float angle = Mathf.Atan2(this.x - path[last].x, this.y - path[last].z);
+					if (angle < 0f)
 					{
-						num6 += Mathf.PI;
+						angle += Mathf.PI;
 					}
 					if (this.direction == 1)
 					{
 						// Dives are made only for balls passing between 0.9 and 6 units away. The
 						// dive speed covers the lateral gap in 35 steps: for example, a 3.5-unit
 						// gap gives 0.1 per step.
-						if (num2 > 0.9f && num2 < 6f && array[num5].x > this.x)
+						if (dist > 0.9f && dist < 6f && path[last].x > this.x)
 						{
 							base.animation.CrossFade("goalright");
 							this.goaldir = 1;
-							this.speed = Mathf.Abs(array[num5].x - this.x) / 35f;
+							this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
 							this.action = 17;
 							this.naction = 120;
 							this.stopdone = true;
@@ -1082,11 +1049,11 @@ public class GoalPlayer : Player
 								return;
 							}
 						}
-						else if (num2 > 0.9f && num2 < 6f && array[num5].x < this.x)
+						else if (dist > 0.9f && dist < 6f && path[last].x < this.x)
 						{
 							base.animation.CrossFade("goalleft");
 							this.goaldir = -1;
-							this.speed = Mathf.Abs(array[num5].x - this.x) / 35f;
+							this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
 							this.action = 17;
 							this.naction = 120;
 							this.stopdone = true;
@@ -1104,11 +1071,11 @@ public class GoalPlayer : Player
 							return;
 						}
 					}
-					else if (num2 > 0.25f && num2 < 8f && array[num5].x > this.x)
+					else if (dist > 0.25f && dist < 8f && path[last].x > this.x)
 					{
 						base.animation.CrossFade("goalleft");
 						this.goaldir = -1;
-						this.speed = Mathf.Abs(array[num5].x - this.x) / 35f;
+						this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
 						this.action = 17;
 						this.naction = 120;
 						this.stopdone = true;
@@ -1119,11 +1086,11 @@ public class GoalPlayer : Player
 							return;
 						}
 					}
-					else if (num2 > 0.25f && num2 < 8f && array[num5].x < this.x)
+					else if (dist > 0.25f && dist < 8f && path[last].x < this.x)
 					{
 						base.animation.CrossFade("goalright");
 						this.goaldir = 1;
-						this.speed = Mathf.Abs(array[num5].x - this.x) / 35f;
+						this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
 						this.action = 17;
 						this.naction = 120;
 						this.stopdone = true;
@@ -1166,21 +1133,21 @@ public class GoalPlayer : Player
 	/// </summary>
 	private void goalStop()
 	{
-		int num = 120;
-		this.controller.radius = 0.4f + 2f / num * (num - this.naction + 1);
-		this.controller.height = 2f - 1.2f / num * (num - this.naction + 1);
-		float num2 = this.roty + Mathf.PI / 2f * this.goaldir;
-		if (num2 > Mathf.PI)
+		int duration = 120;
+		this.controller.radius = 0.4f + 2f / duration * (duration - this.naction + 1);
+		this.controller.height = 2f - 1.2f / duration * (duration - this.naction + 1);
+		float heading = this.roty + Mathf.PI / 2f * this.goaldir;
+		if (heading > Mathf.PI)
 		{
-			num2 -= 2f * Mathf.PI;
+			heading -= 2f * Mathf.PI;
 		}
-		if (num2 < -Mathf.PI)
+		if (heading < -Mathf.PI)
 		{
-			num2 += 2f * Mathf.PI;
+			heading += 2f * Mathf.PI;
 		}
-		float d = Mathf.Sin(num2) * this.speed;
-		float d2 = Mathf.Cos(num2) * this.speed;
-		this.controller.Move(new Vector3(d, 0f, d2));
+		float movex = Mathf.Sin(heading) * this.speed;
+		float movez = Mathf.Cos(heading) * this.speed;
+		this.controller.Move(new Vector3(movex, 0f, movez));
 		this.naction--;
 		if (this.naction <= 0)
 		{
@@ -1215,17 +1182,17 @@ public class GoalPlayer : Player
 			}
 			this.croty = Mathf.Cos(this.roty);
 			this.sroty = Mathf.Sin(this.roty);
-			float d = this.sroty * this.speed;
-			float d2 = this.croty * this.speed;
-			this.controller.Move(new Vector3(d, 0f, d2));
+			float movex = this.sroty * this.speed;
+			float movez = this.croty * this.speed;
+			this.controller.Move(new Vector3(movex, 0f, movez));
 			// Movement under 0.6 of its speed while trying to move means the keeper is blocked. It turns
 			// by ±27° and holds that course for 18 steps, or 43 steps when beyond z 54.5.
 			if (Mathf.Abs(this.x1 - this.x) + Mathf.Abs(this.z1 - this.z) < this.speed * 0.6f && this.speed > 0f && this.nsame < 14 && this.phase != 1)
 			{
-				float num = Mathf.Atan2(this.aimx - this.x, this.aimz - this.z);
-				if (num > Mathf.PI)
+				float angle = Mathf.Atan2(this.aimx - this.x, this.aimz - this.z);
+				if (angle > Mathf.PI)
 				{
-					num -= 2f * Mathf.PI;
+					angle -= 2f * Mathf.PI;
 				}
 				this.roty += ((UnityEngine.Random.Range(0f, 1f) <= 0.5f) ? (-1) : 1) * Mathf.PI / 2f * 0.3f;
 				this.x1 = 0f;
@@ -1235,13 +1202,13 @@ public class GoalPlayer : Player
 			if (Vector3.Distance(new Vector3(this.aimx, 0f, this.aimz), base.transform.position) < 1f)
 			{
 				this.kickphase = 2;
-				float num2 = Ball.bfx - this.x;
-				float num3 = Ball.bfz - this.z;
-				this.roty = Mathf.Atan2(num2, num3);
+				float dx = Ball.bfx - this.x;
+				float dz = Ball.bfz - this.z;
+				this.roty = Mathf.Atan2(dx, dz);
 				base.animation.CrossFade("still");
 			}
-			float num4 = Vector3.Distance(new Vector3(this.aimx, 0f, this.aimz), base.transform.position);
-			if (num4 < 3f && num4 > 1f)
+			float dist = Vector3.Distance(new Vector3(this.aimx, 0f, this.aimz), base.transform.position);
+			if (dist < 3f && dist > 1f)
 			{
 				base.animation.CrossFade("walk");
 				this.speed = UnityEngine.Random.Range(0.03f, 0.08f) * this.kspeed;
@@ -1263,26 +1230,26 @@ public class GoalPlayer : Player
 				{
 					base.animation.CrossFade("run");
 					base.animation["run"].speed = 3.7f * this.speed;
-					float d3 = this.sroty * this.speed;
-					float d4 = this.croty * this.speed;
+					float movex = this.sroty * this.speed;
+					float movez = this.croty * this.speed;
 					// On a penalty the z move is replaced by the keeper's distance from his goal
 					// line, which holds the keeper on that line while it moves sideways.
-					this.controller.Move(new Vector3(d3, 0f, Ball.isPenalty ? (-limitz * this.direction - this.z) : d4));
+					this.controller.Move(new Vector3(movex, 0f, Ball.isPenalty ? (-limitz * this.direction - this.z) : movez));
 				}
 				else if (this.speed > 0.02f)
 				{
 					base.animation.CrossFade("walk");
 					base.animation["walk"].speed = 15f * this.speed;
-					float d5 = this.sroty * this.speed;
-					float d6 = this.croty * this.speed;
-					this.controller.Move(new Vector3(d5, 0f, Ball.isPenalty ? (-limitz * this.direction - this.z) : d6));
+					float movex = this.sroty * this.speed;
+					float movez = this.croty * this.speed;
+					this.controller.Move(new Vector3(movex, 0f, Ball.isPenalty ? (-limitz * this.direction - this.z) : movez));
 				}
 				else
 				{
 					this.speed = 0f;
-					float num5 = Ball.bfx - this.x;
-					float num6 = Ball.bfz - this.z;
-					this.roty = Mathf.Atan2(num5, num6);
+					float dx = Ball.bfx - this.x;
+					float dz = Ball.bfz - this.z;
+					this.roty = Mathf.Atan2(dx, dz);
 					base.animation.CrossFade("still");
 				}
 			}
@@ -1414,15 +1381,15 @@ public class GoalPlayer : Player
 		}
 		this.roty = Mathf.Atan2(this.ball.position.x - this.x, this.ball.position.z - this.z);
 		this.speed = 0.2f;
-		float num = Mathf.Sin(this.roty) * this.speed;
-		float num2 = Mathf.Cos(this.roty) * this.speed;
-		if (Vector3.Distance(new Vector3(this.player.position.x + num, 0f, this.player.position.z + num2), this.ball.position) > Vector3.Distance(new Vector3(this.player.position.x, 0f, this.player.position.z), this.ball.position))
+		float movex = Mathf.Sin(this.roty) * this.speed;
+		float movez = Mathf.Cos(this.roty) * this.speed;
+		if (Vector3.Distance(new Vector3(this.player.position.x + movex, 0f, this.player.position.z + movez), this.ball.position) > Vector3.Distance(new Vector3(this.player.position.x, 0f, this.player.position.z), this.ball.position))
 		{
 			this.action = 0;
 			this.nstill = 10;
 			this.update = false;
 		}
-		this.controller.Move(new Vector3(num, 0f, num2));
+		this.controller.Move(new Vector3(movex, 0f, movez));
 		if (this.x < -35f && this.nsame == 0)
 		{
 			this.roty = Mathf.PI / 2f + UnityEngine.Random.Range(-Mathf.PI / 8f, Mathf.PI / 8f);
@@ -1489,78 +1456,69 @@ public class GoalPlayer : Player
 		this.ball.position = new Vector3(this.x, 1.4f, this.z);
 		if (this.naction <= 0)
 		{
-			float x = 0f;
-			float z = 0f;
-			float b = 0f;
-			float a = 0f;
-			Player[] array;
+			float dx = 0f;
+			float dz = 0f;
+			Player[] team;
 			if (this.teamindex == 0)
 			{
-				array = GameManager.team1Players;
+				team = GameManager.team1Players;
 			}
 			else
 			{
-				array = GameManager.team2Players;
+				team = GameManager.team2Players;
 			}
-			float num = UnityEngine.Random.Range(0, 800);
-			float num2 = 0f;
-			Player player = null;
+			float reach = UnityEngine.Random.Range(0, 800);
+			float force = 0f;
+			Player receiver = null;
 			// Scans players from a random index between 1 and 8 down to 1, taking the first
 			// outfield teammate who is more than 25 away and lies upfield of the ball.
-			int num3 = 1 + (int)Mathf.Floor(UnityEngine.Random.Range(0f, 7.99f));
-			for (int i = num3; i > 0; i--)
+			int first = 1 + (int)Mathf.Floor(UnityEngine.Random.Range(0f, 7.99f));
+			for (int i = first; i > 0; i--)
 			{
-				Player player2 = array[i];
-				if (player2.number != 11 && player2.number != 0 && player2.bdist > 25f && player2.bdist < 1200f + num)
+				Player mate = team[i];
+				if (mate.number != 11 && mate.number != 0 && mate.bdist > 25f && mate.bdist < 1200f + reach)
 				{
-					Vector3 position = player2.transform.position;
-					if (position.z <= this.ball.position.z || this.direction != 1)
+					if (mate.transform.position.z <= this.ball.position.z || this.direction != 1)
 					{
-						Vector3 position2 = player2.transform.position;
-						if (position2.z >= this.ball.position.z || this.direction != -1)
+						if (mate.transform.position.z >= this.ball.position.z || this.direction != -1)
 						{
 							continue;
 						}
 					}
-					Vector3 position3 = player2.transform.position;
-					b = position3.x - this.x;
-					Vector3 position4 = player2.transform.position;
-					a = position4.z - this.z;
-					Vector3 position5 = player2.transform.position;
-					x = position5.x;
-					z = player2.transform.position.z;
+					dx = mate.transform.position.x - this.x;
+					dz = mate.transform.position.z - this.z;
 					Ball.gon = false;
-					this.broty = Mathf.Atan2(b, a);
-					float num4 = Vector3.Distance(base.transform.position, player2.transform.position);
+					this.broty = Mathf.Atan2(dx, dz);
+					float dist = Vector3.Distance(base.transform.position, mate.transform.position);
 					// Throw force grows with distance: 95 plus 1.6 per unit, both times kforce.
 					// For example, 20 units with kforce 1 gives 127.
-					num2 = 95f * this.kforce + num4 * 1.6f * this.kforce;
-					this.shootfy = UnityEngine.Random.Range(30, 33) + num4 * 0.25f;
-					player = player2;
-					player.nsame = (int)num4 * 4;
-					this.nstill = (int)num4 * 10;
+					force = 95f * this.kforce + dist * 1.6f * this.kforce;
+					this.shootfy = UnityEngine.Random.Range(30, 33) + dist * 0.25f;
+					receiver = mate;
+					receiver.nsame = (int)dist * 4;
+					this.nstill = (int)dist * 10;
 					Debug.Log(string.Concat(new object[]
 					{
 						"goal to player:",
-						num3,
+						first,
 						" force:",
-						num2,
+						force,
 						" bdist:",
-						player2.bdist,
+						mate.bdist,
 						" sqrt:",
-						Mathf.Sqrt(player2.bdist)
+						Mathf.Sqrt(mate.bdist)
 					}));
 					break;
 				}
 			}
 			// With no teammate found the keeper clears toward x between -12 and 11 at the centre
 			// line, using force 100 to 112 times kforce.
-			if (num2 == 0f)
+			if (force == 0f)
 			{
-				b = UnityEngine.Random.Range(-12, 12) - this.x;
-				a = 0f - this.z;
-				this.broty = Mathf.Atan2(b, a);
-				num2 = 100f * this.kforce + UnityEngine.Random.Range(0, 13) * this.kforce;
+				dx = UnityEngine.Random.Range(-12, 12) - this.x;
+				dz = 0f - this.z;
+				this.broty = Mathf.Atan2(dx, dz);
+				force = 100f * this.kforce + UnityEngine.Random.Range(0, 13) * this.kforce;
 				this.shootfy = UnityEngine.Random.Range(34, 38);
 				Ball.gon = false;
 				Debug.Log("goal degage");
@@ -1578,23 +1536,23 @@ public class GoalPlayer : Player
 			this.roty = this.broty;
 			// The ball is released 2.4 units ahead along the throw direction so it does not
 			// immediately touch the keeper again.
-			float z2 = this.x + Mathf.Sin(this.broty) * 2.4f;
-			float z3 = this.z + Mathf.Cos(this.broty) * 2.4f;
-			this.shootfx = Mathf.Sin(this.roty) * num2;
-			this.shootfz = Mathf.Cos(this.roty) * num2;
-			if (player != null)
+			float ballx = this.x + Mathf.Sin(this.broty) * 2.4f;
+			float ballz = this.z + Mathf.Cos(this.broty) * 2.4f;
+			this.shootfx = Mathf.Sin(this.roty) * force;
+			this.shootfz = Mathf.Cos(this.roty) * force;
+			if (receiver != null)
 			{
-				Debug.Log("actionGetBall:" + player.number);
-				player.action = 16;
-				player.pfx = this.shootfx;
-				player.pfz = this.shootfz;
-				player.animation.CrossFade("run");
+				Debug.Log("actionGetBall:" + receiver.number);
+				receiver.action = 16;
+				receiver.pfx = this.shootfx;
+				receiver.pfz = this.shootfz;
+				receiver.animation.CrossFade("run");
 			}
 			this.nshoot = 20;
 			Ball.hidden = false;
 			this.ball.renderer.enabled = true;
 			this.playerBall.renderer.enabled = false;
-			this.ball.position = new Vector3(z2, 1.4f, z3);
+			this.ball.position = new Vector3(ballx, 1.4f, ballz);
 			this.ball.rigidbody.AddForce(this.shootfx * 4f, this.shootfy * 2f, this.shootfz * 4f);
 			this.naction = 10;
 			this.action = 0;
@@ -1688,9 +1646,9 @@ public class GoalPlayer : Player
 		{
 			this.speed = 0f;
 		}
-		float x = this.sroty * this.speed;
-		float z = this.croty * this.speed;
-		this.controller.Move(new Vector3(x, 0f, z));
+		float movex = this.sroty * this.speed;
+		float movez = this.croty * this.speed;
+		this.controller.Move(new Vector3(movex, 0f, movez));
 		if (Vector3.Distance(this.player.position, this.ball.position) < 1.6f)
 		{
 			this.ball.renderer.enabled = false;
@@ -1706,9 +1664,9 @@ public class GoalPlayer : Player
 				this.ball.renderer.enabled = true;
 				this.playerBall.renderer.enabled = false;
 				Ball.hidden = false;
-				int num = (!this.lastDef(this.teamindex, this.number)) ? 0 : 1;
+				int card = (!this.lastDef(this.teamindex, this.number)) ? 0 : 1;
 				this.ballScript.exitnumber = this.number;
-				this.ballScript.setFault(this.teamindex, this.x, this.z, this.x, this.z, num);
+				this.ballScript.setFault(this.teamindex, this.x, this.z, this.x, this.z, card);
 				return;
 			}
 			if (Ball.hidden)
@@ -1721,18 +1679,18 @@ public class GoalPlayer : Player
 					GameManager.team1Players[i].aimz = GameManager.team1Players[i].oriz;
 					GameManager.team2Players[i].aimx = GameManager.team2Players[i].orix;
 					GameManager.team2Players[i].aimz = GameManager.team2Players[i].oriz;
-					float num2 = UnityEngine.Random.Range(0f, 1f);
-					float num3 = UnityEngine.Random.Range(0f, 1f);
-					GameManager.team1Players[i].speed = ((num2 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team1Players[i].kspeed;
-					GameManager.team2Players[i].speed = ((num3 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team2Players[i].kspeed;
+					float pace1 = UnityEngine.Random.Range(0f, 1f);
+					float pace2 = UnityEngine.Random.Range(0f, 1f);
+					GameManager.team1Players[i].speed = ((pace1 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team1Players[i].kspeed;
+					GameManager.team2Players[i].speed = ((pace2 <= 0.4f) ? 0.1f : 0.18f) * GameManager.team2Players[i].kspeed;
 					GameManager.team1Players[i].animation["run"].speed = 3.7f * GameManager.team1Players[i].speed;
 					GameManager.team2Players[i].animation["run"].speed = 3.7f * GameManager.team2Players[i].speed;
 					GameManager.team1Players[i].action = 30;
 					GameManager.team2Players[i].action = 30;
 					GameManager.team1Players[i].nstill = 0;
 					GameManager.team2Players[i].nstill = 0;
-					GameManager.team1Players[i].animation.CrossFade((num2 <= 0.4f) ? "walk" : "run");
-					GameManager.team2Players[i].animation.CrossFade((num3 <= 0.4f) ? "walk" : "run");
+					GameManager.team1Players[i].animation.CrossFade((pace1 <= 0.4f) ? "walk" : "run");
+					GameManager.team2Players[i].animation.CrossFade((pace2 <= 0.4f) ? "walk" : "run");
 					GameManager.team1Players[i].roty = Mathf.Atan2(GameManager.team1Players[i].aimx - GameManager.team1Players[i].x, GameManager.team1Players[i].aimz - GameManager.team1Players[i].z);
 					GameManager.team2Players[i].roty = Mathf.Atan2(GameManager.team2Players[i].aimx - GameManager.team2Players[i].x, GameManager.team2Players[i].aimz - GameManager.team2Players[i].z);
 					GameManager.team1Players[i].croty = Mathf.Cos(GameManager.team1Players[i].roty);
@@ -1757,19 +1715,19 @@ public class GoalPlayer : Player
 		{
 			return false;
 		}
-		Player[] array;
+		Player[] team;
 		if (tindex == 0)
 		{
-			array = GameManager.team1Players;
+			team = GameManager.team1Players;
 		}
 		else
 		{
-			array = GameManager.team2Players;
+			team = GameManager.team2Players;
 		}
 		result = true;
 		for (int i = 1; i < 11; i++)
 		{
-			if (Mathf.Abs(array[i].z) > Mathf.Abs(array[number].z))
+			if (Mathf.Abs(team[i].z) > Mathf.Abs(team[number].z))
 			{
 				result = false;
 			}
