@@ -841,10 +841,10 @@ public class FieldPlayer : Player {
 								// Fault kind split: 60% kind 0, 25% kind 1 unless the fouler is
 								// the last defender, the rest kind 2; a last defender never gets
 								// kind 1, so his 25% band also goes to kind 2.
-								int newAction = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(teamindex,number))?1:2);
+								int card = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(teamindex,number))?1:2);
 						
 								ballScript.exitnumber = number; //count fault for player exiting team
-								ballScript.setFault(teamindex,otherp.x,otherp.z,x,z,newAction);
+								ballScript.setFault(teamindex,otherp.x,otherp.z,x,z,card);
 								action = -2; //slow down player and wait fault is close to start
 
 							}
@@ -873,7 +873,7 @@ public class FieldPlayer : Player {
 								float aux = Random.Range(0f,1f);
 								// Same 60/25/15 split as above, but judged on the tackling
 								// opponent, who is the fouler here.
-								int newAction = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(otherp.teamindex,otherp.number))?1:2);
+								int card = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(otherp.teamindex,otherp.number))?1:2);
 
 								ballScript.exitnumber = otherp.number; //count fault for player exiting team
 								ballScript.setFault(otherp.teamindex,
@@ -881,7 +881,7 @@ public class FieldPlayer : Player {
 								                    z,
 								                    otherp.x,
 								                    otherp.z,
-								                    newAction);
+								                    card);
 								
 							}
 							return;
@@ -900,7 +900,7 @@ public class FieldPlayer : Player {
 							if(nballtouched<=0 || Random.Range(0f,2f)<1){
 								//generate ball fault
 								float aux = Random.Range(0f,1f);
-								int newAction = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(teamindex,number))?1:2);
+								int card = (aux<=0.6f)?0:((aux <= 0.85f && !lastDef(teamindex,number))?1:2);
 								
 								ballScript.exitnumber = number; //count fault for player exiting team
 								ballScript.setFault(teamindex,
@@ -908,7 +908,7 @@ public class FieldPlayer : Player {
 								                    otherp.z,
 								                    x,
 								                    z,
-								                    newAction);
+								                    card);
 								
 								
 							}

@@ -149,9 +149,9 @@ public class GoalPlayer : Player
 				{
 					// Aims ahead of the ball along its last per-step motion, scaled by 2.5 times
 					// the distance. A farther ball therefore gets a longer lead.
-					float lead = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
-					this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * lead;
-					this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * lead;
+					float multiplier = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
+					this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * multiplier;
+					this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * multiplier;
 					// Targets that end up outside about twice the goal width, or on the wrong side
 					// of the box, send the keeper back to the goal centre at z ±49.5. A
 					// nbackposition of 600 then blocks repositioning for 600 steps.
@@ -452,9 +452,9 @@ public class GoalPlayer : Player
 					// out to x 22.67.
 					if (!Ball.hidden && (closerIsDeepest || this.bdist < 40f || (GameManager.closer[this.teamindex] == this.number && Mathf.Abs(this.z) > 32f)) && Ball.action == 1 && Mathf.Abs(this.x) < 22.666666f && Mathf.Abs(this.z) > 35f)
 					{
-						float lead = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
-						this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * lead;
-						this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * lead;
+						float multiplier = Vector3.Distance(this.ball.position, this.player.position) * 2.5f;
+						this.aimx = this.ball.position.x - (Ball.x1 - Ball.x) * multiplier;
+						this.aimz = this.ball.position.z - (Ball.z1 - Ball.z) * multiplier;
 						if (this.aimx > 22.666666f)
 						{
 							this.aimx = 0f;
@@ -741,10 +741,10 @@ public class GoalPlayer : Player
 							player.animation.CrossFade("fall");
 							if (this.nballtouched <= 0 || UnityEngine.Random.Range(0f, 4f) < 1f)
 							{
-								float roll = UnityEngine.Random.Range(0f, 1f);
+								float aux = UnityEngine.Random.Range(0f, 1f);
 								// Foul type: about 60% gives 0, 25% gives 1 unless the fouler is
 								// the last defender, and otherwise 2.
-								int card = (roll <= 0.6f) ? 0 : ((roll <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
+								int card = (aux <= 0.6f) ? 0 : ((aux <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
 								this.ballScript.exitnumber = this.number;
 								this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, card);
 							}
@@ -764,8 +764,8 @@ public class GoalPlayer : Player
 						base.animation.CrossFade("fall");
 						if (player.nballtouched <= 0 || UnityEngine.Random.Range(0f, 2.5f) < 1f)
 						{
-							float roll = UnityEngine.Random.Range(0f, 1f);
-							int card = (roll <= 0.6f) ? 0 : ((roll <= 0.85f && !this.lastDef(player.teamindex, player.number)) ? 1 : 2);
+							float aux = UnityEngine.Random.Range(0f, 1f);
+							int card = (aux <= 0.6f) ? 0 : ((aux <= 0.85f && !this.lastDef(player.teamindex, player.number)) ? 1 : 2);
 							this.ballScript.exitnumber = player.number;
 							this.ballScript.setFault(player.teamindex, this.x, this.z, player.x, player.z, card);
 						}
@@ -778,8 +778,8 @@ public class GoalPlayer : Player
 						player.animation.CrossFade("fall");
 						if (this.nballtouched <= 0 || UnityEngine.Random.Range(0f, 2.5f) < 1f)
 						{
-							float roll = UnityEngine.Random.Range(0f, 1f);
-							int card = (roll <= 0.6f) ? 0 : ((roll <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
+							float aux = UnityEngine.Random.Range(0f, 1f);
+							int card = (aux <= 0.6f) ? 0 : ((aux <= 0.85f && !this.lastDef(this.teamindex, this.number)) ? 1 : 2);
 							this.ballScript.exitnumber = this.number;
 							this.ballScript.setFault(this.teamindex, player.x, player.z, this.x, this.z, card);
 						}
@@ -864,18 +864,18 @@ public class GoalPlayer : Player
 				}
 				// Only one player may be in control (action 15) at a time, so all others return to
 				// neutral.
-				foreach (Player player in GameManager.team1Players)
+				foreach (Player player2 in GameManager.team1Players)
 				{
-					if (player.action == 15)
+					if (player2.action == 15)
 					{
-						player.action = 0;
+						player2.action = 0;
 					}
 				}
-				foreach (Player player in GameManager.team2Players)
+				foreach (Player player2 in GameManager.team2Players)
 				{
-					if (player.action == 15)
+					if (player2.action == 15)
 					{
-						player.action = 0;
+						player2.action = 0;
 					}
 				}
 				this.naction = 0;
@@ -924,26 +924,26 @@ public class GoalPlayer : Player
 		int steps = 32;
 		Vector3[] path = new Vector3[steps];
 		path[0] = this.ball.position;
-		Vector3 step = new Vector3(this.pfx, 0f, this.pfz) * 0.016f;
-		float closest = 10000f;
-		int last = 1;
+		Vector3 diff = new Vector3(this.pfx, 0f, this.pfz) * 0.016f;
+		float mind = 10000f;
+		int n = 1;
 		for (int i = 1; i < steps; i++)
 		{
-			last = i;
-			path[i] = path[i - 1] + step;
-			float dist = Vector3.Distance(new Vector3(path[i].x, 0f, path[i].z), new Vector3(this.x, 0f, this.z));
-			if (dist > closest)
+			n = i;
+			path[i] = path[i - 1] + diff;
+			float d = Vector3.Distance(new Vector3(path[i].x, 0f, path[i].z), new Vector3(this.x, 0f, this.z));
+			if (d > mind)
 			{
 				break;
 			}
-			closest = dist;
+			mind = d;
 		}
-		if (closest > 0.4f && closest < 1000f)
+		if (mind > 0.4f && mind < 1000f)
 		{
-			Debug.Log("ball path distance:" + closest);
+			Debug.Log("ball path distance:" + mind);
 			this.action = 16;
-			this.aimx = path[last - 1].x;
-			this.aimz = path[last - 1].z;
+			this.aimx = path[n - 1].x;
+			this.aimz = path[n - 1].z;
 			float dx = this.aimx - this.x;
 			float dz = this.aimz - this.z;
 			this.update = false;
@@ -982,47 +982,47 @@ public class GoalPlayer : Player
 				this.action = 0;
 				return;
 			}
-			Vector3 step = new Vector3(this.bshootfx, 0f, this.bshootfz) * 0.004f;
+			Vector3 diff = new Vector3(this.bshootfx, 0f, this.bshootfz) * 0.004f;
 			// A dive is only considered once the ball is within half its speed in distance, and
 			// only once per shot (stopdone).
 			if (Vector3.Distance(base.transform.position, this.ball.position) < this.ball.rigidbody.velocity.magnitude / 2f && !this.stopdone)
 			{
 				int steps = 40;
 				Vector3[] path = new Vector3[steps];
-				float dist = 2f;
+				float d = 2f;
 				path[0] = this.ball.position;
-				float lastDist = 1000f;
+				float mind = 1000f;
 				// Normalises each simulated step to a magnitude between 1 and 2 by dividing or
 				// multiplying by 1.5. This keeps the 40-step projection long enough to reach the
 				// keeper.
-				while (step.magnitude > 2f)
+				while (diff.magnitude > 2f)
 				{
-					step /= 1.5f;
-					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + step);
+					diff /= 1.5f;
+					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + diff);
 				}
-				while (step.sqrMagnitude < 1f)
+				while (diff.sqrMagnitude < 1f)
 				{
-					step *= 1.5f;
-					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + step);
+					diff *= 1.5f;
+					Debug.Log("@@@@@@@@@@@@@@@@@segVelocity:" + diff);
 				}
-				int last = -1;
+				int n = -1;
 				for (int i = 1; i < steps; i++)
 				{
-					last = i;
-					path[i] = path[i - 1] + step;
-					dist = Vector3.Distance(path[i], new Vector3(this.x, 0f, this.z));
+					n = i;
+					path[i] = path[i - 1] + diff;
+					d = Vector3.Distance(path[i], new Vector3(this.x, 0f, this.z));
 					// Simulation stops when the ball passes within 2 units of the keeper or starts
 					// moving away.
-					if (dist < 2f || dist > lastDist)
+					if (d < 2f || d > mind)
 					{
 						break;
 					}
-					lastDist = dist;
+					mind = d;
 				}
-				if (last < steps)
+				if (n < steps)
 				{
 					this.action = 0;
-					float angle = Mathf.Atan2(this.x - path[last].x, this.y - path[last].z);
+					float angle = Mathf.Atan2(this.x - path[n].x, this.y - path[n].z);
 					if (angle < 0f)
 					{
 						angle += Mathf.PI;
@@ -1032,11 +1032,11 @@ public class GoalPlayer : Player
 						// Dives are made only for balls passing between 0.9 and 6 units away. The
 						// dive speed covers the lateral gap in 35 steps: for example, a 3.5-unit
 						// gap gives 0.1 per step.
-						if (dist > 0.9f && dist < 6f && path[last].x > this.x)
+						if (d > 0.9f && d < 6f && path[n].x > this.x)
 						{
 							base.animation.CrossFade("goalright");
 							this.goaldir = 1;
-							this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
+							this.speed = Mathf.Abs(path[n].x - this.x) / 35f;
 							this.action = 17;
 							this.naction = 120;
 							this.stopdone = true;
@@ -1049,11 +1049,11 @@ public class GoalPlayer : Player
 								return;
 							}
 						}
-						else if (dist > 0.9f && dist < 6f && path[last].x < this.x)
+						else if (d > 0.9f && d < 6f && path[n].x < this.x)
 						{
 							base.animation.CrossFade("goalleft");
 							this.goaldir = -1;
-							this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
+							this.speed = Mathf.Abs(path[n].x - this.x) / 35f;
 							this.action = 17;
 							this.naction = 120;
 							this.stopdone = true;
@@ -1071,11 +1071,11 @@ public class GoalPlayer : Player
 							return;
 						}
 					}
-					else if (dist > 0.25f && dist < 8f && path[last].x > this.x)
+					else if (d > 0.25f && d < 8f && path[n].x > this.x)
 					{
 						base.animation.CrossFade("goalleft");
 						this.goaldir = -1;
-						this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
+						this.speed = Mathf.Abs(path[n].x - this.x) / 35f;
 						this.action = 17;
 						this.naction = 120;
 						this.stopdone = true;
@@ -1086,11 +1086,11 @@ public class GoalPlayer : Player
 							return;
 						}
 					}
-					else if (dist > 0.25f && dist < 8f && path[last].x < this.x)
+					else if (d > 0.25f && d < 8f && path[n].x < this.x)
 					{
 						base.animation.CrossFade("goalright");
 						this.goaldir = 1;
-						this.speed = Mathf.Abs(path[last].x - this.x) / 35f;
+						this.speed = Mathf.Abs(path[n].x - this.x) / 35f;
 						this.action = 17;
 						this.naction = 120;
 						this.stopdone = true;

@@ -8,13 +8,13 @@ public class MainRefereePlayer : Player
 {
 	public Texture yellowCard;
 	public Texture redCard;
-	private Transform temp;
+	private Transform card;
 	
 	void Awake () 
 	{
 		// The card is the "Box01" child mesh; every card method dereferences it, so the model must
 		// contain a transform of that name.
-		temp = SearchHierarchyForBone(transform, "Box01");
+		card = SearchHierarchyForBone(transform, "Box01");
 		
 		// Hidden at start so no card shows until a foul is booked.
 		setNoCard ();
@@ -191,22 +191,22 @@ public class MainRefereePlayer : Player
 	
 	void setNoCard()
 	{
-		temp.renderer.enabled = false;
+		card.renderer.enabled = false;
 	}
 	
 	void setYellowCard()
 	{
-		temp.renderer.enabled = true;
+		card.renderer.enabled = true;
 		
-		MeshRenderer renderer1 = temp.gameObject.GetComponent("MeshRenderer") as MeshRenderer;
+		MeshRenderer renderer1 = card.gameObject.GetComponent("MeshRenderer") as MeshRenderer;
 		renderer1.materials[0].mainTexture = yellowCard;
 	}
 	
 	void setRedCard()
 	{
-		temp.renderer.enabled = true;
+		card.renderer.enabled = true;
 		
-		MeshRenderer renderer1 = temp.gameObject.GetComponent("MeshRenderer") as MeshRenderer;
+		MeshRenderer renderer1 = card.gameObject.GetComponent("MeshRenderer") as MeshRenderer;
 		renderer1.materials[0].mainTexture = redCard;
 	}
 	

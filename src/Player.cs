@@ -8,10 +8,7 @@ using UnityEngine;
 public class Player : MonoBehaviour {
 
 	/// <summary>
-	/// Action codes live in one int space. Several handlers also reuse some of them as plain
-	/// numbers: actionWallFreethrow as 11 (team size and holder id stride), actionBycicle as 20
-	/// (kick frame countdown), actionGoalCelebrate as 25 (turn hold frames), actionFreethrow as 12
-	/// and action6metre as 23.
+	/// Action codes live in one int space.
 	/// </summary>
 	public const int actionWait = -1;
 	public const int actionWaitStill = -2;
@@ -360,7 +357,7 @@ public class Player : MonoBehaviour {
 			z1 = 0;
 
 			// Holds the new heading 25 frames, or 50 frames behind a goal line.
-			nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+			nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 			Player refscript=null;
 			if(teamindex==0)
 				refscript = GameManager.team2Players[GameManager.closer[1]];
@@ -375,7 +372,7 @@ public class Player : MonoBehaviour {
 				{
 					// Only numbers 2 to 10 can pick up the ball here, so the keeper and number 1
 					// never do.
-					if( Vector3.Distance(ball.position,player.position)<2.25f && number>1 && number<actionWallFreethrow)
+					if( Vector3.Distance(ball.position,player.position)<2.25f && number>1 && number<11)
 					{
 						nballtouched=5;
 						// While a hold timer is running, the ball stays with its holder.
@@ -386,13 +383,13 @@ public class Player : MonoBehaviour {
 							// Holder id is number + teamindex * 11. Example: team 1, number 4
 							// gives 15. Re-touching your own ball during a tackle or fall clears
 							// the timer instead of taking the ball again.
-							if(Ball.holded==(number+teamindex*actionWallFreethrow)) // same player: no reset
+							if(Ball.holded==(number+teamindex*11)) // same player: no reset
 							{
 								Ball.nholded=0;
 								return;
 							}
 						}
-						Ball.holded=(number+teamindex*actionWallFreethrow);
+						Ball.holded=(number+teamindex*11);
 						if(Ball.nholded<=0)
 							Ball.nholded=20;
 							
@@ -475,7 +472,7 @@ public class Player : MonoBehaviour {
 			if(action != actionControl)
 				action = 0;		
 			speed = 0f;
-			if(number<actionBycicle)
+			if(number<20)
 				naction=0;
 		} 
 		else if (aimdist < 3f && GameManager.closer[teamindex] != number) {
@@ -534,7 +531,7 @@ public class Player : MonoBehaviour {
 			x1 = 0;
 			z1 = 0;
 
-			nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+			nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 		}
 		
 		if (x < -limitx2 && nsame == 0) { // when encounter an outer limit, set up new direction, prohibits go beyond
@@ -601,7 +598,7 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	protected void control()
 	{
-		Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+		Ball.lastPlayerTouched = number+teamindex*11;
 		// If the ball has drifted more than 2.5 (Manhattan distance) away, possession is dropped
 		// and the player goes back to running.
 		if(Mathf.Abs (ball.position.x - x) + Mathf.Abs (ball.position.z - z) > 2.5f) {
@@ -799,7 +796,7 @@ public class Player : MonoBehaviour {
 				{
 					// A negative fk reaches team[fk + 11], meaning slots 10 down to 5 while fk
 					// runs from -1 to -6.
-					Player playerchoosenwing=team[fk+actionWallFreethrow];
+					Player playerchoosenwing=team[fk+11];
 					if((Random.Range(0.0f,limitx-Mathf.Abs(playerchoosenwing.x))<10 && playerchoosenwing.bdist<1200 && playerchoosenwing.bdist>24
 					   && ((playerchoosenwing.transform.position.z>ball.position.z && direction==1)
 					   || (playerchoosenwing.transform.position.z<ball.position.z && direction==-1)
@@ -885,7 +882,7 @@ public class Player : MonoBehaviour {
 			}
 			// Countdown for the shoot, vole, bycicle and head handlers. The force is applied at 7,
 			// 13 frames after this.
-			nshoot = actionBycicle;
+			nshoot = 20;
 			
 			// A target of exactly 0 on either axis leaves Ball.gon unset.
 			if(poi!=0 && poj!=0)
@@ -961,7 +958,7 @@ public class Player : MonoBehaviour {
 				droty=0;
 				x1 = 0;
 				z1 = 0;
-				nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+				nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 			} // sometimes, he leaves ball to change direction a little
 			else if( Random.Range(0,35)==0 || Mathf.Abs(x)>(limitx-3.5f))
 			{
@@ -993,7 +990,7 @@ public class Player : MonoBehaviour {
 				ball.position = new Vector3 (bx, (ball.position.y>0.6f?ball.position.y-0.1f:ball.position.y),bz);
 			}
 			// Claims the ball every dribbling frame.
-			Ball.holded = number+teamindex*actionWallFreethrow;
+			Ball.holded = number+teamindex*11;
 			
 			if (x < -limitx2 && nsame == 0) { // when encounter an outer limit, set up new direction, prohibits go beyond
 				roty = Mathf.PI / 2.0f + Random.Range (-Mathf.PI / 8.0f, Mathf.PI / 8.0f);
@@ -1044,7 +1041,7 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	protected void hcontrol()
 	{
-		Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+		Ball.lastPlayerTouched = number+teamindex*11;
 		if(Mathf.Abs (ball.position.x - x) + Mathf.Abs (ball.position.z - z) > 2.5f) {
 			action = actionRun;
 			Ball.nholded=0;
@@ -1076,7 +1073,7 @@ public class Player : MonoBehaviour {
 	   	{
 	   		GameManager.shoot=false;
 	   		// A charge below 12 is a pass and anything higher is a shot.
-	   		if(GameManager.jshootforce<actionFreethrow) // passer
+	   		if(GameManager.jshootforce<12) // passer
 	   		{
 	   			float alldir=GameManager.jroty;
 	   			roty=alldir;
@@ -1096,7 +1093,7 @@ public class Player : MonoBehaviour {
 	   				float sstep=step*1.5f;
 	   				foreach(Player playerchoosen in team)
 	   				{
-	   					if(playerchoosen.number!=number && playerchoosen.number<actionWallFreethrow)
+	   					if(playerchoosen.number!=number && playerchoosen.number<11)
 	   					{
 		   					float dst=Vector3.Distance(playerchoosen.transform.position,new Vector3(bx,0.0f,bz));
 		   					if(dst<4f*sstep && dst<mindist)
@@ -1214,7 +1211,7 @@ public class Player : MonoBehaviour {
 				shootfy*=1.5f;
 				((Component)player).animation.CrossFade ("heading");
 			}
-			nshoot = actionBycicle;
+			nshoot = 20;
 
 			if(poi!=0 && poj!=0)
 			{
@@ -1323,7 +1320,7 @@ public class Player : MonoBehaviour {
 			x1 = 0;
 			z1 = 0;
 			// The hold is 35 frames, plus 15 beyond the goal line.
-			nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+			nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 		}
 		else
 		{
@@ -1519,7 +1516,7 @@ public class Player : MonoBehaviour {
 			   		action = actionShoot;
 			   		animation.CrossFade ("shoot");
 						
-					nshoot = actionBycicle;
+					nshoot = 20;
 			   			
 			   		Player refscript;
 			   		if(teamindex==0) 
@@ -1617,7 +1614,7 @@ public class Player : MonoBehaviour {
 
 			// Stalls are detected with a fixed 0.06 threshold. Each stall costs a nwblocked count,
 			// and at 1 the player gives up and stands where he is.
-			if(Mathf.Abs (x1 - x) + Mathf.Abs (z1 - z) < 0.06f && speed >0 && nsame < actionStand && phase!=1)
+			if(Mathf.Abs (x1 - x) + Mathf.Abs (z1 - z) < 0.06f && speed >0 && nsame < 14 && phase!=1)
 			{
 				float aimangle=Mathf.Atan2((aimx-x),(aimz-z));
 				if(aimangle>Mathf.PI)
@@ -1626,7 +1623,7 @@ public class Player : MonoBehaviour {
 				roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*0.3f;
 				x1 = 0;
 				z1 = 0;  
-				nsame = actionPrepareStop + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+				nsame = 18 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 
 				if(nwblocked>1)
 				{
@@ -1666,7 +1663,7 @@ public class Player : MonoBehaviour {
 	protected void penaltyKick()
 	{
 	
-		Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+		Ball.lastPlayerTouched = number+teamindex*11;
 		float pfx=0;
 		float pfz=0;
 		if(droty!=0)
@@ -1709,7 +1706,7 @@ public class Player : MonoBehaviour {
 			    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 				x1 = 0;
 				z1 = 0;
-				nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+				nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 			}
 			oldpos=player.position;
 		}
@@ -1783,7 +1780,7 @@ public class Player : MonoBehaviour {
 			   		action = actionShoot;
 			   		animation.CrossFade ("shoot");
 						
-					nshoot = actionBycicle;
+					nshoot = 20;
 			   			
 			   		Player refscript;
 			   		if(teamindex==0) 
@@ -1834,7 +1831,7 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	protected void hPenaltyKick()
 	{
-		Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+		Ball.lastPlayerTouched = number+teamindex*11;
 		float pfx=0;
 		float pfz=0;
 		if(droty!=0)
@@ -1877,7 +1874,7 @@ public class Player : MonoBehaviour {
 			    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 				x1 = 0;
 				z1 = 0;
-				nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+				nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 			}
 			oldpos=player.position;
 		}
@@ -1951,7 +1948,7 @@ public class Player : MonoBehaviour {
 				   	action = actionShoot;
 				   	animation.CrossFade ("shoot");
 							
-					nshoot = actionBycicle;
+					nshoot = 20;
 				   			
 				   	Player refscript;
 				   	if(teamindex==0) 
@@ -2003,7 +2000,7 @@ public class Player : MonoBehaviour {
 	protected void freethrowKick()
 	{
 	
-		Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+		Ball.lastPlayerTouched = number+teamindex*11;
 		float pfx=0;
 		float pfz=0;
 		if(droty!=0)
@@ -2046,7 +2043,7 @@ public class Player : MonoBehaviour {
 			    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 				x1 = 0;
 				z1 = 0;
-				nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+				nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 			}
 			oldpos=player.position;
 		}
@@ -2123,7 +2120,7 @@ public class Player : MonoBehaviour {
 				   		action = actionShoot;
 				   		animation.CrossFade ("shoot");
 							
-						nshoot = actionBycicle;
+						nshoot = 20;
 				   			
 				   		Player refscript;
 				   		if(teamindex==0) 
@@ -2163,8 +2160,8 @@ public class Player : MonoBehaviour {
 					else team=GameManager.team2Players;
 					
 		   			aimx = Random.Range(-10f,10f);
-					// The pass goes 12 ahead (actionFreethrow used as a distance).
-					aimz = z + direction * actionFreethrow;
+					// The pass goes 12 ahead.
+					aimz = z + direction * 12;
 					pfx = aimx - ball.position.x;
 					pfz = aimz - ball.position.z;
 					roty = Mathf.Atan2 (pfx, pfz);
@@ -2178,7 +2175,7 @@ public class Player : MonoBehaviour {
 	   				float randz=0;
 	   				float randx = 0;
 	   				
-	   				randz = ball.position.z + direction*actionFreethrow;
+	   				randz = ball.position.z + direction*12;
 	   				randx = Random.Range(-20,20);
 					pff = 410*kforce + 16 *kforce;
 					Player playershoot=null;
@@ -2238,7 +2235,7 @@ public class Player : MonoBehaviour {
 				   		action = actionShoot;
 				   		animation.CrossFade ("shoot");
 							
-						nshoot = actionBycicle;
+						nshoot = 20;
 				   			
 				   		Player refscript;
 				   		if(teamindex==0) 
@@ -2299,7 +2296,7 @@ public class Player : MonoBehaviour {
 	protected void hFreethrowKick()
 	{
 	
-		Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
+		Ball.lastPlayerTouched = number+teamindex*11;
 		float pfx=0;
 		float pfz=0;
 		if(droty!=0)
@@ -2342,7 +2339,7 @@ public class Player : MonoBehaviour {
 			    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 				x1 = 0;
 				z1 = 0;
-				nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+				nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 			}
 			oldpos=player.position;
 		}
@@ -2378,7 +2375,7 @@ public class Player : MonoBehaviour {
 				GameManager.referees[0].naction = 75;
 				// A charge above 12 is a shot along the joystick direction. Otherwise it is a
 				// pass.
-				if(GameManager.jshootforce>actionFreethrow) // shoot
+				if(GameManager.jshootforce>12) // shoot
 				{
 					Player[] team;
 					
@@ -2423,7 +2420,7 @@ public class Player : MonoBehaviour {
 				   		action = actionShoot;
 				   		animation.CrossFade ("shoot");
 							
-						nshoot = actionBycicle;
+						nshoot = 20;
 				   			
 				   		Player refscript;
 				   		if(teamindex==0) 
@@ -2485,7 +2482,7 @@ public class Player : MonoBehaviour {
 						float sstep=step*step*1.5f;
 						foreach(Player playerchoosen in players)
 						{
-							if(playerchoosen.number!=number && playerchoosen.number<actionWallFreethrow)
+							if(playerchoosen.number!=number && playerchoosen.number<11)
 							{
 								float dst= Vector3.SqrMagnitude(playerchoosen.transform.position-new Vector3(bx,0,bz));
 								if(dst<70f*sstep && dst<mindist)
@@ -2549,7 +2546,7 @@ public class Player : MonoBehaviour {
 			   			action = actionShoot;
 			   			animation.CrossFade ("shoot");
 								
-						nshoot = actionBycicle;
+						nshoot = 20;
 			   			
 			   			Player refscript;
 			   			if(teamindex==0) 
@@ -2628,7 +2625,7 @@ public class Player : MonoBehaviour {
 		    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 			x1 = 0;
 			z1 = 0;
-			nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+			nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 		}
 
 		if (Vector3.Distance(new Vector3(aimx,0,aimz),base.transform.position) < 1f) 
@@ -2698,7 +2695,7 @@ public class Player : MonoBehaviour {
 			    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 				x1 = 0;
 				z1 = 0;
-				nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+				nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 			}
 			oldpos=player.position;
 		}
@@ -2775,7 +2772,7 @@ public class Player : MonoBehaviour {
 				pff-=shootfy/3;
 				// A found receiver is used with about a 12-in-23 chance. Otherwise the ball goes
 				// to the random point.
-				if(!(playershoot==null) && Random.Range(0,action6metre)<actionFreethrow)
+				if(!(playershoot==null) && Random.Range(0,23)<12)
 				{
 					playershoot.animation.CrossFade("still");
 					playershoot.nstill=0;
@@ -2805,7 +2802,7 @@ public class Player : MonoBehaviour {
 			   	action = actionShoot;
 			   	animation.CrossFade ("shoot");
 						
-				nshoot = actionBycicle;
+				nshoot = 20;
 			   			
 			   	Player refscript;
 			   	if(teamindex==0) 
@@ -2875,7 +2872,7 @@ public class Player : MonoBehaviour {
 		    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 			x1 = 0;
 			z1 = 0;
-			nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+			nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 		}
 
 		if (Vector3.Distance(new Vector3(aimx,0,aimz),base.transform.position) < 1f) 
@@ -2937,7 +2934,7 @@ public class Player : MonoBehaviour {
 			    roty = roty + (Random.Range (0.0f, 1.0f) > 0.5f ? 1 : -1) * Mathf.PI / 2.0f*1.5f;
 				x1 = 0;
 				z1 = 0;
-				nsame = 35 + ((Mathf.Abs (z) > limitz) ? actionControl : 0);
+				nsame = 35 + ((Mathf.Abs (z) > limitz) ? 15 : 0);
 			}
 
 			// Only the x distance counts, since the line is what matters.
@@ -3011,7 +3008,7 @@ public class Player : MonoBehaviour {
 				animation.CrossFade("sidethrow");
 				animation["sidethrow"].speed=0.25f;
 				// Reuses 30 as a delay before release.
-				naction=actionWaitBall;
+				naction=30;
 			}
 		}
 		else if(kickphase==3)
@@ -3067,7 +3064,7 @@ public class Player : MonoBehaviour {
 				float sstep=step*step*1.5f;
 				foreach(Player playerchoosen in team)
 				{
-					if(playerchoosen.number!=number && playerchoosen.number<actionWallFreethrow)
+					if(playerchoosen.number!=number && playerchoosen.number<11)
 					{
 						float mag=Vector3.SqrMagnitude(playerchoosen.transform.position-new Vector3(bx,0.0f,bz));
 						if(mag<70f*sstep && mag<mindist)
@@ -3125,7 +3122,7 @@ public class Player : MonoBehaviour {
 			}
 		}
 		// Ends the set piece for the first 11 players of each team.
-		for(int rr=0;rr<actionWallFreethrow;rr++)
+		for(int rr=0;rr<11;rr++)
 				{
 			    	GameManager.team1Players[rr].phase = phasePlay;
 				 	GameManager.team2Players[rr].phase = phasePlay;
@@ -3155,11 +3152,11 @@ public class Player : MonoBehaviour {
 			shootfx = Mathf.Sin (roty) * pff;
 			shootfz = Mathf.Cos (roty) * pff;
 			shootfy = Random.Range (30, 33)+8;
-			nstill=actionWaitBall;
+			nstill=30;
 			Ball.gon=false;
 		}
 		   			
-	   	nshoot = actionBycicle;
+	   	nshoot = 20;
 	   			
 	   			
 		((Component)ball).renderer.enabled= true;
@@ -3225,7 +3222,7 @@ public class Player : MonoBehaviour {
 				droty=0;
 				x1 = 0;
 				z1 = 0;
-				nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+				nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 				
 				CollisionFlags colFlags = controller.Move ( new Vector3 (sroty*speed,0,croty*speed)); // to stop audomatically when reaching a collision
 
@@ -3239,20 +3236,20 @@ public class Player : MonoBehaviour {
 				{
 					if(refscript.action==actionControl || refscript.action==actionRun || refscript.action==actionGetBall || refscript.action == actionReprise )
 					{
-						if( Vector3.Distance(ball.position,player.position)<2f && number>1 && number<actionWallFreethrow)
+						if( Vector3.Distance(ball.position,player.position)<2f && number>1 && number<11)
 						{
 							nballtouched=5;
 							if(Ball.nholded>0) // friend only
 								return;
 							if(action==actionTacle || action == actionStand || action == actionFall ) // friend and enemy
 							{
-								if(Ball.holded==(number+teamindex*actionWallFreethrow)) // same player: no reset
+								if(Ball.holded==(number+teamindex*11)) // same player: no reset
 								{
 									Ball.nholded=0;
 									return;
 								}
 							}
-							Ball.holded=(number+teamindex*actionWallFreethrow);
+							Ball.holded=(number+teamindex*11);
 							if(Ball.nholded<=0)
 								Ball.nholded=20;
 								
@@ -3281,13 +3278,13 @@ public class Player : MonoBehaviour {
 			
 			if(action==actionTacle || action == actionStand || action == actionFall)
 			{
-				if(Ball.holded==(number+teamindex*actionWallFreethrow))
+				if(Ball.holded==(number+teamindex*11))
 				{
 					Ball.nholded=0;
 					return;
 				}
 			}
-			Ball.holded=(number+teamindex*actionWallFreethrow);
+			Ball.holded=(number+teamindex*11);
 			if(Ball.nholded<=0)
 				Ball.nholded=20;
 			foreach(Player f in GameManager.team1Players) if(f.action == actionControl ) f.action = 0;
@@ -3520,14 +3517,14 @@ public class Player : MonoBehaviour {
 			x1 = 0;
 			z1 = 0;
 			naction = 40;
-			nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+			nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 		}
 
 		if(Vector3.Distance(new Vector3(player.position.x,ball.position.y,player.position.z)
 					,ball.position) < 1.9f)
 		{
-			Ball.lastPlayerTouched = number+teamindex*actionWallFreethrow;
-			nshoot = actionBycicle;
+			Ball.lastPlayerTouched = number+teamindex*11;
+			nshoot = 20;
 			// Aims within ±3 of centre. The int Range gives -3 to 2.
 			float poz = direction * limitz;
 			float pix = Random.Range(-3,3);
@@ -3659,7 +3656,7 @@ public class Player : MonoBehaviour {
 			x1 = 0;
 			z1 = 0;
 			naction = 40;
-			nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+			nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 		}
 
 		if (x < -limitx2 && nsame == 0) { // when encounter an outer limit, set up new direction, prohibits go beyond
@@ -3764,7 +3761,7 @@ public class Player : MonoBehaviour {
 			x1 = 0;
 			z1 = 0;
 			naction = 40;
-			nsame =actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+			nsame =25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 		}
 
 		if (x < -limitx2 && nsame == 0) { // when encounter an outer limit, set up new direction, prohibits go beyond
@@ -3899,7 +3896,7 @@ public class Player : MonoBehaviour {
 				x1 = 0;
 				z1 = 0;
 	
-				nsame = actionGoalCelebrate + ((Mathf.Abs (z) > limitz) ? actionGoalCelebrate : 0);
+				nsame = 25 + ((Mathf.Abs (z) > limitz) ? 25 : 0);
 		
 				// Walking beyond x -36 also counts as off the pitch.
 				if((x<-36))
