@@ -545,7 +545,7 @@ public class Ball : MonoBehaviour {
 			if (myplayer.number >= 11) continue;
 			myplayer.nwblocked = 0;
 			if (myplayer.number == 0) {
-				myplayer.aimz = (isPenalty ? -52.5f * myplayer.direction : (limitz - UnityEngine.Random.Range(0.5f,1.5f)) * -myplayer.direction);
+				myplayer.aimz = (isPenalty ? -limitz * myplayer.direction : (limitz - UnityEngine.Random.Range(0.5f,1.5f)) * -myplayer.direction);
 				// The keeper's x follows the ball. Both ratio terms fall back to 1 whenever the
 				// gap to the line is greater than 1.
 				myplayer.aimx = ball.position.x * ((limitz - Mathf.Abs(myplayer.aimz) > 1) ? 1 : limitz - Mathf.Abs(myplayer.aimz)) / ((limitz - Mathf.Abs(ball.position.z) > 1) ? 1 : limitz - Mathf.Abs(ball.position.z));
@@ -572,7 +572,7 @@ public class Ball : MonoBehaviour {
 						// The wall stands 10 units from the ball on the line to goal. Players
 						// alternate left and right, about 1.2 units apart for each pair. For n =
 						// 1, 2, 3 the offsets are 0, 1.2 and 1.2.
-						float dody = Mathf.Atan2(0 - bfx, -52.5f * myplayer.direction - bfz);
+						float dody = Mathf.Atan2(0 - bfx, -limitz * myplayer.direction - bfz);
 						float wx = bfx + 10 * Mathf.Sin(dody);
 						float wz = bfz + 10 * Mathf.Cos(dody);
 						int wj = (int) Mathf.Floor(n / 2);
@@ -643,7 +643,7 @@ public class Ball : MonoBehaviour {
 		}
 		foreach (Player player in myteam) {
 			if (player.number == 0) {
-				player.aimz = -52.5f * player.direction;
+				player.aimz = -limitz * player.direction;
 				player.aimx = 0;
 				player.action = 12;
 			} else if (player.number != fplayer.number && player.number < 11 && player.number != 0) {

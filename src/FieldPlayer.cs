@@ -202,7 +202,7 @@ public class FieldPlayer : Player {
 									//attack, next iteration will be for comming to the ball
 
 									if (direction==1) aimz = limitz-Random.Range(3.5f,8.5f); //anticipate going far
-									else aimz = -52.5f+Random.Range(3.5f,8.5f); //anticipate going far
+									else aimz = -limitz+Random.Range(3.5f,8.5f); //anticipate going far
 									
 									if(x>0) aimx = Random.Range(0,2.5f);
 									else aimx = -Random.Range(0,2.5f);

@@ -271,7 +271,7 @@ public class GoalPlayer : Player
 						// Target depth sits in front of the keeper's own origin, shifted by a
 						// sixth of the ball's distance from the goal line at -52.5 * direction.
 						// The keeper therefore comes out further as the ball nears the goal.
-						this.aimz = this.oriz - (-52.5f * this.direction - this.ball.position.z) / 6f;
+						this.aimz = this.oriz - (-limitz * this.direction - this.ball.position.z) / 6f;
 						if (Mathf.Abs(this.aimz) > limitz)
 						{
 							this.aimz = -52.1f * this.direction;
@@ -1345,7 +1345,7 @@ public class GoalPlayer : Player
 		{
 			this.action = 0;
 		}
-		if (this.z < -52.5f && this.nsame == 0 && this.action != 18 && this.action != 17)
+		if (this.z < -limitz && this.nsame == 0 && this.action != 18 && this.action != 17)
 		{
 			this.action = 0;
 		}

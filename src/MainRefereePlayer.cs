@@ -277,7 +277,7 @@ public class MainRefereePlayer : Player
 			
 			// At an edge, head back inward within 22.5 degrees of straight for 125 steps; naction
 			// is reset to 50 so the timeout cannot end the approach mid-turn.
-			if (x < -35.5f && nsame == 0)
+			if (x < -limitx2 && nsame == 0)
 			{
 				roty = Mathf.PI/2 + Random.Range (-Mathf.PI/8, Mathf.PI/8);
 					
@@ -319,7 +319,7 @@ public class MainRefereePlayer : Player
 				speed = Random.Range (0.1f, 0.15f) * kspeed;
 			}
 			
-			if (z < -53.5f && nsame == 0)
+			if (z < -limitz2 && nsame == 0)
 			{
 				roty = Random.Range (-Mathf.PI/8, Mathf.PI/8);
 					
@@ -400,7 +400,7 @@ public class MainRefereePlayer : Player
 				nsame = 25 + (Mathf.Abs (z) > limitz ? 25 : 0);
 			}
 			
-			if (x < -35.5f && nsame == 0)
+			if (x < -limitx2 && nsame == 0)
 			{
 				roty = Mathf.PI/2 + Random.Range (-Mathf.PI/8, Mathf.PI/8);
 					
@@ -442,7 +442,7 @@ public class MainRefereePlayer : Player
 				speed = Random.Range (0.1f, 0.15f) * kspeed;
 			}
 			
-			if (z < -53.5f && nsame == 0)
+			if (z < -limitz2 && nsame == 0)
 			{
 				roty = Random.Range (-Mathf.PI/8, Mathf.PI/8);
 					
