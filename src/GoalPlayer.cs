@@ -1497,17 +1497,7 @@ public class GoalPlayer : Player
 					receiver = mate;
 					receiver.nsame = (int)dist * 4;
 					this.nstill = (int)dist * 10;
-					Debug.Log(string.Concat(new object[]
-					{
-						"goal to player:",
-						first,
-						" force:",
-						force,
-						" bdist:",
-						mate.bdist,
-						" sqrt:",
-						Mathf.Sqrt(mate.bdist)
-					}));
+					Debug.Log("goal to player:" + first + " force:" + force + " bdist:" + mate.bdist + " sqrt:" + Mathf.Sqrt(mate.bdist));
 					break;
 				}
 			}
