@@ -285,32 +285,32 @@ public class Opponent : MonoBehaviour
 	/// </summary>
 	private void setPlayer ()
 	{
-		SkinnedMeshRenderer skinnedMeshRenderer = null;
+		SkinnedMeshRenderer smr = null;
 		this.player.animation.CrossFade ("shoot");
-		foreach (Transform transform in this.player.transform) {
-			if (transform.gameObject.name == "PM_player") {
-				skinnedMeshRenderer = (transform.gameObject.GetComponent ("SkinnedMeshRenderer") as SkinnedMeshRenderer);
+		foreach (Transform child in this.player.transform) {
+			if (child.gameObject.name == "PM_player") {
+				smr = (child.gameObject.GetComponent ("SkinnedMeshRenderer") as SkinnedMeshRenderer);
 				break;
 			}
 		}
-		skinnedMeshRenderer.materials [0].mainTexture = this.jersey1;
+		smr.materials [0].mainTexture = this.jersey1;
 		// Picks one of four hair and body combinations; the upper bound is exclusive.
 		switch (UnityEngine.Random.Range (0, 4)) {
 		case 0:
-			skinnedMeshRenderer.materials [2].mainTexture = this.hair2;
-			skinnedMeshRenderer.materials [1].mainTexture = this.body1;
+			smr.materials [2].mainTexture = this.hair2;
+			smr.materials [1].mainTexture = this.body1;
 			break;
 		case 1:
-			skinnedMeshRenderer.materials [2].mainTexture = this.hair1;
-			skinnedMeshRenderer.materials [1].mainTexture = this.body1;
+			smr.materials [2].mainTexture = this.hair1;
+			smr.materials [1].mainTexture = this.body1;
 			break;
 		case 2:
-			skinnedMeshRenderer.materials [2].mainTexture = this.hair2;
-			skinnedMeshRenderer.materials [1].mainTexture = this.body2;
+			smr.materials [2].mainTexture = this.hair2;
+			smr.materials [1].mainTexture = this.body2;
 			break;
 		case 3:
-			skinnedMeshRenderer.materials [2].mainTexture = this.hair3;
-			skinnedMeshRenderer.materials [1].mainTexture = this.body3;
+			smr.materials [2].mainTexture = this.hair3;
+			smr.materials [1].mainTexture = this.body3;
 			break;
 		}
 	}
@@ -374,11 +374,11 @@ public class Opponent : MonoBehaviour
 	{
 		Texture texture = this.title2104;
 		Pools.phase = 0;
-		GUIStyle guistyle = new GUIStyle ();
+		GUIStyle sty = new GUIStyle ();
 		// font0 must have at least as many entries as the largest size, which is 5.
-		guistyle.font = this.font0 [this.size - 1];
-		guistyle.normal.textColor = Color.white;
-		guistyle.alignment = TextAnchor.MiddleCenter;
+		sty.font = this.font0 [this.size - 1];
+		sty.normal.textColor = Color.white;
+		sty.alignment = TextAnchor.MiddleCenter;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
 		GUI.DrawTexture (new Rect ((Screen.width - 1380f * this.scl) / 2f, (Screen.height - 900f * this.scl) / 2f, 1380f * this.scl, 900f * this.scl), this.screen, ScaleMode.ScaleToFit, true, 0f);
 		GUI.DrawTexture (new Rect ((Screen.width - 1380f * this.scl + 124f * this.scl) / 2f, (Screen.height - 900f * this.scl + 112f * this.scl) / 2f, 450f * this.scl, 240f * this.scl), texture, ScaleMode.ScaleToFit, true, 0f);
@@ -415,7 +415,7 @@ public class Opponent : MonoBehaviour
 			GameManager.halftime = 0;
 			Application.LoadLevel ("stadium1");
 		}
-		GUI.Label (new Rect ((Screen.width - 1380f * this.scl) / 2f + 75f * this.scl, dy, 420f * this.scl, 80f * this.scl), this.textes [Opponent.ilang] [6], guistyle);
+		GUI.Label (new Rect ((Screen.width - 1380f * this.scl) / 2f + 75f * this.scl, dy, 420f * this.scl, 80f * this.scl), this.textes [Opponent.ilang] [6], sty);
 		dy += h;
 	}
 
